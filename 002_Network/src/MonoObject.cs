@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Adds nothing to MonoBehaviour; subclasses get only the base component behaviour.
+/// </summary>
+public class MonoObject : MonoBehaviour {
+	
+}

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using AltLinq;
+
+
+public class RandomHintsManager : Prime31.AbstractManager
+{
+	private enum Availability
+	{
+		General,
+		Roulettist,
+		Pokerist,
+		None
+	}
+	
+	private const string AVALIABLE_HINTS_KEY = @"AVALIABLE_HINTS_KEY";
+    public static RandomHintsManager instance;
+
+    private HashSet< int >                       m_UserHints             = new HashSet< int >();
+    private Dictionary< int, Availability >      m_HintsAvailability     = new Dictionary< int, Availability >();
+
+	static RandomHintsManager()
+	{
+		Prime31.AbstractManager.initialize(typeof(RandomHintsManager));
+	}
+
+	void Awake()
+	{
+        instance = this;
+        // Hint IDs 1 to 77 without 6: 1–19 for any game, 20–45 for poker, 46–77 for roulette.
+        for ( int i = 1; i <= 77; ++i )
+		{
+			if ( i == 6 )
+			{
+				continue;
+			}
+			
+            if ( i < 20 )
+            {
+				m_HintsAvailability.Add(i, Availability.General);
+			}
+            else if ( i < 46 )
+			{
+				m_HintsAvailability.Add(i, Availability.Pokerist);
+			}
+			else
+			{
+				m_HintsAvailability.Add(i, Availability.Roulettist);
+			}
+		}
+	}
+
+    void OnDestroy()
+	{
+		SavePrefs();
+	}
+
+	void OpenPrefs()
+	{
+        m_UserHints.Clear();
+        try 
+        {
+            // An empty key splits to one empty string; int.Parse throws on it and the error is
+            // logged, leaving the set empty. A saved string ends with "," and hits the same error
+            // after its numbers load.
+            foreach(string str in PlayerPrefsController.GetString( AVALIABLE_HINTS_KEY, string.Empty ).Split(new [] {','}))
+            {
+                m_UserHints.Add(int.Parse( str ));
+            }
+        }
+        catch(Exception e)
+        {
+            Print.LogError("Can't load user hints from playerprefs:\n" + e.ToString());
+        }
+	}
+
+	void SavePrefs()
+	{
+		string res = string.Empty;
+        foreach(int i in m_UserHints)
+		{
+			res += i + ",";
+		}
+		PlayerPrefsController.SetString( AVALIABLE_HINTS_KEY, res );
+	}
+
+	void Clear()
+	{
+        m_UserHints.Clear();
+		PlayerPrefsController.DeleteKey( AVALIABLE_HINTS_KEY );
+	}
+
+	bool isAvaliable( int _hint )
+	{
+		Availability availability;
+
+		if ( !m_HintsAvailability.TryGetValue( _hint, out availability ) )
+		{
+			return false;
+		}
+
+		return isAvaliable( availability );
+	}
+
+	bool isAvaliable( Availability _a )
+	{
+		switch ( _a )
+		{
+			case Availability.General:
+				return true;
+
+			case Availability.Pokerist:
+				return AppConfig.IS_POKER;
+
+			case Availability.Roulettist:
+				return AppConfig.IS_ROULETTE;
+
+			case Availability.None:
+			default:
+				return false;
+		}
+	}
+
+	public string GetRandomHint ()
+	{
+        // The comparer returns random values, so the sort gives some random order.
+        var avalibleHints = m_HintsAvailability.ToList();
+        avalibleHints.Sort(CompareAvailability);
+
+		foreach ( var item in avalibleHints )
+		{
+			if ( isAvaliable( item.Value ) && !m_UserHints.Contains( item.Key ) )
+			{
+                ExcludeHint( item.Key );
+                return Language.Get("RANDOM_HINT_" + item.Key.ToString("D"));
+			}
+        }
+
+        if (m_HintsAvailability.Count < 0)
+        {
+			return string.Empty;
+		}
+
+		// When every available hint has been shown, the history is cleared and the search
+		// restarts; this always finds one because General hints are always available.
+		Clear();
+		return GetRandomHint();
+	}
+
+	int CompareAvailability(KeyValuePair<int, Availability> _A, KeyValuePair<int, Availability> _B)
+	{
+        // Returns a random number from -50 to 49 and ignores both arguments.
+        return UnityEngine.Random.Range(0, 100) - 50;
+	}
+
+    public void ExcludeHint(int _hintId)
+    {
+        m_UserHints.Add(_hintId);
+    }
+}
