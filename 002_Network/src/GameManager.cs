@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// The program's start: its Awake does what the first scene held, creating the managers that the rest of the
+/// program reaches through their instance or that work on their own.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+	#region Variables
+	public static GameManager instance { get; private set; }
+	#endregion
+
+	#region MonoBehaviour
+	private void Awake()
+	{
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+		Print.Log("GameManager started");
+	}
+
+	private void OnDestroy()
+	{
+		if (instance == this)
+		{
+			instance = null;
+		}
+	}
+	#endregion
+
+	/// <summary>
+	/// Quits the application through the engine.
+	/// </summary>
+	public static void ApplicationQuit()
+	{
+		Print.Log("Application quit");
+		Application.Quit();
+	}
+}

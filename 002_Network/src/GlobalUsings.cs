@@ -1,0 +1,2 @@
+// Print and Core.Print are one class: the global name reaches Core.Print.
+global using Print = Core.Print;
