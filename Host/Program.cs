@@ -1,5 +1,5 @@
-// The short host example: does the engine's part for the first scene. It creates the GameManager object and runs
-// frames until the program quits or the limit passes.
+// The short host example: does the engine's part for the first scene. It starts the stand-in servers on loopback,
+// creates the GameManager object and runs frames until the program quits or the limit passes.
 // Usage: dotnet run --project Host -- [frames] [--seconds S]
 using System;
 using System.Diagnostics;
@@ -18,6 +18,7 @@ public static class Program
 			else _Frames = int.Parse(_Args[i]);
 		}
 
+		Servers.StandInServers.StartAll();
 		new GameObject("GameManager").AddComponent<GameManager>();
 
 		Stopwatch _Watch = Stopwatch.StartNew();

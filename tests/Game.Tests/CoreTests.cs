@@ -84,8 +84,7 @@ public class CoreTests
 	[Fact]
 	public void GameManagerStartsAndQuits()
 	{
-		EngineDriver.Reset();
-		new GameObject("GameManager").AddComponent<GameManager>();
+		TestSetup.StartGame();
 		Assert.NotNull(GameManager.instance);
 		GameManager.ApplicationQuit();
 		Assert.True(EngineDriver.QuitRequested);

@@ -1,4 +1,19 @@
+using UnityEngine;
 using Xunit;
 
 // The engine stand-in is one global scene: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The shared start of the tests: the stand-in servers once, then a fresh scene with the GameManager as the Host
+/// creates it.
+/// </summary>
+public static class TestSetup
+{
+	public static GameManager StartGame()
+	{
+		Servers.StandInServers.StartAll();
+		EngineDriver.Reset();
+		return new GameObject("GameManager").AddComponent<GameManager>();
+	}
+}

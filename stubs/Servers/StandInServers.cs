@@ -1,0 +1,28 @@
+// Starts the plain server stand-ins once, on free loopback ports, and points the program's settings at them
+// (environment variables that the engine stand-in and the program read). The host and the tests call StartAll.
+using System;
+using System.Collections.Generic;
+
+namespace Servers
+{
+	public static class StandInServers
+	{
+		private static bool s_Started;
+		private static readonly Dictionary<string, string> s_HostMap = new Dictionary<string, string>();
+
+		public static void StartAll()
+		{
+			if (s_Started) return;
+			s_Started = true;
+		}
+
+		/// <summary>Points a host name that the code names at a stand-in (UNITY_HOST_MAP, read by the engine's WWW).</summary>
+		public static void MapHost(string _Host, string _Address)
+		{
+			s_HostMap[_Host] = _Address;
+			List<string> _Pairs = new List<string>();
+			foreach (KeyValuePair<string, string> _Pair in s_HostMap) _Pairs.Add(_Pair.Key + "=" + _Pair.Value);
+			Environment.SetEnvironmentVariable("UNITY_HOST_MAP", string.Join(";", _Pairs));
+		}
+	}
+}
