@@ -280,7 +280,7 @@ public class CacheManager {
             int countForRemove = Mathf.Max(0, m_DeleteQueue.Count / 2 - 1);
             int endIndex = Mathf.Min(Mathf.Max(0, m_DeleteQueue.Count - countForRemove), m_DeleteQueue.Count / 2);
             
-            m_DeleteQueue.RemoveRange(countForRemove, endIndex);
+            m_DeleteQueue.RemoveRange(0, endIndex);
         }
     }
  

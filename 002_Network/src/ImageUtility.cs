@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ImageUtility
+public static class ImageUtility
 {
 	static byte[] PNG_SIGNATURE = {137, 80, 78, 71, 13, 10, 26, 10};
 	static byte[] JPG_SIGNATURE = {0xff, 0xd8, 0xff};
@@ -26,11 +26,11 @@ public class ImageUtility
 	{
 		return PifImageDecoder.IsPIF(_Source);
 	}
-	public static bool IsJPG(byte[] _Source) 
+	public static bool IsJPG(this byte[] _Source) 
 	{
 		return CompareSignature(JPG_SIGNATURE, _Source);
 	}
-    public static bool IsPNG(byte[] _Source) 
+    public static bool IsPNG(this byte[] _Source) 
 	{
 		return CompareSignature(PNG_SIGNATURE, _Source);
 	}
@@ -44,7 +44,7 @@ public class ImageUtility
 		return IsPNG(_Bytes) || IsJPG(_Bytes) || PifImageDecoder.IsPIF(_Bytes);
 	}
 	
-	public static TextureFormat GetFormat(byte[] _Bytes)
+	public static TextureFormat GetFormat(this byte[] _Bytes)
 	{
 		var _Def = TextureFormat.ARGB32;
 		

@@ -9,11 +9,15 @@ namespace Servers
 	{
 		private static bool s_Started;
 		private static readonly Dictionary<string, string> s_HostMap = new Dictionary<string, string>();
+		/// <summary>The offer wall (Miravel Constants.HOST).</summary>
+		public static OfferWallServer OfferWall { get; private set; }
 
 		public static void StartAll()
 		{
 			if (s_Started) return;
 			s_Started = true;
+			OfferWall = new OfferWallServer();
+			MapHost("workers.offers.example", OfferWall.Address);
 		}
 
 		/// <summary>Points a host name that the code names at a stand-in (UNITY_HOST_MAP, read by the engine's WWW).</summary>

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public TextureFormat format { get; private set; }
 		public bool mipmap { get; private set; }
 		/// <summary>The encoded image last loaded, kept as it is: nothing is decoded to pixels here.</summary>
-		public byte[] EncodedData { get; private set; }
+		public byte[] EncodedData { get; internal set; }
 
 		public Texture2D(int _Width, int _Height) : this(_Width, _Height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int _Width, int _Height, TextureFormat _Format, bool _Mipmap)
@@ -124,5 +124,7 @@ namespace UnityEngine
 		}
 
 		public static void UnloadUnusedAssets() { GC.Collect(); }
+		/// <summary>Frees the asset's loaded data (a texture drops its image; it keeps its size).</summary>
+		public static void UnloadAsset(Object _Asset) { if (_Asset is Texture2D _T) _T.EncodedData = null; }
 	}
 }

@@ -1,0 +1,78 @@
+// Stand-in for the device's native helper classes that the program calls through the Java bridge
+// (com.casino.utils.HWUtils, com.casino.utils.UDID, org.OpenUDID.OpenUDID_manager). The values come from this
+// machine (culture, machine name) or from the settable fields below; notifications and dialogs are kept, not shown.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+namespace Device
+{
+	[JavaClass("com.casino.utils.HWUtils")]
+	public static class HWUtilsJava
+	{
+		/// <summary>The device language's name in itself, as Locale.getDisplayLanguage gives it.</summary>
+		public static string Language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "iv" ? "English" : CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).NativeName;
+		/// <summary>The query of the store's install referrer; none unless set.</summary>
+		public static string InstallUrl;
+		/// <summary>Scheduled notifications by id: [seconds, title, text, icon].</summary>
+		public static readonly Dictionary<int, object[]> Notifications = new Dictionary<int, object[]>();
+		/// <summary>The dialog on screen: [title, message, button, listener]; null when none.</summary>
+		public static object[] Dialog;
+		private static int s_NextId = 1;
+
+		public static string getLanguage() { return Language; }
+		public static string getInstallUrl() { return InstallUrl; }
+
+		public static int scheduleNotification(long _Seconds, string _Title, string _Text) { return scheduleNotification(_Seconds, _Title, _Text, "notification_icon"); }
+		public static int scheduleNotification(long _Seconds, string _Title, string _Text, string _Icon)
+		{
+			Notifications[s_NextId] = new object[] { _Seconds, _Title, _Text, _Icon };
+			return s_NextId++;
+		}
+		public static void cancelNotification(int _Id) { Notifications.Remove(_Id); }
+
+		public static void showLinkifyDialog(string _Title, string _Message, string _Button, AndroidJavaProxy _Listener)
+		{
+			Dialog = new object[] { _Title, _Message, _Button, _Listener };
+		}
+
+		/// <summary>The user taps the dialog's button: the listener gets onClick(dialog, BUTTON_POSITIVE) and the dialog closes.</summary>
+		public static void TapDialogButton()
+		{
+			AndroidJavaProxy _Listener = (AndroidJavaProxy)Dialog[3];
+			Dialog = null;
+			_Listener.Invoke("onClick", new object[] { null, -1 });
+		}
+	}
+
+	[JavaClass("com.casino.utils.UDID")]
+	public static class UDID
+	{
+		public static string AndroidId = Hex(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).Substring(0, 16);
+		public static string Serial = Environment.MachineName;
+		/// <summary>Null: since Android 6 apps are not given the MAC address.</summary>
+		public static string MacAddress;
+		public static object Context { get; private set; }
+
+		public static void initialize(AndroidJavaObject _Context) { Context = _Context.Instance; }
+		public static string getAndroidId() { return AndroidId; }
+		public static string getSerial() { return Serial; }
+		public static string getMacAddr() { return MacAddress; }
+
+		internal static string Hex(byte[] _Bytes) { return Convert.ToHexString(_Bytes).ToLowerInvariant(); }
+	}
+
+	/// <summary>OpenUDID: a random id made at the first sync and kept.</summary>
+	[JavaClass("org.OpenUDID.OpenUDID_manager")]
+	public static class OpenUDID
+	{
+		private static string s_Id;
+
+		public static void sync(AndroidJavaObject _Context, object _Listener) { if (s_Id == null) s_Id = UDID.Hex(RandomNumberGenerator.GetBytes(20)); }
+		public static bool isInitialized() { return s_Id != null; }
+		public static string getOpenUDID() { return s_Id; }
+	}
+}
