@@ -243,9 +243,9 @@ public class HWUtils : Prime31.AbstractManager
         DateTime local = getTime();
         DateTime gmt = DateTime.UtcNow;
         TimeSpan span = local.Subtract(gmt);
-        // Rounded to whole minutes first so tiny clock differences between the two reads vanish;
-        // e.g. 330 minutes gives "5.5".
-        double hourOffset = Math.Round(span.TotalMinutes);
+        // Rounded to whole minutes first so tiny clock differences between the two reads vanish
+        // (adding 0 turns the negative zero of UTC into 0); e.g. 330 minutes gives "5.5".
+        double hourOffset = Math.Round(span.TotalMinutes) + 0.0;
         return (hourOffset / 60).ToString("F1", CultureInfo.InvariantCulture);
     }
 
