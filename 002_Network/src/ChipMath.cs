@@ -131,7 +131,7 @@ public abstract class ChipMath
     /// </summary>
     public static List<long> GetNominalsForAmount(List<long> _Nominals, long _Amount, Dictionary<long, List<long>> _KnownResult, int _MaxChipsCount = 64)
     {
-        long bestAmount = _Amount;
+        long bestAmount = _Amount + 1;
         // An amount equal to one denomination is always a single chip.
         if (_Nominals.Contains(_Amount))
         {
@@ -161,12 +161,12 @@ public abstract class ChipMath
         {
             long newAmount = _Amount - possibleNominal;
             List<long> nominalsList = GetNominalsForAmount(_Nominals, newAmount, _KnownResult);
-            if (nominalsList == null)
+            if (nominalsList == null || nominalsList.Count == 0)
             {
                 continue;
             }
-            // Candidate count is the remainder's chips plus this one; the first best starts at the
-            // amount itself as the limit.
+            // Candidate count is the remainder's chips plus this one (a remainder without a split is
+            // skipped above); the first best starts one above the amount, so all ones still fit.
             int newBestAmount = 1 + nominalsList.Count;
             if (newBestAmount < bestAmount)
             {
