@@ -1,6 +1,55 @@
+using System;
+using UnityEngine;
+
 /// <summary>
 /// (members are added as the files that call them come into the build)
 /// </summary>
 public static class Utility
 {
+	#region Objects
+	/// <summary>
+	/// Creates a GameObject of the given name under the parent (none: at the root) with a T component.
+	/// </summary>
+	public static T CreateObject<T>(Transform _Parent, string _Name) where T : Component
+	{
+		GameObject go = new GameObject(_Name);
+		if (_Parent != null)
+			go.transform.SetParent(_Parent);
+		return go.AddComponent<T>();
+	}
+	#endregion
+
+	#region Math
+	public static double Clamp01(double _Value)
+	{
+		return _Value < 0.0 ? 0.0 : (_Value > 1.0 ? 1.0 : _Value);
+	}
+
+	public static Vector3 ToVector3(this Vector2 _Vector, float _Z)
+	{
+		return new Vector3(_Vector.x, _Vector.y, _Z);
+	}
+
+	/// <summary>Circular ease-in from _From to _To at _T (0..1).</summary>
+	public static Vector2 EaseInCirc(Vector2 _From, Vector2 _To, float _T)
+	{
+		float t = Mathf.Clamp01(_T);
+		return Vector2.LerpUnclamped(_From, _To, 1f - (float)Math.Sqrt(1f - t * t));
+	}
+
+	/// <summary>Circular ease-out from _From to _To at _T (0..1).</summary>
+	public static Vector2 EaseOutCirc(Vector2 _From, Vector2 _To, float _T)
+	{
+		float t = Mathf.Clamp01(_T) - 1f;
+		return Vector2.LerpUnclamped(_From, _To, (float)Math.Sqrt(1f - t * t));
+	}
+
+	/// <summary>Elastic ease-out from _From to _To at _T (0..1): overshoots and settles on _To.</summary>
+	public static Vector2 LertpEaseOutElastic(Vector2 _From, Vector2 _To, float _T)
+	{
+		float t = Mathf.Clamp01(_T);
+		float k = t <= 0f || t >= 1f ? t : (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * (2 * Math.PI / 3)) + 1);
+		return Vector2.LerpUnclamped(_From, _To, k);
+	}
+	#endregion
 }

@@ -22,6 +22,7 @@ namespace UnityEngine
 		private float m_WaitUntil;
 		internal readonly IEnumerator Root;
 		internal string InvokeName;
+		internal string MethodName;
 		internal bool AtEndOfFrame { get { return m_Wait is WaitForEndOfFrame; } }
 		public bool IsDone { get; private set; }
 

@@ -222,8 +222,11 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string _Method)
 		{
 			MethodInfo _M = GetType().GetMethod(_Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)_M.Invoke(this, null));
+			Coroutine _C = StartCoroutine((IEnumerator)_M.Invoke(this, null));
+			_C.MethodName = _Method;
+			return _C;
 		}
+		public void StopCoroutine(string _Method) { foreach (Coroutine _C in m_Coroutines.Where(c => c.MethodName == _Method).ToArray()) StopCoroutine(_C); }
 		public void StopCoroutine(Coroutine _Routine) { if (_Routine != null) { _Routine.Stop(); m_Coroutines.Remove(_Routine); } }
 		public void StopCoroutine(IEnumerator _Routine)
 		{
@@ -286,6 +289,7 @@ namespace UnityEngine
 			if (_Parent != null) _Parent.Children.Add(this);
 		}
 
+		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.Children.Remove(this); m_Parent.Children.Insert(0, this); } }
 		public Transform Find(string _Name) { return Children.FirstOrDefault(c => c.name == _Name); }
 
 		public Vector3 position

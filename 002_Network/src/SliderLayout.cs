@@ -1,0 +1,8 @@
+/// <summary>
+/// Slide axis of a UISlider.
+/// </summary>
+public enum SliderLayout
+{
+	Horizontal,
+	Vertical,
+}

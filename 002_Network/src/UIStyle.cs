@@ -1,0 +1,74 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A look from a skin: sprite size, font size, padding and content offset. Text is measured plainly from the font
+/// size (half of it a character, 1.2 of it a line); drawing is the renderer's.
+/// </summary>
+[Serializable]
+public class UIStyle
+{
+	#region Variables
+	public string		Name = string.Empty;
+	public float		SpriteWidth;
+	public float		SpriteHeight;
+	public int			FontSize = 20;
+	public RectOffset	Padding = new RectOffset();
+	public Vector2		ContentOffset;
+	#endregion
+
+	/// <summary>The empty style.</summary>
+	public static readonly UIStyle none = new UIStyle();
+
+	public UIStyle()
+	{
+	}
+
+	/// <summary>
+	/// A copy of the given style.
+	/// </summary>
+	public UIStyle(UIStyle _Other)
+	{
+		Name			= _Other.Name;
+		SpriteWidth		= _Other.SpriteWidth;
+		SpriteHeight	= _Other.SpriteHeight;
+		FontSize		= _Other.FontSize;
+		Padding			= new RectOffset(_Other.Padding.left, _Other.Padding.right, _Other.Padding.top, _Other.Padding.bottom);
+		ContentOffset	= _Other.ContentOffset;
+	}
+
+	#region Sizes
+	public UISize SpriteSize
+	{
+		get { return new UISize(SpriteWidth, SpriteHeight); }
+	}
+
+	public UISize GetSpriteSize()
+	{
+		return SpriteSize;
+	}
+
+	/// <summary>
+	/// Width of the text on one line, padding included.
+	/// </summary>
+	public float CalcWidth(string _Text)
+	{
+		return (_Text ?? string.Empty).Length * FontSize * 0.5f + Padding.horizontal;
+	}
+
+	/// <summary>
+	/// Size of the text within the given width; wrapped, it breaks into as many lines as it needs.
+	/// </summary>
+	public Vector2 CalcSize(string _Text, float _MaxWidth, bool _WordWrap)
+	{
+		float width = CalcWidth(_Text);
+		int lines = 1;
+		if (_WordWrap && _MaxWidth > 0f && width > _MaxWidth)
+		{
+			lines = Mathf.CeilToInt(width / _MaxWidth);
+			width = _MaxWidth;
+		}
+		return new Vector2(width, lines * FontSize * 1.2f + Padding.vertical);
+	}
+	#endregion
+}

@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class UITests
+{
+	#region Helpers
+	private static UINode StartScreen()
+	{
+		TestSetup.StartGame();
+		return UINode.Create(null, "screen", UICamera.viewPort);
+	}
+
+	private static Vector2 Screen(Vector2 _UI) { return new Vector2(_UI.x, UICamera.height - _UI.y); }
+
+	private static void Down(Vector2 _At) { Input.PointerDown(Screen(_At)); EngineDriver.Step(); }
+	private static void Move(Vector2 _At) { Input.PointerMove(Screen(_At)); EngineDriver.Step(); }
+	private static void Up(Vector2 _At) { Input.PointerUp(Screen(_At)); EngineDriver.Step(); }
+	private static void Tap(Vector2 _At) { Down(_At); Up(_At); }
+	private static T Find<T>(string _Name) where T : Component { GameObject go = GameObject.Find(_Name); return go == null ? null : go.GetComponent<T>(); }
+	#endregion
+
+	[Fact]
+	public void SliderFollowsADragAndClampsToItsRange()
+	{
+		UINode screen = StartScreen();
+		List<double> changes = new List<double>();
+		UIStyle track = new UIStyle(), thumb = new UIStyle() { SpriteWidth = 20, SpriteHeight = 20 };
+		UISlider slider = UISlider.Create(screen, "slider", new Rect(100, 100, 200, 20), 5, 0, 10, track, thumb, changes.Add, SliderLayout.Horizontal);
+		double completed = -1;
+		slider.OnChangeCompleted = v => completed = v;
+
+		Down(new Vector2(200, 110));			// on the thumb, at the middle of the track
+		Assert.True(slider.Pressed);
+		Move(new Vector2(400, 110));			// past the right end
+		Assert.Equal(10, slider.Value);
+		Move(new Vector2(155, 110));			// a quarter of the thumb's travel
+		Up(new Vector2(155, 110));
+		Assert.Equal(2.5, slider.Value);
+		Assert.Equal(2.5, completed);
+		Assert.Equal(new List<double> { 10, 2.5 }, changes);
+		Assert.Equal(55f, slider.Control.Offset.x);
+		Assert.False(slider.Pressed);
+
+		Tap(new Vector2(600, 110));				// outside: nothing changes
+		Assert.Equal(2.5, slider.Value);
+	}
+
+	[Fact]
+	public void SlidingPanelOpensClosesAndReportsItsState()
+	{
+		UINode screen = StartScreen();
+		List<bool> states = new List<bool>();
+		UINode content = null;
+		UISlidingPanel panel = UISlidingPanel.Create(screen, "panel", new Rect(0, 0, 400, 100), 0.25f, c => content = c, states.Add, null);
+		Assert.Equal(-300f, content.Offset.x);
+		Assert.False(panel.Opened());
+
+		panel.Open();
+		Assert.True(EngineDriver.RunUntil(() => panel.Opened(), 60));
+		Assert.Equal(0f, content.Offset.x);
+		panel.Close();
+		Assert.True(EngineDriver.RunUntil(() => states.Count == 2, 60));
+		Assert.Equal(new List<bool> { true, false }, states);
+		Assert.Equal(-300f, content.Offset.x);
+	}
+
+	[Fact]
+	public void PopoverPicksAStateAndHidesOnATouchOutside()
+	{
+		UINode screen = StartScreen();
+		List<int> picked = new List<int>();
+		UISelectButtonPopover button = UISelectButtonPopover.Create(screen, "select", new Rect(500, 600, 200, 50), "Seats",
+			new List<string> { "A", "B", "C" }, UIRender.GetStyle("lobby_menu_select_button_child_hd"), picked.Add, UIButtonHoverModificator.AppearingEffect);
+		Assert.Equal("A", button.Text);
+
+		Tap(new Vector2(600, 625));
+		UIButton b = Find<UIButton>("B.state");
+		Assert.Equal(UIStyleStateType.Active, button.State);
+		Tap(b.RectInWCS.center);
+		Assert.Equal(new List<int> { 1 }, picked);
+		Assert.Equal("B", button.Text);
+		Assert.Null(GameObject.Find("select_buttons"));
+		Assert.Equal(UIStyleStateType.Normal, button.State);
+
+		Tap(new Vector2(600, 625));
+		Assert.NotNull(GameObject.Find("select_buttons"));
+		Tap(new Vector2(50, 50));
+		Assert.Null(GameObject.Find("select_buttons"));
+		Assert.Equal(UIStyleStateType.Normal, button.State);
+		Assert.Equal(new List<int> { 1 }, picked);
+	}
+
+	[Fact]
+	public void SplashLaysOutAndFillsItsProgress()
+	{
+		TestSetup.StartGame();
+		UISplash.Instantiate("Loading");
+		UINode bg = Find<UINode>("bg"), clipping = Find<UINode>("clipping");
+		Assert.Equal(new Rect(0, -120, 1280, 960), bg.Rect);	// 1024x768 art covering 1280x720
+		Assert.Equal("Loading", Find<UIText>("text").Text);
+
+		UISplash.SetProgressRange(0.5f, 1f, 0f);
+		EngineDriver.Step();
+		float start = clipping.Rect.width;
+		Assert.InRange(start, 40f, 60f);
+		EngineDriver.Run(40);
+		Assert.InRange(clipping.Rect.width, 220f, 260f);
+
+		float full = 0f;
+		UISplash.DestroyInstance(true, () => full = clipping.Rect.width);
+		Assert.True(EngineDriver.RunUntil(() => full > 0f, 30));
+		Assert.Equal(440f, full);
+		EngineDriver.Step();
+		Assert.Null(GameObject.Find("splash"));
+	}
+
+	[Fact]
+	public void ModalTextDialogRunsItsButtonAndClosesAndBlocksWhatIsBelow()
+	{
+		UINode screen = StartScreen();
+		int below = 0, ran = 0, returned = 0;
+		UIButton.Create(screen, "below", UICamera.viewPort, "x", UIStyle.none, () => below++);
+		UIDialogModal dialog = UIDialogText.Instantiate("TEST", "Title", "Text", new[] { new UIContentButton() { Text = "OK", Delegate = () => ran++ } });
+		dialog.Return = () => returned++;
+
+		Tap(new Vector2(10, 10));
+		Assert.Equal(0, below);
+		Assert.True(dialog.IsNotNULL());
+		Tap(Find<UIButton>("button_0").RectInWCS.center);
+		Assert.Equal(1, ran);
+		Assert.Equal(1, returned);
+		Assert.True(dialog.IsNULL());
+		Tap(new Vector2(10, 10));
+		Assert.Equal(1, below);
+	}
+
+	[Fact]
+	public void CoroutineLerpsReachTheirTargetOverFrames()
+	{
+		UINode screen = StartScreen();
+		screen.StartCoroutine(Coroutines.ColorLerp(screen, Color.clear, Color.white, 0.5f));
+		screen.StartCoroutine(Coroutines.ScaleEaseOutCirc(screen.transform, Vector2.one, new Vector2(2, 3), 0.5f));
+		EngineDriver.Step();
+		Assert.InRange(screen.Alpha, 0.01f, 0.99f);
+		Assert.InRange(screen.transform.localScale.x, 1.01f, 1.99f);
+		EngineDriver.Run(20);
+		Assert.Equal(Color.white, screen.Color);
+		Assert.Equal(new Vector3(2, 3, 1), screen.transform.localScale);
+	}
+}
