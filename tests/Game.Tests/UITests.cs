@@ -148,4 +148,74 @@ public class UITests
 		Assert.Equal(Color.white, screen.Color);
 		Assert.Equal(new Vector3(2, 3, 1), screen.transform.localScale);
 	}
+
+	private class TestView : MultiviewNode
+	{
+		public readonly List<KeyCode> Keys = new List<KeyCode>();
+		public bool Detached;
+		public override UIEventType SupportEvents { get { return base.SupportEvents | UIEventType.Input; } }
+		public override void OnDetachView() { base.OnDetachView(); Detached = true; Remove(); }
+		public override void OnProcessEvent(UIEvent _Event) { Keys.Add(_Event.KeyCode); UseEvent(_Event); }
+	}
+
+	[Fact]
+	public void MultiviewAttachesSwitchesAndDetachesViewsAndKeysReachTheShownOne()
+	{
+		TestSetup.StartGame();
+		TestView first = MenuUtils.DetachAllAndAttachNew<TestView>(MultiviewSlot.TopLeft);
+		TestView second = MultiviewManager.instance.AttachView<TestView>(MultiviewSlot.TopRight);
+		Assert.Equal(new MultiviewNode[] { first, second }, MultiviewManager.instance.Views);
+		Assert.Equal(MultiviewSlot.TopRight, second.Slot);
+		Assert.Equal(MultiviewSlot.TopRight, MultiviewManager.instance.GetSlotByView(second));
+
+		Input.PressKey(KeyCode.Escape);
+		EngineDriver.Step();
+		MultiviewManager.instance.SwitchToView(MultiviewSlot.TopRight);
+		Input.PressKey(KeyCode.Return);
+		EngineDriver.Step();
+		Assert.Equal(new List<KeyCode> { KeyCode.Escape }, first.Keys);
+		Assert.Equal(new List<KeyCode> { KeyCode.Return }, second.Keys);
+
+		MenuUtils.DetachAllAndAttachNew<TestView>(MultiviewSlot.TopLeft);
+		Assert.True(first.Detached && second.Detached);
+		Assert.Equal(MultiviewSlot.INVALID, second.Slot);
+		Assert.Null(MultiviewManager.instance.GetViewInSlot(MultiviewSlot.TopRight));
+		Assert.Single(MultiviewManager.instance.Views);
+	}
+
+	[Fact]
+	public void TextFieldsTakeTypingAndSwitchAndConfirm()
+	{
+		UINode screen = StartScreen();
+		UITextField login = UITextField.Create(screen, "login", new Rect(100, 100, 300, 50), "a", "email", UIStyle.none, 5, true, UIKeyboardType.Email, true);
+		UIPassField pass = UIPassField.Create(screen, "pass", new Rect(100, 200, 300, 50), string.Empty, "password", UIStyle.none, 10, true, UIKeyboardType.Password);
+		login.BecomeFocusController(screen.UniqueID);
+		pass.BecomeFocusController(screen.UniqueID);
+		List<string> changes = new List<string>(), confirmed = new List<string>();
+		List<Rect> keyboard = new List<Rect>();
+		login.TextChanged += changes.Add;
+		login.ControlSwitchRequested += pass.StartEditing;
+		login.KeyboardRectChanged += keyboard.Add;
+		pass.EditingEndedChangesConfirmed += confirmed.Add;
+
+		Tap(new Vector2(150, 120));
+		Assert.Equal(432f, keyboard[0].y);
+		Input.TypeText("bcdefg");
+		EngineDriver.Step();
+		Input.PressKey(KeyCode.Backspace);
+		EngineDriver.Step();
+		Assert.Equal(new List<string> { "abcde", "abcd" }, changes);
+		Input.PressKey(KeyCode.Tab);
+		EngineDriver.Step();
+		Assert.False(login.IsEditing);
+		Assert.Equal(0f, keyboard[keyboard.Count - 1].height);
+		Input.TypeText("pw");
+		EngineDriver.Step();
+		Input.PressKey(KeyCode.Return);
+		EngineDriver.Step();
+		Assert.Equal("abcd", login.Text);
+		Assert.Equal("**", pass.DisplayText);
+		Assert.Equal(new List<string> { "pw" }, confirmed);
+		Assert.False(pass.IsEditing);
+	}
 }
