@@ -1,0 +1,7 @@
+/// <summary>
+/// Look of a dialog's content page.
+/// </summary>
+public enum UIContentStyle
+{
+	Modal,
+}
