@@ -15,6 +15,7 @@ public class GameManager : MonoBehaviour
 	{
 		instance = this;
 		DontDestroyOnLoad(gameObject);
+		RemoteConfig.Load();
 		Print.Log("GameManager started");
 	}
 

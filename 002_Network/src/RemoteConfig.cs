@@ -831,6 +831,7 @@ public class RemoteConfig {
 
         try {
             m_Dict = MiniJSON.Deserialize(_Value) as Dictionary<string, object>;
+            if (m_Dict == null) throw new FormatException("Remote config is not a JSON object: " + _Value);
             // Caches the raw text only after it deserialises without throwing.
             PlayerPrefsController.SetString(REMOTE_CONFIG_KEY, _Value);
 

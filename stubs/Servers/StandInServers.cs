@@ -10,10 +10,24 @@ namespace Servers
 		private static bool s_Started;
 		private static readonly Dictionary<string, string> s_HostMap = new Dictionary<string, string>();
 
+		public static RemoteConfigServer RemoteConfig { get; private set; }
+		public static SupportServer Support { get; private set; }
+
 		public static void StartAll()
 		{
 			if (s_Started) return;
 			s_Started = true;
+
+			// The program asks "base." + GAME_AUTOMATION_DOMAIN_NAME for its remote config, for client type "android".
+			RemoteConfig = new RemoteConfigServer();
+			RemoteConfig.Settings["android"] = new Dictionary<string, object> {
+				{ "rc_upload_avatar_size", 200 }, { "rc_support_mail", "help@standin.test" }, { "rc_send_chips_mode", "SendOnly" },
+			};
+			Environment.SetEnvironmentVariable("GAME_AUTOMATION_DOMAIN_NAME", "automation.standin.test");
+			MapHost("base.automation.standin.test", RemoteConfig.Address);
+			Support = new SupportServer();
+			Environment.SetEnvironmentVariable("GAME_SUPPORT_DOMAIN_NAME", "support.standin.test");
+			MapHost("support.standin.test", Support.Address);
 		}
 
 		/// <summary>Points a host name that the code names at a stand-in (UNITY_HOST_MAP, read by the engine's WWW).</summary>

@@ -1,0 +1,7 @@
+/// <summary>
+/// A player's public data
+/// </summary>
+public class PlayerInfo
+{
+	public int Level;
+}
