@@ -1,5 +1,5 @@
 // Stand-in for the Android player activity (com.unity3d.player.UnityPlayer and its currentActivity): hands out the
-// activity's services and delivers UnitySendMessage calls from the device to a named GameObject's method.
+// activity's services (permissions, content resolver) and delivers UnitySendMessage calls from the device to a named GameObject's method.
 namespace UnityEngine
 {
 	[JavaClass("com.unity3d.player.UnityPlayer")]
@@ -18,5 +18,6 @@ namespace UnityEngine
 	public class Activity
 	{
 		public PermissionManager getPermissionManager() { return PermissionManager.Instance; }
+		public ContentResolver getContentResolver() { return new ContentResolver(); }
 	}
 }

@@ -8,12 +8,15 @@ namespace Servers
 	public static class StandInServers
 	{
 		private static bool s_Started;
+		public static AdXServer AdX { get; private set; }
 		private static readonly Dictionary<string, string> s_HostMap = new Dictionary<string, string>();
 
 		public static void StartAll()
 		{
 			if (s_Started) return;
 			s_Started = true;
+			AdX = new AdXServer();
+			MapHost("ad-x.co.uk", AdX.Address);
 		}
 
 		/// <summary>Points a host name that the code names at a stand-in (UNITY_HOST_MAP, read by the engine's WWW).</summary>
