@@ -3,8 +3,9 @@
 // or an error for a sender id that is not a project number); pushed payloads wait until checkForNotification.
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
-namespace UnityEngine
+namespace Device
 {
 	[JavaClass("com.casino.service.GCMManager")]
 	public class GCMManager

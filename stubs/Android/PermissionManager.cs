@@ -5,8 +5,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using UnityEngine;
 
-namespace UnityEngine
+namespace Device
 {
 	[JavaClass("com.casino.utils.PermissionManager")]
 	public class PermissionManager

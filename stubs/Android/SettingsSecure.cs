@@ -3,8 +3,9 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using UnityEngine;
 
-namespace UnityEngine
+namespace Device
 {
 	public class ContentResolver { }
 

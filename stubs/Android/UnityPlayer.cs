@@ -1,6 +1,9 @@
 // Stand-in for the Android player activity (com.unity3d.player.UnityPlayer and its currentActivity): hands out the
-// activity's services (permissions, content resolver) and delivers UnitySendMessage calls from the device to a named GameObject's method.
-namespace UnityEngine
+// activity's services (permissions, content resolver) and delivers UnitySendMessage calls from the device to a
+// named GameObject's method.
+using UnityEngine;
+
+namespace Device
 {
 	[JavaClass("com.unity3d.player.UnityPlayer")]
 	public class UnityPlayer

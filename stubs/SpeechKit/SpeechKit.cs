@@ -18,8 +18,8 @@ public static class SpeechKit
 
 	public static void requestPermission()
 	{
-		if (UnityEngine.PermissionManager.UserGrants) UnityEngine.PermissionManager.Granted.Add(RECORD_AUDIO);
-		PermissionResponse?.Invoke(UnityEngine.PermissionManager.Granted.Contains(RECORD_AUDIO));
+		if (Device.PermissionManager.UserGrants) Device.PermissionManager.Granted.Add(RECORD_AUDIO);
+		PermissionResponse?.Invoke(Device.PermissionManager.Granted.Contains(RECORD_AUDIO));
 	}
 
 	public static void start()

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP through System.Net.Http. A host name that the code
 // names is pointed at this machine by the setting UNITY_HOST_MAP ("host=127.0.0.1:port;other=127.0.0.1:port"),
-// read at each request; a value with a scheme ("host=http://127.0.0.1:port") also replaces the URL's scheme.
+// read at each request.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -50,7 +50,7 @@ namespace UnityEngine
 				string[] _KV = _Pair.Split('=');
 				if (_KV.Length == 2 && string.Equals(_KV[0].Trim(), _Uri.Host, StringComparison.OrdinalIgnoreCase))
 				{
-					return (_KV[1].Contains("://") ? _KV[1].Trim() : _Uri.Scheme + "://" + _KV[1].Trim()) + _Uri.PathAndQuery;
+					return _Uri.Scheme + "://" + _KV[1].Trim() + _Uri.PathAndQuery;
 				}
 			}
 			return _URL;

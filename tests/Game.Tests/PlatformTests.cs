@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Device;
 using Xunit;
 
 public class PlatformTests
