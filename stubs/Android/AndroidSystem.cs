@@ -1,5 +1,6 @@
 // Stand-in for the Android system classes that the program calls through the Java bridge: the engine's
-// activity (com.unity3d.player.UnityPlayer.currentActivity) with its package manager and window, and
+// activity (com.unity3d.player.UnityPlayer.currentActivity) with its package manager, window, permissions and
+// content resolver, and
 // android.os.Build$VERSION. The installed package is this program; its version is the engine's Application.version.
 using UnityEngine;
 
@@ -30,6 +31,8 @@ namespace Device
 		public string getPackageName() { return PackageName; }
 		public PackageManager getPackageManager() { return new PackageManager(); }
 		public object getSystemService(string _Name) { return _Name == "window" ? new Display() : null; }
+		public PermissionManager getPermissionManager() { return PermissionManager.Instance; }
+		public ContentResolver getContentResolver() { return new ContentResolver(); }
 	}
 
 	public class PackageManager

@@ -8,6 +8,7 @@ namespace Servers
 	public static class StandInServers
 	{
 		private static bool s_Started;
+		public static AdXServer AdX { get; private set; }
 		private static readonly Dictionary<string, string> s_HostMap = new Dictionary<string, string>();
 		/// <summary>The offer wall (Miravel Constants.HOST).</summary>
 		public static OfferWallServer OfferWall { get; private set; }
@@ -32,6 +33,8 @@ namespace Servers
 			Support = new SupportServer();
 			Environment.SetEnvironmentVariable("GAME_SUPPORT_DOMAIN_NAME", "support.standin.test");
 			MapHost("support.standin.test", Support.Address);
+			AdX = new AdXServer();
+			MapHost("ad-x.co.uk", AdX.Address);
 		}
 
 		/// <summary>Points a host name that the code names at a stand-in (UNITY_HOST_MAP, read by the engine's WWW).</summary>
