@@ -61,33 +61,18 @@ public class DeviceTests
 		Assert.Equal(1, _Calls);
 
 		string _Log = string.Empty;
-		Action _Memory = () => _Log += "memory;";
-		Action _Background = () => _Log += "background;";
-		Action<bool> _Store = s => _Log += "store " + s + ";";
-		Action<string> _Crop = p => _Log += "crop " + p + ";";
-		Action _CropFail = () => _Log += "cropfail;";
-		HWUtils.MemoryWarning += _Memory;
-		HWUtils.UpdateFromBackground += _Background;
-		HWUtils.StoreProductViewOnShow += _Store;
-		HWUtils.CropImageSuccess += _Crop;
-		HWUtils.CropImageFailure += _CropFail;
-		try
-		{
-			UnityPlayer.UnitySendMessage("HWUtils", "InvokeMemoryWarning", string.Empty);
-			UnityPlayer.UnitySendMessage("HWUtils", "InvokeStoreProductView", "no store");
-			UnityPlayer.UnitySendMessage("HWUtils", "InvokeCropSuccess", "/tmp/a.png");
-			UnityPlayer.UnitySendMessage("HWUtils", "InvokeCropFail", string.Empty);
-			typeof(HWUtils).GetMethod("InvokeUpdateFromBackground", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-			typeof(HWUtils).GetMethod("InvokeStoreProductViewOnShow", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
-			Assert.Equal("memory;store False;crop /tmp/a.png;cropfail;background;store True;", _Log);
-		}
-		finally
-		{
-			HWUtils.MemoryWarning -= _Memory;
-			HWUtils.UpdateFromBackground -= _Background;
-			HWUtils.StoreProductViewOnShow -= _Store;
-			HWUtils.CropImageSuccess -= _Crop;
-			HWUtils.CropImageFailure -= _CropFail;
-		}
+		HWUtils.MemoryWarning += () => _Log += "memory;";
+		HWUtils.UpdateFromBackground += () => _Log += "background;";
+		HWUtils.StoreProductViewOnShow += s => _Log += "store " + s + ";";
+		HWUtils.CropImageSuccess += p => _Log += "crop " + p + ";";
+		HWUtils.CropImageFailure += () => _Log += "cropfail;";
+		UnityPlayer.UnitySendMessage("HWUtils", "InvokeMemoryWarning", string.Empty);
+		UnityPlayer.UnitySendMessage("HWUtils", "InvokeStoreProductView", "no store");
+		UnityPlayer.UnitySendMessage("HWUtils", "InvokeCropSuccess", "/tmp/a.png");
+		UnityPlayer.UnitySendMessage("HWUtils", "InvokeCropFail", string.Empty);
+		// Native code reaches the static receivers by name.
+		typeof(HWUtils).GetMethod("InvokeUpdateFromBackground", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+		typeof(HWUtils).GetMethod("InvokeStoreProductViewOnShow", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
+		Assert.Equal("memory;store False;crop /tmp/a.png;cropfail;background;store True;", _Log);
 	}
 }
