@@ -1,6 +1,7 @@
 // Stand-in for the Android system classes that the program calls through the Java bridge: the engine's
 // activity (com.unity3d.player.UnityPlayer.currentActivity) with its package manager and window, and
-// android.os.Build$VERSION. The installed package is this program; its version is the engine's Application.version.
+// android.os.Build$VERSION and java.util.Locale (this machine's culture). The installed package is this program; its version is the engine's Application.version.
+using System.Globalization;
 using UnityEngine;
 
 namespace Device
@@ -62,5 +63,19 @@ namespace Device
 	public static class BuildVersion
 	{
 		public static string RELEASE = "13";
+	}
+}
+
+namespace Device
+{
+	/// <summary>The device locale: this machine's culture (no country for the invariant one).</summary>
+	[JavaClass("java.util.Locale"), JavaClass("java/util/Locale")]
+	public class Locale
+	{
+		private readonly CultureInfo m_Culture;
+		public Locale(CultureInfo _Culture) { m_Culture = _Culture; }
+
+		public static Locale getDefault() { return new Locale(CultureInfo.CurrentCulture); }
+		public string getCountry() { return m_Culture.Name.Contains('-') ? new RegionInfo(m_Culture.Name).TwoLetterISORegionName : string.Empty; }
 	}
 }

@@ -21,8 +21,20 @@ namespace Device
 		public static readonly Dictionary<int, object[]> Notifications = new Dictionary<int, object[]>();
 		/// <summary>The dialog on screen: [title, message, button, listener]; null when none.</summary>
 		public static object[] Dialog;
+		/// <summary>The battery's charge, 0 to 1: this machine's battery, full when it runs on mains.</summary>
+		public static float ChargeLevel = ReadBattery();
 		private static int s_NextId = 1;
 
+		private static float ReadBattery()
+		{
+			foreach (string _Dir in System.IO.Directory.Exists("/sys/class/power_supply") ? System.IO.Directory.GetDirectories("/sys/class/power_supply", "BAT*") : new string[0])
+			{
+				if (int.TryParse(System.IO.File.ReadAllText(_Dir + "/capacity").Trim(), out int _Percent)) return _Percent / 100f;
+			}
+			return 1f;
+		}
+
+		public static float getBatteryChargeLevel() { return ChargeLevel; }
 		public static string getLanguage() { return Language; }
 		public static string getInstallUrl() { return InstallUrl; }
 
