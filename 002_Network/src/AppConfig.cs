@@ -8,6 +8,11 @@ public static class AppConfig
 {
 	#region Build
 	/// <summary>
+	/// The game this client plays.
+	/// </summary>
+	public const GameID GAME_ID = GameID.POKER;
+
+	/// <summary>
 	/// Client type sent to the remote config server, which answers the settings kept for it
 	/// </summary>
 	public const string CLIENT_TYPE = "android";

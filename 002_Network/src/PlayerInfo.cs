@@ -1,7 +1,109 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+
 /// <summary>
-/// A player's public data
+/// A player as the server describes him (a PLAYER node).
 /// </summary>
 public class PlayerInfo
 {
+	#region Types
+	/// <summary>
+	/// Which properties a profile view shows.
+	/// </summary>
+	[Flags]
+	public enum PropertyFlag
+	{
+		Id = 1,
+		Nick = 2,
+		Level = 4,
+		Amount = 8,
+		Coins = 16,
+		Location = 32,
+		Online = 64,
+		Status = 128,
+		Game = 256,
+		LastMessageDate = 512
+	}
+
+	public enum State
+	{
+		Offline,
+		Online
+	}
+	#endregion
+
+	#region Variables
+	public ulong ID;
+	public string Nick;
+	public string Avatar;
 	public int Level;
+	public double Amount;
+	public double RealAmount;
+	public double Gold;
+	public string Location;
+	/// <summary>
+	/// The game the player is online in, INVALID when offline.
+	/// </summary>
+	public GameID OnlineGID;
+	public PlayerStats[] Stats = new PlayerStats[0];
+	/// <summary>
+	/// Statistics in the game the info was parsed for.
+	/// </summary>
+	public PlayerStats PlayerStats = new PlayerStats();
+	#endregion
+
+	/// <summary>
+	/// True for the logged-in account's own player.
+	/// </summary>
+	public bool IsAccount
+	{
+		get { return Account.instance != null && Account.instance.ID == ID; }
+	}
+
+	public static PlayerInfo Parse(XElement _Node)
+	{
+		return Parse(_Node, AppConfig.GAME_ID);
+	}
+
+	/// <summary>
+	/// Parses a PLAYER node, taking the statistics of the given game; a null node gives null.
+	/// </summary>
+	public static PlayerInfo Parse(XElement _Node, GameID _GameID)
+	{
+		if (_Node == null)
+			return null;
+
+		PlayerInfo info = new PlayerInfo()
+		{
+			ID = _Node.GetULongAttr("ID"),
+			Nick = _Node.GetStrAttr("NICK", string.Empty),
+			Avatar = _Node.GetStrAttr("AVATAR", string.Empty),
+			Level = _Node.GetIntAttr("LEVEL", 0),
+			Amount = _Node.GetDoubleAttr("AMOUNT"),
+			Gold = _Node.GetLongAttr("GOLD", 0),
+			Location = _Node.GetStrAttr("LOCATION", string.Empty),
+			OnlineGID = (GameID)_Node.GetIntAttr("ONLINE", 0),
+			Stats = PlayerStats.TryParseAll(_Node.Element("GAMESTATS"))
+		};
+		info.RealAmount = _Node.GetLongAttr("REALAMOUNT", (long)info.Amount);
+		info.PlayerStats = info.Stats.FirstOrDefault(s => s.GameID == _GameID) ?? new PlayerStats() { GameID = _GameID };
+		return info;
+	}
+
+	/// <summary>
+	/// Takes every value of another info; returns this.
+	/// </summary>
+	public PlayerInfo CopyFrom(PlayerInfo _From)
+	{
+		foreach (FieldInfo field in typeof(PlayerInfo).GetFields())
+			field.SetValue(this, field.GetValue(_From));
+		return this;
+	}
+
+	public override string ToString()
+	{
+		return "Player #" + ID + " " + Nick;
+	}
 }

@@ -35,9 +35,7 @@ public static class XmlUtility
 		}
 		else
 		{
-			// INCLUDE elements found here are removed during iteration, so siblings after one may
-			// be left unprocessed.
-			foreach (XElement i in _Node.Elements())
+			foreach (XElement i in new System.Collections.Generic.List<XElement>(_Node.Elements()))
 				Process(_Folder, i);
 		}
 	}

@@ -1,0 +1,9 @@
+/// <summary>
+/// One chat line at a table: who wrote it and what.
+/// </summary>
+public class ChatText
+{
+	public ulong PlayerID;
+	public string Nick;
+	public string Text;
+}
