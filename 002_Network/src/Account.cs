@@ -1,24 +1,78 @@
 /// <summary>
-/// The logged-in player's account
+/// The logged-in account, filled from the login reply.
 /// </summary>
 public class Account
 {
+	#region Variables
+	/// <summary>
+	/// The saved preferences holding the last login and its token.
+	/// </summary>
+	public const string PREFS_LOGIN = "Login";
+	public const string PREFS_TOKEN = "AuthToken";
+
 	public static Account instance { get; private set; } = new Account();
+
+	/// <summary>
+	/// Whether the saved login may be used to log in without asking.
+	/// </summary>
+	public static bool AutoLogin { get; set; } = true;
+
+	public AccountStatus Status { get; set; }
 
 	/// <summary>
 	/// The account's player ID, 0 when not logged in.
 	/// </summary>
 	public ulong ID { get; private set; }
-	public string AuthToken;
-	public PlayerInfo Info = new PlayerInfo();
+
+	/// <summary>
+	/// The login (e-mail) last used, kept after a logout.
+	/// </summary>
+	public string Login { get; private set; } = PlayerPrefsController.GetString(PREFS_LOGIN);
+
+	/// <summary>
+	/// The token the server gave at login; it logs the account in again.
+	/// </summary>
+	public string AuthToken { get; private set; }
+
+	/// <summary>
+	/// The account's own player.
+	/// </summary>
+	public PlayerInfo Info { get; set; } = new PlayerInfo();
 
 	public DailyBonusInfo DailyBonusInfo { get; set; }
 
 	public MarathonDailyBonus MarathonDailyBonus { get; private set; } = new MarathonDailyBonus();
+
 	/// <summary>
 	/// The A/B test group, null when the account is in none
 	/// </summary>
 	public ABTest ABTest;
 	public bool EnableMultiview;
 	public bool EnableVip;
+	#endregion
+
+	/// <summary>
+	/// Takes the account from a successful login reply and saves its login and token for the next start.
+	/// </summary>
+	public void OnLogin(Network.Packets.Login.ResponseArgs _Response)
+	{
+		Info = _Response.Player;
+		ID = _Response.Player.ID;
+		Login = _Response.Login;
+		AuthToken = _Response.AuthToken;
+		PlayerPrefsController.SetString(PREFS_LOGIN, Login);
+		PlayerPrefsController.SetString(PREFS_TOKEN, AuthToken);
+	}
+
+	/// <summary>
+	/// Forgets the logged-in player; the saved login and token stay for the next login.
+	/// </summary>
+	public void DoLogout(bool _Quit)
+	{
+		Print.Log("Account: logout" + (_Quit ? " (quit)" : string.Empty));
+		ID = 0;
+		Info = new PlayerInfo();
+		DailyBonusInfo = null;
+		Status = AccountStatus.Disconnect;
+	}
 }

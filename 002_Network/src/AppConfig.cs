@@ -68,6 +68,11 @@ public static class AppConfig
 	/// Statistic hosts used when the remote config names none (comma separated setting)
 	/// </summary>
 	public static string[] STATISTIC_HOSTS { get { return Setting("STATISTIC_HOSTS", "stats.casino.example").Split(','); } }
+
+	/// <summary>
+	/// The game server's address, host:port
+	/// </summary>
+	public static string GAME_SERVER { get { return Setting("SERVER", "127.0.0.1:8700"); } }
 	#endregion
 
 	/// <summary>

@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
+		gameObject.AddComponent<GameClient>();
 		Print.Log("GameManager started");
 	}
 

@@ -15,11 +15,15 @@ namespace Servers
 
 		public static RemoteConfigServer RemoteConfig { get; private set; }
 		public static SupportServer Support { get; private set; }
+		/// <summary>The game server stand-in (setting GAME_SERVER points the program's AppConfig at it).</summary>
+		public static GameServerStandIn GameServer { get; private set; }
 
 		public static void StartAll()
 		{
 			if (s_Started) return;
 			s_Started = true;
+			GameServer = new GameServerStandIn();
+			Environment.SetEnvironmentVariable("GAME_SERVER", "127.0.0.1:" + GameServer.Port);
 			OfferWall = new OfferWallServer();
 			MapHost("workers.offers.example", OfferWall.Address);
 

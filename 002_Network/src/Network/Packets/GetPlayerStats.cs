@@ -4,13 +4,13 @@ using Core.Network;
 using NetPacket;
 using UnityEngine;
 using Network;
-using Print = Core.Print;
 
 namespace Network.Packets
 {
     public class GetPlayerStats : Packet
     {
         PlayerStatsInfo m_PlayerStats;
+        public PlayerStatsInfo PlayerStats { get { return m_PlayerStats; } }
 
 
         /// <summary>

@@ -1,0 +1,89 @@
+using System;
+using Prime31;
+using Promises;
+using UnityEngine;
+using LoginPacket = Network.Packets.Login;
+
+/// <summary>
+/// The ways to log in, each sending a Login packet through GameClient and giving its promise.
+/// </summary>
+public class LoginManager
+{
+	#region Types
+	/// <summary>
+	/// Which logins the login screen offers: all, the saved login first, or only the saved login.
+	/// </summary>
+	public enum LoginWorkflow
+	{
+		All,
+		Auto,
+		OnlyAuto
+	}
+	#endregion
+
+	public static LoginManager Instance { get; } = new LoginManager();
+
+	public LoginWorkflow Workflow { get; set; } = LoginWorkflow.Auto;
+
+	/// <summary>
+	/// Logs in with e-mail and password; a new e-mail makes a new account.
+	/// </summary>
+	public Promise<LoginPacket.ResponseArgs> PokerLogin(string _Login, string _Password)
+	{
+		return Send("POKER", "LOGIN", _Login, "PASSWORD", _Password);
+	}
+
+	/// <summary>
+	/// Logs in as this device's guest.
+	/// </summary>
+	public Promise<LoginPacket.ResponseArgs> GuestLogin()
+	{
+		return Send("GUEST", "DEVICE", SystemInfo.deviceUniqueIdentifier);
+	}
+
+	/// <summary>
+	/// Logs in with a session of the sign-in service (Facebook), opened first; fails when the sign-in fails.
+	/// </summary>
+	public Promise<LoginPacket.ResponseArgs> SocialLogin()
+	{
+		Deferred<LoginPacket.ResponseArgs> promise = new Deferred<LoginPacket.ResponseArgs>();
+		Action<string> opened = null, failed = null;
+		Action unsubscribe = () => { FacebookManager.sessionOpenedEvent -= opened; FacebookManager.loginFailedEvent -= failed; };
+		opened = _Token => { unsubscribe(); Send(promise, "SOCIAL", "TOKEN", _Token); };
+		failed = _Error => { unsubscribe(); promise.Fail(_Error); };
+		FacebookManager.sessionOpenedEvent += opened;
+		FacebookManager.loginFailedEvent += failed;
+		FacebookAndroid.loginWithReadPermissions(new string[] { "email", "user_friends" });
+		return promise;
+	}
+
+	/// <summary>
+	/// Logs in with the saved login and token; cancelled when auto login is off or nothing is saved.
+	/// </summary>
+	public Promise<LoginPacket.ResponseArgs> AutoLogin()
+	{
+		string token = PlayerPrefsController.GetString(Account.PREFS_TOKEN);
+		if (!Account.AutoLogin || string.IsNullOrEmpty(token))
+		{
+			Deferred<LoginPacket.ResponseArgs> cancelled = new Deferred<LoginPacket.ResponseArgs>();
+			cancelled.Cancel("No saved login");
+			return cancelled;
+		}
+		return Send("TOKEN", "LOGIN", PlayerPrefsController.GetString(Account.PREFS_LOGIN), "TOKEN", token);
+	}
+
+	private Promise<LoginPacket.ResponseArgs> Send(string _Type, params string[] _Params)
+	{
+		return Send(new Deferred<LoginPacket.ResponseArgs>(), _Type, _Params);
+	}
+
+	private Promise<LoginPacket.ResponseArgs> Send(Deferred<LoginPacket.ResponseArgs> promise, string _Type, params string[] _Params)
+	{
+		LoginPacket packet = new LoginPacket(_Type, promise);
+		for (int i = 0; i < _Params.Length; i += 2)
+			packet.Params.SetAttributeValue(_Params[i], _Params[i + 1]);
+		Account.instance.Status = AccountStatus.Processing;
+		GameClient.instance.Send(packet);
+		return promise;
+	}
+}

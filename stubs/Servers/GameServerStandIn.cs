@@ -1,0 +1,220 @@
+// Stand-in for the game server: a TCP server on 127.0.0.1 speaking the client's protocol (XML messages ended by a
+// zero byte; requests <R><R CMD RID/><P .../></R>, replies <R><R CMD RID CODE [MSG]/><P>...</P></R>, pushed
+// messages <R><R NOTIFY/><P>...</P></R>) on a small in-memory state: accounts, balances, stats and tables.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml.Linq;
+
+namespace Servers
+{
+	public class GameServerStandIn
+	{
+		private class Account
+		{
+			public ulong ID;
+			public string Login, Password, Nick, Token, Device, SocialToken;
+			public long Balance = 10000;
+			public int Games, GamesWon;
+		}
+
+		private class Table
+		{
+			public ulong ID;
+			public int GameID;
+			public string Name;
+			public long MinBuyin, MaxBuyin;
+			public List<ulong> Players = new List<ulong>();
+		}
+
+		private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+		private readonly List<Stream> m_Clients = new List<Stream>();
+		private readonly List<Account> m_Accounts = new List<Account>();
+		private readonly List<Table> m_Tables = new List<Table>();
+		private ulong m_LastID = 1000;
+
+		public string ServerID = "game-1";
+		/// <summary>Where a newer client is; sent with every login when set.</summary>
+		public string UpdatePath;
+		public bool EssentialUpdate;
+
+		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+
+		public GameServerStandIn()
+		{
+			m_Listener.Start();
+			new Thread(AcceptLoop) { IsBackground = true, Name = "Game server stand-in" }.Start();
+		}
+
+		#region State
+		/// <summary>Opens a table of a game (1 poker, 2 blackjack, 3 roulette); gives its ID.</summary>
+		public ulong AddTable(int _GameID, string _Name, long _MinBuyin, long _MaxBuyin)
+		{
+			lock (m_Accounts)
+			{
+				m_Tables.Add(new Table { ID = ++m_LastID, GameID = _GameID, Name = _Name, MinBuyin = _MinBuyin, MaxBuyin = _MaxBuyin });
+				return m_LastID;
+			}
+		}
+
+		public void Sit(ulong _TableID, ulong _PlayerID)
+		{
+			lock (m_Accounts) m_Tables.First(t => t.ID == _TableID).Players.Add(_PlayerID);
+		}
+
+		/// <summary>Counts a finished game for a player.</summary>
+		public void RecordGame(ulong _PlayerID, bool _Won)
+		{
+			lock (m_Accounts)
+			{
+				Account account = m_Accounts.First(a => a.ID == _PlayerID);
+				account.Games++;
+				if (_Won) account.GamesWon++;
+			}
+		}
+
+		/// <summary>Pushes a notification (NOTIFY type and the nodes under P) to every connected client.</summary>
+		public void Notify(string _Type, string _Content)
+		{
+			Push("<R><R NOTIFY='" + _Type + "'/><P>" + _Content + "</P></R>");
+		}
+
+		/// <summary>Pushes a message as it is given to every connected client.</summary>
+		public void Push(string _Message)
+		{
+			lock (m_Clients) foreach (Stream client in m_Clients) Write(client, _Message);
+		}
+		#endregion
+
+		#region Connection
+		private void AcceptLoop()
+		{
+			while (true)
+			{
+				TcpClient client = m_Listener.AcceptTcpClient();
+				new Thread(() => Serve(client)) { IsBackground = true }.Start();
+			}
+		}
+
+		private void Serve(TcpClient _Client)
+		{
+			Stream stream = _Client.GetStream();
+			lock (m_Clients) m_Clients.Add(stream);
+			Write(stream, "<R><R/><P><SERVER SERVERID='" + ServerID + "'/></P></R>");
+			List<byte> message = new List<byte>();
+			try
+			{
+				int b;
+				while ((b = stream.ReadByte()) >= 0)
+				{
+					if (b != 0) { message.Add((byte)b); continue; }
+					XDocument request = XDocument.Parse(Encoding.UTF8.GetString(message.ToArray()));
+					message.Clear();
+					Write(stream, Answer(request).ToString(SaveOptions.DisableFormatting));
+				}
+			}
+			catch (IOException) { }
+			lock (m_Clients) m_Clients.Remove(stream);
+			_Client.Close();
+		}
+
+		private static void Write(Stream _Stream, string _Message)
+		{
+			byte[] data = Encoding.UTF8.GetBytes(_Message + "\0");
+			lock (_Stream)
+			{
+				try { _Stream.Write(data, 0, data.Length); } catch (IOException) { }
+			}
+		}
+		#endregion
+
+		#region Commands
+		private XElement Answer(XDocument _Request)
+		{
+			XElement head = _Request.Root.Element("R");
+			XElement p = _Request.Root.Element("P") ?? new XElement("P");
+			XElement reply = new XElement("R", new XElement("R", head.Attributes()));
+			string error;
+			lock (m_Accounts)
+			{
+				switch ((string)head.Attribute("CMD"))
+				{
+					case "LOGIN": error = Login(p, reply); break;
+					case "GETPLAYERSTATS": error = PlayerStats(p, reply); break;
+					default: error = "Unknown command"; break;
+				}
+			}
+			reply.Element("R").SetAttributeValue("CODE", error == null ? "OK" : "ERROR");
+			reply.Element("R").SetAttributeValue("MSG", error);
+			return reply;
+		}
+
+		private string Login(XElement _P, XElement _Reply)
+		{
+			string login = (string)_P.Attribute("LOGIN"), secret;
+			Account account;
+			switch ((string)_P.Attribute("TYPE"))
+			{
+				case "POKER":
+					secret = (string)_P.Attribute("PASSWORD");
+					if (string.IsNullOrEmpty(login) || string.IsNullOrEmpty(secret)) return "Enter your e-mail and password";
+					account = m_Accounts.FirstOrDefault(a => a.Login == login);
+					if (account == null) account = NewAccount(a => { a.Login = login; a.Password = secret; a.Nick = login.Split('@')[0]; });
+					else if (account.Password != secret) return "Wrong password for " + login;
+					break;
+				case "GUEST":
+					secret = (string)_P.Attribute("DEVICE");
+					account = m_Accounts.FirstOrDefault(a => a.Device == secret) ?? NewAccount(a => { a.Device = secret; a.Nick = "Guest" + a.ID; });
+					break;
+				case "SOCIAL":
+					// The sign-in service (its stand-in) tells whose session the token is.
+					if ((string)_P.Attribute("TOKEN") != Prime31.FacebookAndroid.s_Token || Prime31.FacebookAndroid.SignedInUser == null) return "The sign-in session is not valid";
+					secret = Prime31.FacebookAndroid.SignedInUser;
+					account = m_Accounts.FirstOrDefault(a => a.SocialToken == secret) ?? NewAccount(a => { a.SocialToken = secret; a.Nick = secret; });
+					break;
+				case "TOKEN":
+					secret = (string)_P.Attribute("TOKEN");
+					account = m_Accounts.FirstOrDefault(a => a.Token != null && a.Token == secret);
+					if (account == null) return "The session has expired, please log in again";
+					break;
+				default:
+					return "Unknown login type";
+			}
+			account.Token = Guid.NewGuid().ToString("N");
+			XElement tables = new XElement("TABLES", m_Tables.Where(t => t.Players.Contains(account.ID)).Select(t =>
+				new XElement("DESK", new XAttribute("ID", t.ID), new XAttribute("GID", t.GameID), new XAttribute("NAME", t.Name),
+					new XAttribute("MINBUYIN", t.MinBuyin), new XAttribute("MAXBUYIN", t.MaxBuyin), t.Players.Select(id => new XElement("PLAYER", new XAttribute("ID", id))))));
+			_Reply.Add(new XElement("P", PlayerNode(account), new XElement("ACCOUNT", new XAttribute("LOGIN", account.Login ?? string.Empty), new XAttribute("TOKEN", account.Token)), tables,
+				UpdatePath == null ? null : new XElement("UPDATE", new XAttribute("PATH", UpdatePath), new XAttribute("ESSENTIAL", EssentialUpdate ? 1 : 0))));
+			return null;
+		}
+
+		private string PlayerStats(XElement _P, XElement _Reply)
+		{
+			Account account = m_Accounts.FirstOrDefault(a => a.ID.ToString() == (string)_P.Attribute("PLAYERID"));
+			if (account == null) return "Unknown player";
+			_Reply.Add(new XElement("P", new XElement("PLSTATS", new XAttribute("GAMES", account.Games), new XAttribute("GAMESWON", account.GamesWon))));
+			return null;
+		}
+
+		private Account NewAccount(Action<Account> _Fill)
+		{
+			Account account = new Account { ID = ++m_LastID };
+			_Fill(account);
+			m_Accounts.Add(account);
+			return account;
+		}
+
+		private static XElement PlayerNode(Account _Account)
+		{
+			return new XElement("PLAYER", new XAttribute("ID", _Account.ID), new XAttribute("NICK", _Account.Nick), new XAttribute("AMOUNT", _Account.Balance),
+				new XElement("GAMESTATS", new XElement("STATS", new XAttribute("GID", 1), new XAttribute("GAMES", _Account.Games), new XAttribute("GAMESWON", _Account.GamesWon))));
+		}
+		#endregion
+	}
+}
