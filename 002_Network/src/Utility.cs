@@ -30,6 +30,16 @@ public static class Utility
 		return new Vector3(_Vector.x, _Vector.y, _Z);
 	}
 
+	public static Vector3 SetX(this Vector3 _Vector, float _X)
+	{
+		return new Vector3(_X, _Vector.y, _Vector.z);
+	}
+
+	public static Vector3 SetY(this Vector3 _Vector, float _Y)
+	{
+		return new Vector3(_Vector.x, _Y, _Vector.z);
+	}
+
 	/// <summary>Circular ease-in from _From to _To at _T (0..1).</summary>
 	public static Vector2 EaseInCirc(Vector2 _From, Vector2 _To, float _T)
 	{

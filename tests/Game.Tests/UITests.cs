@@ -218,4 +218,36 @@ public class UITests
 		Assert.Equal(new List<string> { "pw" }, confirmed);
 		Assert.False(pass.IsEditing);
 	}
+
+	private class Animated : UINode
+	{
+		[UIAnimator.AnimationProperty("Alpha")] public float m_Fade;
+		public bool m_Flag;
+	}
+
+	[Fact]
+	public void AnimatorSamplesClipCurvesOntoTheNode()
+	{
+		UINode screen = StartScreen();
+		Animated node = UITools.CreateObject<Animated>(screen, "animated");
+		UIAnimator.NodeAnimationBinding binding = new UIAnimator.NodeAnimationBinding() { Node = node, Transform = node.transform };
+		System.Func<string, string, float, float, UIAnimator.AnimationCurveInfo> curve = (type, path, from, to) =>
+			new UIAnimator.AnimationCurveInfo() { Type = type, PropertyName = path, Curve = new AnimationCurve(new Keyframe(0, from), new Keyframe(1, to)) };
+		binding.Curves.Add(curve("UnityEngine.Transform", "m_LocalPosition.x", 0, 100));
+		binding.Curves.Add(curve("UnityEngine.GameObject", "m_IsActive", 1, 0));
+		binding.Curves.Add(curve("UINode", "m_Fade", 0, 0.5f));
+		binding.Curves.Add(curve("UINode", "Color.g", 1, 0));
+		binding.Curves.Add(curve("UINode", "m_Flag", 0, 1));
+		binding.Curves.Add(curve("NoSuchType", "x", 0, 1));
+
+		AnimatorUtillity.Sample(binding, 0.5f);
+		Assert.Equal(50f, node.Offset.x);
+		Assert.True(node.gameObject.activeSelf);
+		Assert.Equal(0.25f, node.Alpha);
+		Assert.Equal(0.5f, node.Color.g);
+		Assert.True(node.m_Flag);
+		AnimatorUtillity.Sample(binding, 1f);
+		Assert.False(node.gameObject.activeSelf);
+		Assert.False(AnimatorUtillity.SetProperty(node, "NoSuchMember", 1f));
+	}
 }
