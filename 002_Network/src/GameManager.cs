@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		Print.Log("GameManager started");
+		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}
 
 	private void OnDestroy()

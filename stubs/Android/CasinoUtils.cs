@@ -23,7 +23,22 @@ namespace Device
 		public static object[] Dialog;
 		private static int s_NextId = 1;
 
+		/// <summary>The battery's charge from 0 to 1: this machine's battery when it has one, else full; settable.</summary>
+		public static float ChargeLevel = ReadChargeLevel();
+
 		public static string getLanguage() { return Language; }
+		public static float getBatteryChargeLevel() { return ChargeLevel; }
+
+		private static float ReadChargeLevel()
+		{
+			string _Dir = "/sys/class/power_supply";
+			foreach (string _Supply in System.IO.Directory.Exists(_Dir) ? System.IO.Directory.GetDirectories(_Dir) : new string[0])
+			{
+				string _File = System.IO.Path.Combine(_Supply, "capacity");
+				if (System.IO.File.Exists(_File) && float.TryParse(System.IO.File.ReadAllText(_File).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out float _Percent)) return _Percent / 100f;
+			}
+			return 1f;
+		}
 		public static string getInstallUrl() { return InstallUrl; }
 
 		public static int scheduleNotification(long _Seconds, string _Title, string _Text) { return scheduleNotification(_Seconds, _Title, _Text, "notification_icon"); }

@@ -250,4 +250,24 @@ public class UITests
 		Assert.False(node.gameObject.activeSelf);
 		Assert.False(AnimatorUtillity.SetProperty(node, "NoSuchMember", 1f));
 	}
+
+	[Fact]
+	public void BatteryWarningFollowsTheChargeLevel()
+	{
+		Device.HWUtilsJava.ChargeLevel = 0.05f;
+		TestSetup.StartGame();
+		EngineDriver.Step();
+		Assert.Equal(UICamera.viewPort, Find<UIImage>("battery_icon").RectInWCS);
+
+		Device.HWUtilsJava.ChargeLevel = 0.01f;
+		Assert.True(EngineDriver.RunUntil(() => Find<UIImage>("battery_icon") != null && Find<UIImage>("battery_icon").Rect.width == 640f, 400));
+		Assert.Equal(new Rect(320, 180, 640, 360), Find<UIImage>("battery_icon").Rect);
+
+		Device.HWUtilsJava.ChargeLevel = 0.5f;
+		Assert.True(EngineDriver.RunUntil(() => GameObject.Find("battery_warning") == null, 400));
+		Device.HWUtilsJava.ChargeLevel = 0f;	// no reading: no warning
+		EngineDriver.Run(350);
+		Assert.Null(GameObject.Find("battery_warning"));
+		Device.HWUtilsJava.ChargeLevel = 1f;
+	}
 }
