@@ -18,6 +18,7 @@ public class GameManager : MonoBehaviour
 		RemoteConfig.Load();
 		gameObject.AddComponent<GameClient>();
 		Print.Log("GameManager started");
+		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}
 
 	private void OnDestroy()
