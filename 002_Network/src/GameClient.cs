@@ -133,7 +133,8 @@ public class GameClient : MonoBehaviour
 	private void Connect()
 	{
 		string[] address = AppConfig.GAME_SERVER.Split(':');
-		m_Socket = new MessageSocket(address[0], int.Parse(address[1]), OnMessage, OnClosed);
+		MessageSocket socket = null;
+		socket = m_Socket = new MessageSocket(address[0], int.Parse(address[1]), OnMessage, () => OnClosed(socket));
 		Print.Log("GameClient: connected to " + AppConfig.GAME_SERVER);
 	}
 
@@ -158,9 +159,20 @@ public class GameClient : MonoBehaviour
 		}
 	}
 
-	private void OnClosed()
+	/// <summary>
+	/// Socket thread: when the server closed the current connection, its waiting requests fail.
+	/// </summary>
+	private void OnClosed(MessageSocket _Socket)
 	{
-		RunOnMainThread(() => Print.LogWarning("GameClient: connection closed"));
+		RunOnMainThread(() =>
+		{
+			if (_Socket != m_Socket)
+				return;
+			Print.LogWarning("GameClient: connection closed");
+			m_Socket = null;
+			ConnectedServerID = null;
+			ClearRequests(true);
+		});
 	}
 
 	private void RunOnMainThread(Action _Action)
