@@ -270,4 +270,55 @@ public class UITests
 		Assert.Null(GameObject.Find("battery_warning"));
 		Device.HWUtilsJava.ChargeLevel = 1f;
 	}
+
+	[Fact]
+	public void HoverButtonCyclesOnATapAndPicksFromItsListOnAHold()
+	{
+		UINode screen = StartScreen();
+		List<int> picked = new List<int>();
+		UISelectButtonHover button = UISelectButtonHover.Create(screen, "hover", new Rect(100, 100, 200, 50), "Seats",
+			new List<string> { "A", "B", "C" }, UIRender.GetStyle("lobby_menu_select_button_child"), picked.Add, null);
+		Tap(new Vector2(200, 125));
+		Assert.Equal(new List<int> { 1 }, picked);
+		Assert.Null(GameObject.Find("C.state"));
+
+		Down(new Vector2(200, 125));
+		EngineDriver.Run(35);					// held past a second: the list shows
+		Assert.NotNull(GameObject.Find("C.state"));
+		Move(new Vector2(200, 277));
+		Up(new Vector2(200, 277));				// released over the third entry
+		Assert.Equal(new List<int> { 1, 2 }, picked);
+		Assert.Equal("C", Find<UIText>("select_button_state_label").Text);
+		EngineDriver.Run(25);
+		Assert.Null(GameObject.Find("C.state"));	// faded out and hidden
+
+		Tap(new Vector2(200, 125));				// wraps to the first state
+		Assert.Equal(0, button.CurrentState);
+	}
+
+	[Fact]
+	public void TournamentButtonsCloseAndOpenTheirDialogs()
+	{
+		UINode screen = StartScreen();
+		int closed = 0;
+		UITournamentButtons.Create(screen, UICamera.viewPort, () => closed++, false);
+		Assert.Equal(Language.Get("TOURNAMENTS_SITNGO_DESCRIPTION"), Find<UIText>("leftHolderLabel").Text);
+
+		Tap(Find<UIButton>("tournaments_sit_button").RectInWCS.center);
+		Assert.Equal(1, closed);
+		Assert.NotNull(GameObject.Find(UIDialogSitnGo.ID));
+		Tap(Find<UIButton>("button_0").RectInWCS.center);
+		Assert.Null(GameObject.Find(UIDialogSitnGo.ID));
+
+		Account.instance.EnableMultiview = false;
+		Tap(Find<UIButton>("tournaments_shootout_button").RectInWCS.center);
+		Assert.True(UIMultiviewTutorial.TutorialInProgress());
+		UIMultiviewTutorial.KillTutorial();
+		EngineDriver.Step();
+		Account.instance.EnableMultiview = true;
+		Tap(Find<UIButton>("tournaments_shootout_button").RectInWCS.center);
+		Assert.Equal(3, closed);
+		Assert.NotNull(GameObject.Find(UIDialogShootout.ID));
+		Assert.False(UIMultiviewTutorial.TutorialInProgress());
+	}
 }
