@@ -30,6 +30,11 @@ public class MultiviewManager : MonoBehaviour
 		}
 	}
 
+	public static bool HasInstance
+	{
+		get { return s_Instance != null; }
+	}
+
 	/// <summary>The attached views in slot order.</summary>
 	public IEnumerable<MultiviewNode> Views
 	{

@@ -70,6 +70,10 @@ public class UIDialogModal : UIDialog
 			}
 		}
 
+		// Without a holder, the dialog belongs to the view shown when it opens.
+		if (_Holder == null && _Behaviour == BehaviourType.HideIfHidden && MultiviewManager.HasInstance)
+			_Holder = MultiviewManager.instance.GetViewInSlot(MultiviewManager.instance.CurrentSlot);
+
 		UIDialogModal dialog			= UITools.CreateObject<UIDialogModal>(null, _ID);
 		UIRender.RegisterGroup(dialog, UICamera.viewPort, _Priority);
 		dialog.m_Holder					= _Holder;

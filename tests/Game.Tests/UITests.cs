@@ -321,4 +321,22 @@ public class UITests
 		Assert.NotNull(GameObject.Find(UIDialogShootout.ID));
 		Assert.False(UIMultiviewTutorial.TutorialInProgress());
 	}
+
+	[Fact]
+	public void DialogOfAViewHidesWhileTheViewIsHiddenAndClosesFromItsFrame()
+	{
+		TestSetup.StartGame();
+		MenuUtils.DetachAllAndAttachNew<TestView>(MultiviewSlot.TopLeft);
+		MultiviewManager.instance.AttachView<TestView>(MultiviewSlot.TopRight);
+		UIDialogModal dialog = UIDialogText.Instantiate(UIDialogModal.DEFAULT_ID, "Title", "Text", false, UIDialog.BehaviourType.HideIfHidden, true);
+		Assert.Equal(Language.Get("GENERAL_OK"), Find<UIButton>("button_0").Text);
+
+		MultiviewManager.instance.SwitchToView(MultiviewSlot.TopRight);
+		EngineDriver.Step();
+		Assert.False(dialog.Content.IsActiveSelf);
+		MultiviewManager.instance.SwitchToView(MultiviewSlot.TopLeft);
+		EngineDriver.Step();
+		Tap(Find<UIButton>("button_close").RectInWCS.center);
+		Assert.True(dialog.IsNULL());
+	}
 }
