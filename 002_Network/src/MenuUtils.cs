@@ -1,8 +1,24 @@
+using UnityEngine;
+
 /// <summary>
 /// Moves between the menu screens.
 /// </summary>
 public static class MenuUtils
 {
+	private const string EXIT_DIALOG_ID = "EXIT_APP";
+
+	/// <summary>
+	/// Asks whether to leave the program; yes quits it.
+	/// </summary>
+	public static void TryExitFromApp()
+	{
+		UIDialogText.Instantiate(EXIT_DIALOG_ID, Language.Get("DIALOG_EXIT_TITLE"), Language.Get("DIALOG_EXIT_TEXT"), new UIContentButton[]
+		{
+			new UIContentButton() { Text = Language.Get("DIALOG_QUIT_NO"), HotKey = KeyCode.Escape },
+			new UIContentButton() { Text = Language.Get("DIALOG_QUIT_YES"), Type = UIContentButton.ButtonType.Positive, Delegate = GameManager.ApplicationQuit, HotKey = KeyCode.Return },
+		});
+	}
+
 	/// <summary>
 	/// Detaches every view, attaches a new view of type T in the slot and shows it.
 	/// </summary>
