@@ -29,4 +29,18 @@ public static class MenuUtils
 		MultiviewManager.instance.SwitchToView(_Slot);
 		return view;
 	}
+
+	/// <summary>
+	/// Removes the node of type T when there is one; a view is first detached from its slot.
+	/// </summary>
+	public static void DestroyInstance<T>() where T : UINode
+	{
+		T node = Object.FindObjectOfType<T>();
+		if (node == null)
+			return;
+		MultiviewNode view = node as MultiviewNode;
+		if (view != null && view.Slot != MultiviewSlot.INVALID)
+			MultiviewManager.instance.DetachViewFromSlot(view.Slot);
+		node.Remove();
+	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -98,6 +100,24 @@ public class MultiviewManager : MonoBehaviour
 		CurrentSlot = _Slot;
 		foreach (KeyValuePair<MultiviewSlot, UINode> group in m_Groups)
 			group.Value.gameObject.SetActive(group.Key == _Slot);
+	}
+
+	/// <summary>
+	/// Opens the default view (the main menu) in the first slot, reporting the progress (0..1) to _Progress and
+	/// waiting for what it gives back; _Done runs when the views are ready.
+	/// </summary>
+	public void InstantiateDefaultViews(Func<float, object> _Progress, Action _Done)
+	{
+		StartCoroutine(InstantiateDefaultViewsRoutine(_Progress, _Done));
+	}
+
+	private IEnumerator InstantiateDefaultViewsRoutine(Func<float, object> _Progress, Action _Done)
+	{
+		yield return _Progress(0f);
+		SwitchToView(MultiviewSlot.TopLeft);
+		MenuMain.Instantiate();
+		yield return _Progress(1f);
+		_Done();
 	}
 
 	private UINode GetGroup(MultiviewSlot _Slot)

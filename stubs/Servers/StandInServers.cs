@@ -15,6 +15,8 @@ namespace Servers
 
 		public static RemoteConfigServer RemoteConfig { get; private set; }
 		public static SupportServer Support { get; private set; }
+		/// <summary>The statistics server (setting GAME_STATISTIC_HOSTS names its host).</summary>
+		public static StatisticServer Statistic { get; private set; }
 		/// <summary>The game server stand-in (setting GAME_SERVER points the program's AppConfig at it).</summary>
 		public static GameServerStandIn GameServer { get; private set; }
 
@@ -37,6 +39,9 @@ namespace Servers
 			Support = new SupportServer();
 			Environment.SetEnvironmentVariable("GAME_SUPPORT_DOMAIN_NAME", "support.standin.test");
 			MapHost("support.standin.test", Support.Address);
+			Statistic = new StatisticServer();
+			Environment.SetEnvironmentVariable("GAME_STATISTIC_HOSTS", "stats.standin.test");
+			MapHost("stats.standin.test", Statistic.Address);
 			AdX = new AdXServer();
 			MapHost("ad-x.co.uk", AdX.Address);
 		}
