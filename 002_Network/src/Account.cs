@@ -49,6 +49,19 @@ public class Account
 	public ABTest ABTest;
 	public bool EnableMultiview;
 	public bool EnableVip;
+
+	/// <summary>
+	/// The chips won in the everyday lottery and not yet shown.
+	/// </summary>
+	public double LotteryPrize { get; set; }
+
+	/// <summary>
+	/// The marathon of daily bonuses.
+	/// </summary>
+	public MarathonDailyBonus MarathonInfo
+	{
+		get { return MarathonDailyBonus; }
+	}
 	#endregion
 
 	/// <summary>

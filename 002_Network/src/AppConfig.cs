@@ -38,6 +38,16 @@ public static class AppConfig
 	/// </summary>
 	public const string AVAIBLE_LOGIN_TYPES = "0,1,100";
 
+	/// <summary>
+	/// Chips given for the first login through the social sign-in service, while the remote config offers it
+	/// </summary>
+	public const long SOCIAL_LOGIN_BONUS = 10000;
+
+	/// <summary>
+	/// The game's title in the player's language
+	/// </summary>
+	public static string LOCALIZED_TITLE_NAME { get { return Language.Get("TITLE_NAME"); } }
+
 	public const Project.SendChipsMode SEND_CHIPS_MODE = Project.SendChipsMode.SendAndBuy;
 
 	/// <summary>

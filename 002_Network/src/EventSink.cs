@@ -70,6 +70,9 @@ public static class EventSink
 	public static event System.Action<BuddiesPlayingGameEventArgs> BuddiesPlayingGame;
 	public static void InvokeBuddiesPlayingGame(BuddiesPlayingGameEventArgs _Args) { if (BuddiesPlayingGame != null) BuddiesPlayingGame(_Args); }
 
+	public static event System.Action<EverydayLotteryEventArgs> EverydayLottery;
+	public static void InvokeEverydayLottery(EverydayLotteryEventArgs _Args) { if (EverydayLottery != null) EverydayLottery(_Args); }
+
 	public static event System.Action Crosslogin;
 	public static void InvokeCrosslogin() { if (Crosslogin != null) Crosslogin(); }
 }

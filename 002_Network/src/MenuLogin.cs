@@ -375,14 +375,14 @@ public class MenuLogin : MultiviewNode
             // single; otherwise it only watches. Without full info the table is always opened as
             // an observer preview.
             if (_Table.HasPlayer(Account.instance.ID) || _Table.IsSingle) {
-                TableManager.instance.Play(_Table);
+                TableManager.instance.Play(_Table, MenuMain.Instantiate);
             }
             else {
-                TableManager.instance.Observe(_Table);
+                TableManager.instance.Observe(_Table, MenuMain.Instantiate);
             }
         }
         else {
-            TableManager.instance.Observe(_Table, fromPreview: true);
+            TableManager.instance.Observe(_Table, MenuMain.Instantiate, _RequestTableInfo: true);
         }
 
         return true;
@@ -416,7 +416,7 @@ public class MenuLogin : MultiviewNode
                             tableJoin = TryJoinTable(table, true);
                         }
                         else {
-                            TableManager.instance.Leave(table);
+                            TableManager.instance.Leave(table, null);
                         }
                     }
 

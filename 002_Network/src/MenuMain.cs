@@ -6,14 +6,12 @@ public class MenuMain : MultiviewNode
 	/// <summary>
 	/// Shows the main menu in the slot shown, attaching it there when the slot holds another view or none.
 	/// </summary>
-	public static MenuMain Instantiate()
+	public static void Instantiate()
 	{
 		MultiviewSlot slot = MultiviewManager.instance.CurrentSlot;
-		MenuMain view = MultiviewManager.instance.GetViewInSlot(slot) as MenuMain;
-		if (view == null)
-			view = MultiviewManager.instance.AttachView<MenuMain>(slot);
+		if (!(MultiviewManager.instance.GetViewInSlot(slot) is MenuMain))
+			MultiviewManager.instance.AttachView<MenuMain>(slot);
 		MultiviewManager.instance.SwitchToView(slot);
-		return view;
 	}
 
 	/// <summary>

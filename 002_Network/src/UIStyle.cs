@@ -70,5 +70,16 @@ public class UIStyle
 		}
 		return new Vector2(width, lines * FontSize * 1.2f + Padding.vertical);
 	}
+
+	/// <summary>
+	/// A copy of the style whose font size is lowered until the text, wrapped to the width, fits the height.
+	/// </summary>
+	public UIStyle GetFitStyle(string _Text, float _Width, float _Height)
+	{
+		UIStyle fit = new UIStyle(this);
+		while (fit.FontSize > 1 && fit.CalcSize(_Text, _Width, true).y > _Height)
+			fit.FontSize--;
+		return fit;
+	}
 	#endregion
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using System.Linq;
 using UnityEngine;
@@ -114,4 +116,48 @@ public static class Utility
 	{
 		return _Array == null ? null : _Array.Where(_S => !string.IsNullOrEmpty(_S)).ToArray();
 	}
+
+	#region Text
+	private static readonly Regex EMAIL = new Regex(@"^[^@\s]+@[^@\s]+\.[^@\s.]+$");
+
+	/// <summary>
+	/// True for an e-mail address: a name, "@", and a domain with a dot.
+	/// </summary>
+	public static bool IsEmailAddressValid(this string _Address)
+	{
+		return _Address != null && EMAIL.IsMatch(_Address);
+	}
+
+	/// <summary>
+	/// string.Format; a format that does not take the arguments is given back as it is (logged).
+	/// </summary>
+	public static string StringFormat(string _Format, params object[] _Args)
+	{
+		try
+		{
+			return string.Format(_Format, _Args);
+		}
+		catch (FormatException e)
+		{
+			Print.LogError("StringFormat: " + _Format + ": " + e.Message);
+			return _Format;
+		}
+	}
+
+	/// <summary>
+	/// An amount of money for display: with the "$" sign, compact (1.5K), whole, thousands grouped by ",", as asked.
+	/// </summary>
+	public static string ToDisplayCurrencyString(double _Value, bool _Sign = true, bool _Compact = false, bool _Whole = true, bool _Grouped = true)
+	{
+		string[] suffixes = { string.Empty, "K", "M", "B" };
+		int i = 0;
+		while (_Compact && Math.Abs(_Value) >= 1000.0 && i < suffixes.Length - 1)
+		{
+			_Value /= 1000.0;
+			i++;
+		}
+		string format = _Compact ? "0.#" : (_Grouped ? "#,0" : "0") + (_Whole ? string.Empty : ".00");
+		return (_Sign ? "$" : string.Empty) + _Value.ToString(format, CultureInfo.InvariantCulture) + suffixes[i];
+	}
+	#endregion
 }

@@ -14,6 +14,9 @@ public static class TestSetup
 	{
 		Servers.StandInServers.StartAll();
 		EngineDriver.Reset();
+		// No saved session: the login screen shows its form instead of logging in again.
+		PlayerPrefs.DeleteKey(Account.PREFS_TOKEN);
+		Account.AutoLogin = true;
 		return new GameObject("GameManager").AddComponent<GameManager>();
 	}
 }

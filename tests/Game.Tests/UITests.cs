@@ -5,9 +5,11 @@ using Xunit;
 public class UITests
 {
 	#region Helpers
+	/// <summary>The start without the login screen it opens.</summary>
+	private static void StartBare() { TestSetup.StartGame(); MultiviewManager.instance.DetachAllViews(); EngineDriver.Step(); }
 	private static UINode StartScreen()
 	{
-		TestSetup.StartGame();
+		StartBare();
 		return UINode.Create(null, "screen", UICamera.viewPort);
 	}
 
@@ -94,7 +96,7 @@ public class UITests
 	[Fact]
 	public void SplashLaysOutAndFillsItsProgress()
 	{
-		TestSetup.StartGame();
+		StartBare();
 		UISplash.Instantiate("Loading");
 		UINode bg = Find<UINode>("bg"), clipping = Find<UINode>("clipping");
 		Assert.Equal(new Rect(0, -120, 1280, 960), bg.Rect);	// 1024x768 art covering 1280x720
@@ -161,7 +163,7 @@ public class UITests
 	[Fact]
 	public void MultiviewAttachesSwitchesAndDetachesViewsAndKeysReachTheShownOne()
 	{
-		TestSetup.StartGame();
+		StartBare();
 		TestView first = MenuUtils.DetachAllAndAttachNew<TestView>(MultiviewSlot.TopLeft);
 		TestView second = MultiviewManager.instance.AttachView<TestView>(MultiviewSlot.TopRight);
 		Assert.Equal(new MultiviewNode[] { first, second }, MultiviewManager.instance.Views);
@@ -255,7 +257,7 @@ public class UITests
 	public void BatteryWarningFollowsTheChargeLevel()
 	{
 		Device.HWUtilsJava.ChargeLevel = 0.05f;
-		TestSetup.StartGame();
+		StartBare();
 		EngineDriver.Step();
 		Assert.Equal(UICamera.viewPort, Find<UIImage>("battery_icon").RectInWCS);
 
@@ -325,7 +327,7 @@ public class UITests
 	[Fact]
 	public void DialogOfAViewHidesWhileTheViewIsHiddenAndClosesFromItsFrame()
 	{
-		TestSetup.StartGame();
+		StartBare();
 		MenuUtils.DetachAllAndAttachNew<TestView>(MultiviewSlot.TopLeft);
 		MultiviewManager.instance.AttachView<TestView>(MultiviewSlot.TopRight);
 		UIDialogModal dialog = UIDialogText.Instantiate(UIDialogModal.DEFAULT_ID, "Title", "Text", false, UIDialog.BehaviourType.HideIfHidden, true);
@@ -343,7 +345,7 @@ public class UITests
 	[Fact]
 	public void ExitDialogQuitsOnYesAndStaysOnNo()
 	{
-		TestSetup.StartGame();
+		StartBare();
 		MenuUtils.TryExitFromApp();
 		Input.PressKey(KeyCode.Escape);
 		EngineDriver.Step();
