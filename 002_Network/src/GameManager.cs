@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
 		Print.Log("GameManager started");
+		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}
 
 	private void OnDestroy()

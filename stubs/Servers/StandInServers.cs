@@ -20,8 +20,6 @@ namespace Servers
 		{
 			if (s_Started) return;
 			s_Started = true;
-			AdX = new AdXServer();
-			MapHost("ad-x.co.uk", AdX.Address);
 			OfferWall = new OfferWallServer();
 			MapHost("workers.offers.example", OfferWall.Address);
 
@@ -35,6 +33,8 @@ namespace Servers
 			Support = new SupportServer();
 			Environment.SetEnvironmentVariable("GAME_SUPPORT_DOMAIN_NAME", "support.standin.test");
 			MapHost("support.standin.test", Support.Address);
+			AdX = new AdXServer();
+			MapHost("ad-x.co.uk", AdX.Address);
 		}
 
 		/// <summary>Points a host name that the code names at a stand-in (UNITY_HOST_MAP, read by the engine's WWW).</summary>
