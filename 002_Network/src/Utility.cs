@@ -114,4 +114,17 @@ public static class Utility
 	{
 		return _Array == null ? null : _Array.Where(_S => !string.IsNullOrEmpty(_S)).ToArray();
 	}
+
+	/// <summary>
+	/// The items of _First followed by those of _Second (a null array adds none)
+	/// </summary>
+	public static T[] Concat<T>(T[] _First, T[] _Second)
+	{
+		_First = _First ?? new T[0];
+		_Second = _Second ?? new T[0];
+		T[] _Result = new T[_First.Length + _Second.Length];
+		_First.CopyTo(_Result, 0);
+		_Second.CopyTo(_Result, _First.Length);
+		return _Result;
+	}
 }
