@@ -17,6 +17,12 @@ public static class AppConfig
 	/// </summary>
 	public const bool IS_HD = false;
 
+	/// <summary>
+	/// The games this client holds: poker, not roulette
+	/// </summary>
+	public const bool IS_POKER = true;
+	public const bool IS_ROULETTE = false;
+
 	public const bool SUPPORT_DAILY_BONUS = true;
 	public const bool SUPPORT_LOTTERY = true;
 	public const bool SUPPORT_OFFERWALL = true;

@@ -48,6 +48,7 @@ public class RandomHintsManager : Prime31.AbstractManager
 				m_HintsAvailability.Add(i, Availability.Roulettist);
 			}
 		}
+		OpenPrefs();
 	}
 
     void OnDestroy()

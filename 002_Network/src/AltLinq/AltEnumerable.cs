@@ -37,5 +37,13 @@ namespace AltLinq
 			}
 			return _Count;
 		}
+
+		/// <summary>
+		/// The items in a new list, in order.
+		/// </summary>
+		public static List<T> ToList<T>(this IEnumerable<T> _Source)
+		{
+			return new List<T>(_Source);
+		}
 	}
 }
