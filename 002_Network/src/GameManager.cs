@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
 		gameObject.AddComponent<GameClient>();
+		gameObject.AddComponent<SpeechManager>();
 		Print.Log("GameManager started");
 		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}

@@ -54,6 +54,8 @@ public class SdkTests
 		FacebookWrapper.logout();
 		FacebookWrapper.login();
 		Assert.Equal(new object[] { "email", "user_friends" }, FacebookWrapper.getSessionPermissions());
+		FacebookWrapper.logout();
+		FacebookAndroid.SignedInUser = null;
 	}
 
 	[Fact]
@@ -85,6 +87,8 @@ public class SdkTests
 
 		FacebookWrapper.logPurchase(4.99, "USD");
 		Assert.Equal("4.99 USD", FacebookAndroid.LoggedEvents.Last().Value);
+		FacebookWrapper.logout();
+		FacebookAndroid.SignedInUser = null;
 	}
 
 	[Fact]
