@@ -1,5 +1,7 @@
+using UnityEngine;
+
 /// <summary>
-/// A modal dialog with a title, a text and buttons, in a window frame.
+/// A modal dialog with a title, a text and buttons (an OK button when none are given), in a window frame.
 /// </summary>
 public static class UIDialogText
 {
@@ -7,20 +9,20 @@ public static class UIDialogText
 
 	public static UIDialogModal Instantiate(string _ID, string _Title, string _Text, UIContentButton[] _Buttons, UIPriority _Priority = UIPriority.Dialog)
 	{
-		return Instantiate(_ID, _Title, _Text, _Buttons, _Priority, false, UIDialog.BehaviourType.Nothing);
+		return Instantiate(_ID, _Title, _Text, _Buttons, false, _Priority, UIDialog.BehaviourType.Nothing, false);
+	}
+
+	public static UIDialogModal Instantiate(string _ID, string _Title, string _Text, bool _FullScreenModal, UIDialog.BehaviourType _Behaviour, bool _CloseButton = false)
+	{
+		UIContentButton ok = new UIContentButton() { Text = Language.Get("GENERAL_OK"), Type = UIContentButton.ButtonType.Positive, HotKey = KeyCode.Return };
+		return Instantiate(_ID, _Title, _Text, new UIContentButton[] { ok }, _FullScreenModal, UIPriority.Dialog, _Behaviour, _CloseButton);
 	}
 
 	/// <summary>
-	/// A text dialog with an OK button that closes it (none unless _OkButton), behaving as _Behaviour says while its
-	/// holder is hidden.
+	/// The dialog; a full-screen modal one closes on a touch outside it, and with _CloseButton its frame has a
+	/// close button.
 	/// </summary>
-	public static UIDialogModal Instantiate(string _ID, string _Title, string _Text, bool _OkButton, UIDialog.BehaviourType _Behaviour, bool _FullScreenModal = false)
-	{
-		UIContentButton[] buttons = _OkButton ? new[] { new UIContentButton() { Text = Language.Get("GENERAL_OK") } } : null;
-		return Instantiate(_ID, _Title, _Text, buttons, UIPriority.Dialog, _FullScreenModal, _Behaviour);
-	}
-
-	private static UIDialogModal Instantiate(string _ID, string _Title, string _Text, UIContentButton[] _Buttons, UIPriority _Priority, bool _FullScreenModal, UIDialog.BehaviourType _Behaviour)
+	public static UIDialogModal Instantiate(string _ID, string _Title, string _Text, UIContentButton[] _Buttons, bool _FullScreenModal, UIPriority _Priority, UIDialog.BehaviourType _Behaviour, bool _CloseButton)
 	{
 		UIDialogModal dialog = null;
 		System.Action close = () =>
@@ -30,7 +32,7 @@ public static class UIDialogText
 		};
 		dialog = UIDialogModal.Instantiate(_ID, null, SIZE, _Rect =>
 		{
-			return UIWindowFrame.Create(null, "window", _Rect, (_Frame, _FrameRect) => UITextPage.Create(_Frame, "content", _FrameRect, UIContentStyle.Modal, _Title, _Text, _Buttons, close).Rect, null);
+			return UIWindowFrame.Create(null, "window", _Rect, (_Frame, _FrameRect) => UITextPage.Create(_Frame, "content", _FrameRect, UIContentStyle.Modal, _Title, _Text, _Buttons, close).Rect, _CloseButton ? close : null);
 		}, _FullScreenModal, null, _Priority, null, _Behaviour);
 		return dialog;
 	}
