@@ -7,6 +7,9 @@ public class MutualPlayerPrefsTests
 	public void UnityValueElseNativeValueCopiedOnceElseDefault()
 	{
 		PlayerPrefsController.DeleteAll();
+		Account.instance.EnableMultiview = false;
+		Account.instance.EnableVip = false;
+		Account.instance.Info = new PlayerInfo();
 		SharedPreferences _Login = SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.LOGIN);
 		SharedPreferences _Lobby = SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.EMPTY);
 		SharedPreferences _Settings = SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.POKERIST);
