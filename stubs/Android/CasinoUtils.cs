@@ -37,6 +37,7 @@ namespace Device
 		public static float getBatteryChargeLevel() { return ChargeLevel; }
 		public static string getLanguage() { return Language; }
 		public static string getInstallUrl() { return InstallUrl; }
+		public static SharedPreferences getSharedPreferences(string _Name) { return SharedPreferences.Open(_Name); }
 
 		public static int scheduleNotification(long _Seconds, string _Title, string _Text) { return scheduleNotification(_Seconds, _Title, _Text, "notification_icon"); }
 		public static int scheduleNotification(long _Seconds, string _Title, string _Text, string _Icon)

@@ -4,7 +4,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Android
+namespace Device
 {
 	[JavaClass("android.content.SharedPreferences")]
 	public class SharedPreferences
