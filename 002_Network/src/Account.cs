@@ -48,6 +48,27 @@ public class Account
 	/// </summary>
 	public ABTest ABTest;
 	public bool EnableMultiview;
+
+	/// <summary>
+	/// The largest buy-in of the tables played in each game.
+	/// </summary>
+	public readonly System.Collections.Generic.Dictionary<GameID, long> MaxPlayedBuyin = new System.Collections.Generic.Dictionary<GameID, long>();
+
+	/// <summary>
+	/// The account's own player where it is not seated (the holder of its dialogs).
+	/// </summary>
+	public PlayerBase DialogHolder
+	{
+		get { return new PlayerBase(null, Info, -1); }
+	}
+
+	/// <summary>
+	/// The marathon of daily bonuses.
+	/// </summary>
+	public MarathonDailyBonus MarathonInfo
+	{
+		get { return MarathonDailyBonus; }
+	}
 	public bool EnableVip;
 	#endregion
 
@@ -60,8 +81,31 @@ public class Account
 		ID = _Response.Player.ID;
 		Login = _Response.Login;
 		AuthToken = _Response.AuthToken;
+		ABTest = _Response.ABTest;
 		PlayerPrefsController.SetString(PREFS_LOGIN, Login);
 		PlayerPrefsController.SetString(PREFS_TOKEN, AuthToken);
+	}
+
+	/// <summary>
+	/// Keeps the buy-in of a table the account sat down at when it is the largest so far in its game.
+	/// </summary>
+	public void SetMaxPlayedDeskCategoryID(GameID _Game, TableInfo.BuyinRange _Buyin)
+	{
+		long played;
+		if (!MaxPlayedBuyin.TryGetValue(_Game, out played) || played < _Buyin.MinBuyin)
+			MaxPlayedBuyin[_Game] = _Buyin.MinBuyin;
+	}
+
+	/// <summary>
+	/// The bets at tables of a buy-in: a poker table's blinds, its maximum buy-in being a hundred big blinds
+	/// ("50/100"); the buy-in range for the other games.
+	/// </summary>
+	public string GetDeskBetsStringByBuyIn(GameID _Game, TableInfo.BuyinRange _Buyin)
+	{
+		if (_Game != GameID.POKER)
+			return Utility.ToDisplayCurrencyString(_Buyin.MinBuyin) + " - " + Utility.ToDisplayCurrencyString(_Buyin.MaxBuyin);
+		long bigBlind = _Buyin.MaxBuyin / 100;
+		return Utility.ToDisplayCurrencyString(bigBlind / 2) + "/" + Utility.ToDisplayCurrencyString(bigBlind);
 	}
 
 	/// <summary>

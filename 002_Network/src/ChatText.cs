@@ -1,7 +1,7 @@
 /// <summary>
 /// One chat line at a table: who wrote it and what.
 /// </summary>
-public class ChatText
+public class ChatText : ChatEntity
 {
 	public ulong PlayerID;
 	public string Nick;

@@ -19,6 +19,14 @@ public class GameManager : MonoBehaviour
 		gameObject.AddComponent<GameClient>();
 		Print.Log("GameManager started");
 		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
+		// The loader is on the TableManager's object before TableManager's Awake registers the loaders there.
+		GameObject tables = new GameObject("TableManager");
+		DontDestroyOnLoad(tables);
+		tables.AddComponent<PokerTableLoader>();
+		tables.AddComponent<TableManager>();
+		GameObject sound = new GameObject("SoundManager", typeof(AudioListener));
+		DontDestroyOnLoad(sound);
+		sound.AddComponent<SoundManager>();
 	}
 
 	private void OnDestroy()

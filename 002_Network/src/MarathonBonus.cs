@@ -167,6 +167,14 @@ public class MarathonDailyBonus
         }
     }
 
+    /// <summary>
+    /// The marathon dialog opens by itself (on leaving a table) when it can be shown.
+    /// </summary>
+    public bool ShowAutomatically
+    {
+        get { return CanShow; }
+    }
+
     public void SaveClaimTime()
     {
         ClaimTime = DateTime.Now;

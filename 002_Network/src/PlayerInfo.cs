@@ -93,6 +93,14 @@ public class PlayerInfo
 	}
 
 	/// <summary>
+	/// True when the account complained about this player for the reason.
+	/// </summary>
+	public bool HasComplaint(ComplaintManager.ComplaintType _Type)
+	{
+		return ComplaintManager.instance.HasComplaint(ID, _Type);
+	}
+
+	/// <summary>
 	/// Takes every value of another info; returns this.
 	/// </summary>
 	public PlayerInfo CopyFrom(PlayerInfo _From)

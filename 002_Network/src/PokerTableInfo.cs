@@ -9,6 +9,10 @@ public class PokerTableInfo : TableInfo
 	public long SmallBlind;
 	public long BigBlind;
 	public int Places;
+	/// <summary>The mean pot of the table's last hands.</summary>
+	public double AveragePot;
+	/// <summary>A fast table gives less time for a move.</summary>
+	public bool Fast;
 	#endregion
 
 	public PokerTableInfo(XElement _Node) : base(_Node)
@@ -16,11 +20,14 @@ public class PokerTableInfo : TableInfo
 		SmallBlind = _Node.GetLongAttr("SB", 0);
 		BigBlind = _Node.GetLongAttr("BB", 0);
 		Places = _Node.GetIntAttr("PLACES", 0);
+		AveragePot = _Node.GetLongAttr("AVGPOT", 0);
+		Fast = _Node.GetBoolAttr("FAST", false);
 	}
 
-	public int Players
+	/// <summary>The IDs of the players seated.</summary>
+	public ulong[] Players
 	{
-		get { return PlayerIDs.Length; }
+		get { return PlayerIDs; }
 	}
 
 	public string BlindsToString()
@@ -28,8 +35,13 @@ public class PokerTableInfo : TableInfo
 		return SmallBlind + "/" + BigBlind;
 	}
 
+	public string SpeedToString()
+	{
+		return Language.Get(Fast ? "TABLE_SPEED_FAST" : "TABLE_SPEED_NORMAL");
+	}
+
 	public override string ToString()
 	{
-		return base.ToString() + " blinds " + BlindsToString() + ", " + Players + "/" + Places;
+		return base.ToString() + " blinds " + BlindsToString() + ", " + Players.Length + "/" + Places;
 	}
 }

@@ -29,13 +29,20 @@ namespace Servers
 			public int GameID;
 			public string Name;
 			public long MinBuyin, MaxBuyin;
+			public int Places = 6;
+			/// <summary>Seated players in the order they sat down.</summary>
 			public List<ulong> Players = new List<ulong>();
+			public Dictionary<ulong, int> Place = new Dictionary<ulong, int>();
+			public Dictionary<ulong, long> Money = new Dictionary<ulong, long>();
+			public Dictionary<ulong, long> LastBuyin = new Dictionary<ulong, long>();
+			public HashSet<ulong> Observers = new HashSet<ulong>();
 		}
 
 		private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
 		private readonly List<Stream> m_Clients = new List<Stream>();
 		private readonly List<Account> m_Accounts = new List<Account>();
 		private readonly List<Table> m_Tables = new List<Table>();
+		private readonly Dictionary<Stream, Account> m_Sessions = new Dictionary<Stream, Account>();
 		private ulong m_LastID = 1000;
 
 		public string ServerID = "game-1";
@@ -64,7 +71,26 @@ namespace Servers
 
 		public void Sit(ulong _TableID, ulong _PlayerID)
 		{
-			lock (m_Accounts) m_Tables.First(t => t.ID == _TableID).Players.Add(_PlayerID);
+			lock (m_Accounts)
+			{
+				Table table = m_Tables.First(t => t.ID == _TableID);
+				Seat(table, _PlayerID, Enumerable.Range(0, table.Places).First(i => !table.Place.ContainsValue(i)));
+			}
+		}
+
+		/// <summary>The money at a player's seat, null when the player is not seated there.</summary>
+		public long? SeatMoney(ulong _TableID, ulong _PlayerID)
+		{
+			lock (m_Accounts)
+			{
+				long money;
+				return m_Tables.First(t => t.ID == _TableID).Money.TryGetValue(_PlayerID, out money) ? money : (long?)null;
+			}
+		}
+
+		public long Balance(ulong _PlayerID)
+		{
+			lock (m_Accounts) return m_Accounts.First(a => a.ID == _PlayerID).Balance;
 		}
 
 		/// <summary>Counts a finished game for a player.</summary>
@@ -115,11 +141,12 @@ namespace Servers
 					if (b != 0) { message.Add((byte)b); continue; }
 					XDocument request = XDocument.Parse(Encoding.UTF8.GetString(message.ToArray()));
 					message.Clear();
-					Write(stream, Answer(request).ToString(SaveOptions.DisableFormatting));
+					Write(stream, Answer(stream, request).ToString(SaveOptions.DisableFormatting));
 				}
 			}
 			catch (IOException) { }
 			lock (m_Clients) m_Clients.Remove(stream);
+			lock (m_Accounts) m_Sessions.Remove(stream);
 			_Client.Close();
 		}
 
@@ -134,7 +161,7 @@ namespace Servers
 		#endregion
 
 		#region Commands
-		private XElement Answer(XDocument _Request)
+		private XElement Answer(Stream _Client, XDocument _Request)
 		{
 			XElement head = _Request.Root.Element("R");
 			XElement p = _Request.Root.Element("P") ?? new XElement("P");
@@ -142,19 +169,23 @@ namespace Servers
 			string error;
 			lock (m_Accounts)
 			{
-				switch ((string)head.Attribute("CMD"))
-				{
-					case "LOGIN": error = Login(p, reply); break;
-					case "GETPLAYERSTATS": error = PlayerStats(p, reply); break;
-					default: error = "Unknown command"; break;
-				}
+				Account me;
+				m_Sessions.TryGetValue(_Client, out me);
+				Table table = m_Tables.FirstOrDefault(t => t.ID.ToString() == (string)p.Attribute("DESKID"));
+				string cmd = (string)head.Attribute("CMD");
+				if (cmd == "LOGIN") error = Login(p, reply, _Client);
+				else if (cmd == "GETPLAYERSTATS") error = PlayerStats(p, reply);
+				else if (me == null) error = "Not logged in";
+				else if (cmd == "PLAYNOW" || cmd == "CREATEDESK") error = TableCommand(cmd, p, reply, me, null);
+				else if (table == null) error = "Table not found";
+				else error = TableCommand(cmd, p, reply, me, table);
 			}
 			reply.Element("R").SetAttributeValue("CODE", error == null ? "OK" : "ERROR");
 			reply.Element("R").SetAttributeValue("MSG", error);
 			return reply;
 		}
 
-		private string Login(XElement _P, XElement _Reply)
+		private string Login(XElement _P, XElement _Reply, Stream _Client)
 		{
 			string login = (string)_P.Attribute("LOGIN"), secret;
 			Account account;
@@ -186,9 +217,8 @@ namespace Servers
 					return "Unknown login type";
 			}
 			account.Token = Guid.NewGuid().ToString("N");
-			XElement tables = new XElement("TABLES", m_Tables.Where(t => t.Players.Contains(account.ID)).Select(t =>
-				new XElement("DESK", new XAttribute("ID", t.ID), new XAttribute("GID", t.GameID), new XAttribute("NAME", t.Name),
-					new XAttribute("MINBUYIN", t.MinBuyin), new XAttribute("MAXBUYIN", t.MaxBuyin), t.Players.Select(id => new XElement("PLAYER", new XAttribute("ID", id))))));
+			m_Sessions[_Client] = account;
+			XElement tables = new XElement("TABLES", m_Tables.Where(t => t.Players.Contains(account.ID)).Select(t => DeskNode(t, account)));
 			_Reply.Add(new XElement("P", PlayerNode(account), new XElement("ACCOUNT", new XAttribute("LOGIN", account.Login ?? string.Empty), new XAttribute("TOKEN", account.Token)), tables,
 				UpdatePath == null ? null : new XElement("UPDATE", new XAttribute("PATH", UpdatePath), new XAttribute("ESSENTIAL", EssentialUpdate ? 1 : 0))));
 			return null;
@@ -202,6 +232,76 @@ namespace Servers
 			return null;
 		}
 
+		/// <summary>Seats, buy-ins and leaving at the tables; the commands that answer a table reply with its DESK.</summary>
+		private string TableCommand(string _Cmd, XElement _P, XElement _Reply, Account _Me, Table _Table)
+		{
+			int place = (int?)_P.Attribute("PLACE") ?? -1;
+			switch (_Cmd)
+			{
+				case "PLAYNOW":
+					_Table = m_Tables.Where(t => t.GameID == (int)_P.Attribute("GID") && t.Players.Count < t.Places && t.MinBuyin <= _Me.Balance && !t.Players.Contains(_Me.ID))
+						.OrderByDescending(t => t.Players.Count).FirstOrDefault();
+					if (_Table == null) return "No table has a free seat for your balance";
+					goto case "JOIN";
+				case "CREATEDESK":
+					ulong created = AddTable((int)_P.Attribute("GID"), (string)_P.Attribute("NAME"), (long)_P.Attribute("MINBUYIN"), (long)_P.Attribute("MAXBUYIN"));
+					_Table = m_Tables.First(t => t.ID == created);
+					goto case "JOIN";
+				case "JOIN":
+					if (!_Table.Players.Contains(_Me.ID))
+					{
+						if (place < 0) place = Enumerable.Range(0, _Table.Places).FirstOrDefault(i => !_Table.Place.ContainsValue(i), -1);
+						if (place < 0 || place >= _Table.Places) return "The table is full";
+						if (_Table.Place.ContainsValue(place)) return "The seat is taken";
+						Seat(_Table, _Me.ID, place);
+					}
+					break;
+				case "OBSERVE":
+					_Table.Observers.Add(_Me.ID);
+					break;
+				case "GETDESKINFO":
+					break;
+				case "LEAVE":
+					if (!_Table.Players.Remove(_Me.ID) && !_Table.Observers.Remove(_Me.ID)) return "You are not at this table";
+					_Me.Balance += _Table.Money.GetValueOrDefault(_Me.ID);
+					_Table.Money.Remove(_Me.ID);
+					_Table.Place.Remove(_Me.ID);
+					return null;
+				case "SETPOKERMONEY":
+					long amount = (long)_P.Attribute("AMOUNT");
+					if (!_Table.Players.Contains(_Me.ID)) return "Take a seat first";
+					if (amount < _Table.MinBuyin || amount > _Table.MaxBuyin) return "The buy-in is from " + _Table.MinBuyin + " to " + _Table.MaxBuyin;
+					if (amount > _Me.Balance) return "Not enough chips";
+					_Me.Balance -= amount;
+					_Table.Money[_Me.ID] += amount;
+					_Table.LastBuyin[_Me.ID] = amount;
+					_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance))));
+					return null;
+				default:
+					return "Unknown command";
+			}
+			_Reply.Add(new XElement("P", DeskNode(_Table, _Me)));
+			return null;
+		}
+
+		private static void Seat(Table _Table, ulong _PlayerID, int _Place)
+		{
+			_Table.Players.Add(_PlayerID);
+			_Table.Place[_PlayerID] = _Place;
+			_Table.Money[_PlayerID] = 0;
+			_Table.Observers.Remove(_PlayerID);
+		}
+
+		/// <summary>A table as the client reads it, with its seated players (their place and money) and the asker's last buy-in.</summary>
+		private XElement DeskNode(Table _Table, Account _Me)
+		{
+			return new XElement("DESK", new XAttribute("ID", _Table.ID), new XAttribute("GID", _Table.GameID), new XAttribute("NAME", _Table.Name),
+				new XAttribute("MINBUYIN", _Table.MinBuyin), new XAttribute("MAXBUYIN", _Table.MaxBuyin), new XAttribute("PLACES", _Table.Places),
+				new XAttribute("SB", _Table.MaxBuyin / 200), new XAttribute("BB", _Table.MaxBuyin / 100), new XAttribute("YOURBUYIN", _Table.LastBuyin.GetValueOrDefault(_Me.ID)),
+				_Table.Players.Select(id => PlayerNode(m_Accounts.FirstOrDefault(a => a.ID == id) ?? new Account { ID = id, Nick = "Player" + id },
+					new XAttribute("PLACE", _Table.Place[id]), new XAttribute("MONEY", _Table.Money[id]))));
+		}
+
 		private Account NewAccount(Action<Account> _Fill)
 		{
 			Account account = new Account { ID = ++m_LastID };
@@ -210,9 +310,9 @@ namespace Servers
 			return account;
 		}
 
-		private static XElement PlayerNode(Account _Account)
+		private static XElement PlayerNode(Account _Account, params XAttribute[] _More)
 		{
-			return new XElement("PLAYER", new XAttribute("ID", _Account.ID), new XAttribute("NICK", _Account.Nick), new XAttribute("AMOUNT", _Account.Balance),
+			return new XElement("PLAYER", _More, new XAttribute("ID", _Account.ID), new XAttribute("NICK", _Account.Nick), new XAttribute("AMOUNT", _Account.Balance),
 				new XElement("GAMESTATS", new XElement("STATS", new XAttribute("GID", 1), new XAttribute("GAMES", _Account.Games), new XAttribute("GAMESWON", _Account.GamesWon))));
 		}
 		#endregion

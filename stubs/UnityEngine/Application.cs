@@ -41,14 +41,14 @@ namespace UnityEngine
 
 	public struct Resolution { public int width, height, refreshRate; }
 
-	public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public static class Screen
 	{
 		public static int width = 1280;
 		public static int height = 720;
 		public static float dpi = 320;
-		public static int sleepTimeout = (int)SleepTimeout.SystemSetting;
+		public static int sleepTimeout = SleepTimeout.SystemSetting;
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 	}
 

@@ -89,6 +89,11 @@ namespace UnityEngine
 		public Component AddComponent(Type _Type)
 		{
 			Component _C = (Component)Activator.CreateInstance(_Type, true);
+			// As the engine's serialization does, serialized arrays a script leaves null start empty.
+			for (Type _T = _Type; _T != null; _T = _T.BaseType)
+				foreach (FieldInfo _F in _T.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (_F.FieldType.IsArray && _F.GetValue(_C) == null && (_F.IsPublic || _F.IsDefined(typeof(SerializeField), false)))
+						_F.SetValue(_C, Array.CreateInstance(_F.FieldType.GetElementType(), 0));
 			_C.Attach(this);
 			m_Components.Add(_C);
 			if (_C is MonoBehaviour _MB && activeInHierarchy) _MB.RunAwake();

@@ -320,6 +320,7 @@ public class UITests
 		Assert.Equal(3, closed);
 		Assert.NotNull(GameObject.Find(UIDialogShootout.ID));
 		Assert.False(UIMultiviewTutorial.TutorialInProgress());
+		Account.instance.EnableMultiview = false;
 	}
 
 	[Fact]

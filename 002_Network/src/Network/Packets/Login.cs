@@ -31,6 +31,10 @@ namespace Network.Packets
 			/// True when this client may no longer play without the update.
 			/// </summary>
 			public bool EssentialUpdate;
+			/// <summary>
+			/// The account's A/B test group, null when none.
+			/// </summary>
+			public ABTest ABTest;
 		}
 		#endregion
 
@@ -64,7 +68,8 @@ namespace Network.Packets
 					AuthToken = account.GetStrAttr("TOKEN"),
 					Tables = _Packet.SelectElements("/R/P/TABLES/DESK").Select(d => TableInfo.Parse(d, false)).ToArray(),
 					UpdatePath = update != null ? update.GetStrAttr("PATH") : null,
-					EssentialUpdate = update != null && update.GetBoolAttr("ESSENTIAL", false)
+					EssentialUpdate = update != null && update.GetBoolAttr("ESSENTIAL", false),
+					ABTest = ABTest.Parse(_Packet.SelectSingleElement("/R/P/ABTEST"))
 				};
 				IsOK = true;
 			}

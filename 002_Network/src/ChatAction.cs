@@ -1,0 +1,8 @@
+/// <summary>
+/// A game action shown in a table's chat history (a bet, a fold...).
+/// </summary>
+public class ChatAction : ChatEntity
+{
+	public ulong PlayerID;
+	public string Text;
+}

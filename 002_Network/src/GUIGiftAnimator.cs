@@ -1,0 +1,6 @@
+/// <summary>
+/// Animates gifts flying between players at a table.
+/// </summary>
+public class GUIGiftAnimator : UINode
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The clock a table runs its timers on.
+/// </summary>
+public interface ITimeProvider
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The panel of quick game actions at a table.
+/// </summary>
+public class UIFastActionsPanel : UINode
+{
+}
