@@ -73,14 +73,18 @@ public class FSMGraph
 		{
 			// The way is found again when the edge being traveled ends.
 			m_Path.Clear();
-			return;
-		}
-		if (FindPath(m_Current, _State))
-		{
 			if (OnStartChangeState != null)
 				OnStartChangeState(_State);
-			Next();
+			return;
 		}
+		if (!FindPath(m_Current, _State))
+			return;
+		if (OnStartChangeState != null)
+			OnStartChangeState(_State);
+		Next();
+		// A self-edge sets the state where it is: it ends at once.
+		if (Equals(m_Current, _State))
+			Update();
 	}
 
 	public void Update()

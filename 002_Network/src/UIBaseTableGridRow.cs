@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A row of a table grid: the table's values in label columns of equal width; a tap on the row selects it.
+/// A row of a table grid: the table's values in label columns of equal width; a tap on the row (down and up on it) selects it.
 /// </summary>
 public abstract class UIBaseTableGridRow : UINode
 {
@@ -19,7 +19,7 @@ public abstract class UIBaseTableGridRow : UINode
 
 	public override UIEventType SupportEvents
 	{
-		get { return base.SupportEvents | UIEventType.TouchUp; }
+		get { return base.SupportEvents | UIEventType.TouchDown | UIEventType.TouchUp; }
 	}
 	#endregion
 
@@ -44,11 +44,9 @@ public abstract class UIBaseTableGridRow : UINode
 	public override void OnProcessEvent(UIEvent _Event)
 	{
 		base.OnProcessEvent(_Event);
-		if (_Event.Type == UIEventType.TouchUp && m_SelectAction != null)
-		{
+		if (_Event.Type == UIEventType.TouchUp && m_SelectAction != null && RectInWCS.Contains(_Event.Position))
 			m_SelectAction(this);
-			UseEvent(_Event);
-		}
+		UseEvent(_Event);
 	}
 	#endregion
 }

@@ -88,6 +88,11 @@ namespace Servers
 			}
 		}
 
+		public void AddBalance(ulong _PlayerID, long _Amount)
+		{
+			lock (m_Accounts) m_Accounts.First(a => a.ID == _PlayerID).Balance += _Amount;
+		}
+
 		public long Balance(ulong _PlayerID)
 		{
 			lock (m_Accounts) return m_Accounts.First(a => a.ID == _PlayerID).Balance;
