@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
+		CreateTextManager();
 		Print.Log("GameManager started");
 	}
 
@@ -27,6 +28,18 @@ public class GameManager : MonoBehaviour
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// Creates the TextManager with its line-break rule assets set before its Awake reads them, as the scene held it.
+	/// </summary>
+	private void CreateTextManager()
+	{
+		GameObject go = new GameObject("TextManager");
+		go.SetActive(false);
+		go.transform.SetParent(transform);
+		go.AddComponent<TextManager>().LineBreakRules = Resources.LoadAll<TextAsset>("LineBreakRules");
+		go.SetActive(true);
+	}
 
 	/// <summary>
 	/// Quits the application through the engine.

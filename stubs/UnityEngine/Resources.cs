@@ -123,6 +123,15 @@ namespace UnityEngine
 			return _Type.IsInstanceOfType(_Result) ? _Result : null;
 		}
 
+		/// <summary>Every asset of the type in the folder, in file name order.</summary>
+		public static T[] LoadAll<T>(string _Path) where T : Object
+		{
+			string _Dir = Path.Combine(Root, _Path);
+			if (!Directory.Exists(_Dir)) return new T[0];
+			return Directory.GetFiles(_Dir).OrderBy(f => f, StringComparer.Ordinal)
+				.Select(f => Load(Path.Combine(_Path, Path.GetFileNameWithoutExtension(f)), typeof(T)) as T).Where(a => a != null).ToArray();
+		}
+
 		public static void UnloadUnusedAssets() { GC.Collect(); }
 		/// <summary>Frees the asset's loaded data (a texture drops its image; it keeps its size).</summary>
 		public static void UnloadAsset(Object _Asset) { if (_Asset is Texture2D _T) _T.EncodedData = null; }
