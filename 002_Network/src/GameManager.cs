@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
 		CreateTextManager();
+		PluginUtility.CreateSinglton<AtlasManager>();
 		Print.Log("GameManager started");
 	}
 

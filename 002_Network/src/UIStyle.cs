@@ -15,6 +15,7 @@ public class UIStyle
 	public int			FontSize = 20;
 	public RectOffset	Padding = new RectOffset();
 	public Vector2		ContentOffset;
+	public UIStyleState	StateNormal = new UIStyleState();
 	#endregion
 
 	/// <summary>The empty style.</summary>
@@ -35,6 +36,7 @@ public class UIStyle
 		FontSize		= _Other.FontSize;
 		Padding			= new RectOffset(_Other.Padding.left, _Other.Padding.right, _Other.Padding.top, _Other.Padding.bottom);
 		ContentOffset	= _Other.ContentOffset;
+		StateNormal		= new UIStyleState(_Other.StateNormal);
 	}
 
 	#region Sizes

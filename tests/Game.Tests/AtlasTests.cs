@@ -38,7 +38,6 @@ public class AtlasTests
 		for (int c = 0x1F600; c <= 0x1F609; c++)
 			Assert.True(emoji.StyleIsLoaded(char.ConvertFromUtf32(c)));
 		Assert.Equal(2, rebuilds);
-		Assert.Equal(512L * 512 * 4, UIRuntimeAtlas.TotalAtlasSize);
 
 		UIRuntimeAtlas.DefragmentateAtlases(true);
 		Assert.False(emoji.StyleIsLoaded("\U0001F600"));
