@@ -16,9 +16,11 @@ public class GameManager : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
+		gameObject.AddComponent<GameClient>();
 		CreateTextManager();
 		PluginUtility.CreateSinglton<AtlasManager>();
 		Print.Log("GameManager started");
+		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}
 
 	private void OnDestroy()
