@@ -49,7 +49,20 @@ public class Account
 	public ABTest ABTest;
 	public bool EnableMultiview;
 	public bool EnableVip;
+
+	/// <summary>
+	/// The node the account's dialogs are held by (none: they stand alone).
+	/// </summary>
+	public UINode DialogHolder { get; set; }
 	#endregion
+
+	/// <summary>
+	/// VIP accounts are shown in the VIP skin.
+	/// </summary>
+	public bool EnableVipSkin
+	{
+		get { return EnableVip; }
+	}
 
 	/// <summary>
 	/// Takes the account from a successful login reply and saves its login and token for the next start.

@@ -52,6 +52,60 @@ public class PlayerInfo
 	/// Statistics in the game the info was parsed for.
 	/// </summary>
 	public PlayerStats PlayerStats = new PlayerStats();
+	/// <summary>
+	/// When the player last logged in (local time).
+	/// </summary>
+	public DateTime LastLogin;
+	/// <summary>
+	/// An official support account: shown with the support avatar and status.
+	/// </summary>
+	public bool IsSupport;
+	#endregion
+
+	#region State
+	public bool UseSupportAvatar
+	{
+		get { return IsSupport; }
+	}
+
+	public bool UseSupportStatus
+	{
+		get { return IsSupport; }
+	}
+
+	/// <summary>
+	/// Online while the player is in a game.
+	/// </summary>
+	public State GetState()
+	{
+		return OnlineGID == GameID.INVALID ? State.Offline : State.Online;
+	}
+
+	/// <summary>
+	/// True when the account complained about this player for the given reason.
+	/// </summary>
+	public bool HasComplaint(ComplaintManager.ComplaintType _Type)
+	{
+		return ComplaintManager.instance.HasComplaint(ID, _Type);
+	}
+
+	public static UnityEngine.Color StateToColor(State _State)
+	{
+		return _State == State.Online ? new UnityEngine.Color(0.4f, 0.85f, 0.3f) : new UnityEngine.Color(0.6f, 0.6f, 0.6f);
+	}
+
+	public static string StateToString(State _State)
+	{
+		return Language.Get("PLAYER_STATE_" + _State.ToString().ToUpperInvariant());
+	}
+
+	/// <summary>
+	/// How long ago the player logged in; plain offline when that is not known.
+	/// </summary>
+	public static string LastLoginToString(DateTime _LastLogin)
+	{
+		return _LastLogin == default(DateTime) ? StateToString(State.Offline) : Language.Format("PLAYER_LAST_LOGIN", Utility.TimeSpanToWords(DateTime.Now - _LastLogin));
+	}
 	#endregion
 
 	/// <summary>
@@ -85,6 +139,8 @@ public class PlayerInfo
 			Gold = _Node.GetLongAttr("GOLD", 0),
 			Location = _Node.GetStrAttr("LOCATION", string.Empty),
 			OnlineGID = (GameID)_Node.GetIntAttr("ONLINE", 0),
+			LastLogin = _Node.GetLongAttr("LASTLOGIN", 0) == 0 ? default(DateTime) : DateTimeOffset.FromUnixTimeSeconds(_Node.GetLongAttr("LASTLOGIN", 0)).LocalDateTime,
+			IsSupport = _Node.GetBoolAttr("SUPPORT", false),
 			Stats = PlayerStats.TryParseAll(_Node.Element("GAMESTATS"))
 		};
 		info.RealAmount = _Node.GetLongAttr("REALAMOUNT", (long)info.Amount);

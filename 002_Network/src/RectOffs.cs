@@ -22,4 +22,12 @@ public class RectOffs
 	{
 		return Rect.MinMaxRect(_Rect.xMin + left, _Rect.yMin + top, _Rect.xMax + right, _Rect.yMax + bottom);
 	}
+
+	/// <summary>
+	/// Undoes Add: the rect that Add turns into _Rect.
+	/// </summary>
+	public Rect Remove(Rect _Rect)
+	{
+		return Rect.MinMaxRect(_Rect.xMin - left, _Rect.yMin - top, _Rect.xMax - right, _Rect.yMax - bottom);
+	}
 }

@@ -19,7 +19,7 @@ public class UIButton : UIImage
 	#region Properties
 	public string				Text { get; set; }
 	/// <summary>The action runs only while the condition holds.</summary>
-	public bool					Condition { get; set; }
+	public bool					Condition { get; set; } = true;
 	public object				Tag { get; set; }
 	public Action<UIEvent>		TouchDown { get; set; }
 	public Action<UIEvent>		TouchUp { get; set; }
@@ -82,7 +82,6 @@ public class UIButton : UIImage
 	protected override void DoAwake()
 	{
 		base.DoAwake();
-		Condition	= true;
 		TouchUp		= OnClick;
 	}
 

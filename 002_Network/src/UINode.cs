@@ -101,6 +101,13 @@ public class UINode : MonoBehaviour
 		return node;
 	}
 
+	public static T Create<T>(UINode _Parent, string _ID, Rect _Rect) where T : UINode
+	{
+		T node = UITools.CreateObject<T>(_Parent, _ID);
+		node.Create(_Rect);
+		return node;
+	}
+
 	public void Create(Rect _Rect)
 	{
 		Rect = _Rect;
@@ -194,6 +201,16 @@ public class UINode : MonoBehaviour
 		else
 			m_Attributes.Remove(_ID);
 	}
+
+	/// <summary>
+	/// Tints the node with its children as a whole by the attribute's colour.
+	/// </summary>
+	public void EnableAttribute(UIAttributeColor _Attribute)
+	{
+		ColorAttribute = _Attribute;
+	}
+
+	public UIAttributeColor ColorAttribute { get; private set; }
 
 	public bool HasAttribute(int _ID)
 	{

@@ -16,6 +16,10 @@ public class UIStyle
 	public RectOffset	Padding = new RectOffset();
 	public Vector2		ContentOffset;
 	public UIStyleState	StateNormal = new UIStyleState();
+	public TextAnchor	Alignment = TextAnchor.UpperLeft;
+	/// <summary>Borders of the sprite that are not stretched.</summary>
+	public RectOffset	Border = new RectOffset();
+	public Color		FontColor = Color.white;
 	#endregion
 
 	/// <summary>The empty style.</summary>
@@ -37,6 +41,9 @@ public class UIStyle
 		Padding			= new RectOffset(_Other.Padding.left, _Other.Padding.right, _Other.Padding.top, _Other.Padding.bottom);
 		ContentOffset	= _Other.ContentOffset;
 		StateNormal		= new UIStyleState(_Other.StateNormal);
+		Alignment		= _Other.Alignment;
+		Border			= new RectOffset(_Other.Border.left, _Other.Border.right, _Other.Border.top, _Other.Border.bottom);
+		FontColor		= _Other.FontColor;
 	}
 
 	#region Sizes
@@ -71,6 +78,32 @@ public class UIStyle
 			width = _MaxWidth;
 		}
 		return new Vector2(width, lines * FontSize * 1.2f + Padding.vertical);
+	}
+
+	/// <summary>
+	/// Size of the text wrapped within the given width.
+	/// </summary>
+	public Vector2 CalcSize(string _Text, float _MaxWidth)
+	{
+		return CalcSize(_Text, _MaxWidth, true);
+	}
+
+	/// <summary>
+	/// A size measured in the style's units, on the screen (UI units are screen units here).
+	/// </summary>
+	public Vector2 CalcScreenSize(Vector2 _Size)
+	{
+		return _Size;
+	}
+
+	public float CalcScreenWidth(string _Text)
+	{
+		return CalcScreenSize(new Vector2(CalcWidth(_Text), 0f)).x;
+	}
+
+	public float CalcScreenHeight(string _Text, float _MaxWidth)
+	{
+		return CalcScreenSize(CalcSize(_Text, _MaxWidth)).y;
 	}
 	#endregion
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Linq;
 using UnityEngine;
@@ -114,4 +115,69 @@ public static class Utility
 	{
 		return _Array == null ? null : _Array.Where(_S => !string.IsNullOrEmpty(_S)).ToArray();
 	}
+
+	#region Text
+	/// <summary>
+	/// string.Format; a format that does not take the arguments is given back as it is (logged).
+	/// </summary>
+	public static string StringFormat(string _Format, params object[] _Args)
+	{
+		try
+		{
+			return string.Format(_Format, _Args);
+		}
+		catch (FormatException e)
+		{
+			Print.LogError("StringFormat: " + _Format + ": " + e.Message);
+			return _Format;
+		}
+	}
+
+	/// <summary>
+	/// Numbers as money is shown: thousands grouped by ",", no decimals.
+	/// </summary>
+	public static readonly NumberFormatInfo CurrencyFormatInfo = new NumberFormatInfo() { NumberGroupSeparator = ",", NumberDecimalSeparator = ".", NumberDecimalDigits = 0 };
+
+	/// <summary>
+	/// An amount of money for display: with the "$" sign, compact (1.5K), whole, thousands grouped, as asked.
+	/// </summary>
+	public static string ToDisplayCurrencyString(double _Value, bool _Sign = true, bool _Compact = false, bool _Whole = true, bool _Grouped = true)
+	{
+		string text;
+		if (_Compact)
+			text = CashToCompactString(_Value);
+		else
+			text = _Value.ToString((_Grouped ? "N" : "F") + (_Whole ? "0" : "2"), CurrencyFormatInfo);
+		return (_Sign ? "$" : string.Empty) + text;
+	}
+
+	/// <summary>
+	/// An amount in at most three digits and a suffix: 950, 1.5K, 12M, 3B.
+	/// </summary>
+	public static string CashToCompactString(double _Value)
+	{
+		string[] suffixes = { string.Empty, "K", "M", "B", "T" };
+		int i = 0;
+		double value = Math.Abs(_Value);
+		while (value >= 1000.0 && i < suffixes.Length - 1)
+		{
+			value /= 1000.0;
+			i++;
+		}
+		value = Math.Floor(value * 10.0) / 10.0;
+		return (_Value < 0 ? "-" : string.Empty) + value.ToString(value >= 100.0 || i == 0 ? "0" : "0.#", CultureInfo.InvariantCulture) + suffixes[i];
+	}
+
+	/// <summary>
+	/// A time span in its largest unit: 3 d, 5 h, 12 min (under a minute: 0 min).
+	/// </summary>
+	public static string TimeSpanToWords(TimeSpan _Span)
+	{
+		if (_Span.TotalDays >= 1.0)
+			return (int)_Span.TotalDays + " d";
+		if (_Span.TotalHours >= 1.0)
+			return (int)_Span.TotalHours + " h";
+		return Math.Max(0, (int)_Span.TotalMinutes) + " min";
+	}
+	#endregion
 }

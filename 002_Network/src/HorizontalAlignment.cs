@@ -1,0 +1,9 @@
+/// <summary>
+/// Where nodes are placed across an area.
+/// </summary>
+public enum HorizontalAlignment
+{
+	Left,
+	Center,
+	Right
+}

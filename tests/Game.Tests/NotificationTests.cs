@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class NotificationTests
+{
+	#region Helpers
+	private static UINode StartScreen()
+	{
+		TestSetup.StartGame();
+		return UINode.Create(null, "screen", UICamera.viewPort);
+	}
+
+	private static void Tap(UINode _Node)
+	{
+		Vector2 at = _Node.RectInWCS.center;
+		at.y = UICamera.height - at.y;
+		Input.PointerDown(at);
+		EngineDriver.Step();
+		Input.PointerUp(at);
+		EngineDriver.Step();
+	}
+
+	private static T Child<T>(UINode _Parent, string _Name) where T : UINode
+	{
+		return _Parent.GetComponentsInChildren<T>().First(n => n.name == _Name);
+	}
+	#endregion
+
+	[Fact]
+	public void ModalNotificationBuildsStacksAndRunsTheButtonAskedThenCloses()
+	{
+		UINode screen = StartScreen();
+		int accepted = 0, declined = 0, returned = 0;
+		UINotificationModal note = UINotificationModal.Create(screen, new UISize(300, 150), new UISize(600, 400), UINotificationUtility.IconContentControlStyle, 5f,
+			n => UINotificationUtility.CreateBlankIcon(n),
+			n => UINotificationUtility.CreateMessage(n, "Title", "A text", null, ""),
+			n => UINotificationUtility.CreateReward(n, HorizontalAlignment.Left, true, 100, 0, 5, 0),
+			n => UINotificationUtility.CreateButtons(n, () => accepted++, () => declined++, 5f, UINotificationUtility.ButtonBehaviour.ActiveForOneClick));
+		note.Return = () => returned++;
+
+		// the reward row (put first), the title and one text (empty ones skipped), stacked from the left of the content
+		var content = note.ContentContainer.GetChilds();
+		Assert.Equal(new[] { "reward", "title", "text" }, content.Select(c => c.name));
+		Assert.All(content, c => Assert.Equal(note.ContentRect.x, c.Rect.x));
+		Assert.Equal(content[0].Rect.yMax, content[1].Rect.y);
+		Assert.Equal(content[1].Rect.yMax, content[2].Rect.y);
+		Assert.Equal(new[] { "label", "icon", "label", "icon", "label" }, content[0].GetChilds().Select(c => c.name));
+		// the content is narrower than the minimum: the banner is the minimum plus the icon and control columns
+		Assert.Equal(300f + 120f + 170f, note.Rect.width);
+		Assert.Equal((UICamera.width - note.Rect.width) / 2f, note.Rect.x);
+		Assert.False(note.gameObject.activeSelf);
+
+		note.Notify();
+		EngineDriver.Run(40);
+		Assert.Equal(1f, note.ColorAttribute.Alpha);
+		Assert.Equal(10f, note.Offset.y);
+
+		UIButton accept = Child<UIButton>(note, "accept_button"), decline = Child<UIButton>(note, "decline_button");
+		Tap(accept);
+		Assert.Equal(1, accepted);
+		Assert.False(accept.Condition || decline.Condition);		// one click: both disabled
+		Assert.True(EngineDriver.RunUntil(() => note == null, 60));	// closes at once, not after its life time
+		Assert.Equal(0, declined);
+		Assert.Equal(1, returned);
+	}
+
+	[Fact]
+	public void ModalNotificationClosesByItselfAfterItsLifeTime()
+	{
+		UINode screen = StartScreen();
+		int ran = 0;
+		UINotificationModal note = UINotificationModal.Create(screen, new UISize(300, 150), new UISize(600, 400), UINotificationUtility.ContentControlStyle, 1f,
+			n => UINotificationUtility.CreateTitle(n, "Title"),
+			n => UINotificationUtility.CreateButton(n, "GO", () => ran++, UINotificationUtility.ButtonBehaviour.Disabled));
+		Assert.Null(note.IconContainer);
+		Assert.Equal(300f + 170f, note.Rect.width);
+		UIButton button = Child<UIButton>(note, "button");
+		Assert.False(button.Condition);
+		Assert.Same(note.ButtonDisabledStyle.Name, button.Style.Name);
+
+		note.Notify();
+		EngineDriver.Run(30);
+		Tap(button);												// disabled: nothing runs
+		Assert.Equal(0, ran);
+		Assert.NotNull(note);
+		Assert.True(EngineDriver.RunUntil(() => note == null, 200));
+	}
+}
