@@ -56,6 +56,26 @@ public class Account
 	public UINode DialogHolder { get; set; }
 	#endregion
 
+	#region Games
+	/// <summary>
+	/// The casino's game of the id; null for none.
+	/// </summary>
+	public GameInfo GetInfoByGameID(GameID _GameID)
+	{
+		return System.Enum.IsDefined(typeof(GameID), _GameID) && _GameID != GameID.INVALID ? new GameInfo(_GameID) : null;
+	}
+
+	/// <summary>
+	/// Opens the app of another game of the casino.
+	/// </summary>
+	public void GotoExternalApp(GameID _GameID)
+	{
+		GameInfo game = GetInfoByGameID(_GameID);
+		if (game != null)
+			UnityEngine.Application.OpenURL(game.AppUrl);
+	}
+	#endregion
+
 	/// <summary>
 	/// VIP accounts are shown in the VIP skin.
 	/// </summary>

@@ -30,7 +30,7 @@ public class UIDialogAchievement {
 				_Dialog.Remove();
 		};
 
-		_Dialog = UIDialogModal.Instantiate(UIDialogGeneralTransaction.ID, Account.instance.DialogHolder, new UISize(756.0F, 560.0F),
+		_Dialog = UIDialogModal.Instantiate(UIDialogAchievement.ID, Account.instance.DialogHolder, new UISize(756.0F, 560.0F),
 			(Rect _DialogRect) => {
 				return UIWindowFrame.Create(null, "Window_NotificationDialog", _DialogRect, (UINode _Frame, Rect _FrameRect) => {
 					var _Content = UIDialogNotificationContent.Create(_Frame, _FrameRect, 

@@ -21,17 +21,71 @@ public class UIDialogNotificationContent : UINode
 	protected const float	BANNER_HEIGHT = 60f;
 	private const float		BUTTON_HEIGHT = 70f;
 	private const float		GAP = 20f;
+	private const float		ICON_SIZE = 128f;
 	protected Action		m_Close;
+	private Action<Rect>		m_Banner;
+	private Func<Rect, Rect>	m_Texts;
+	private Func<Rect, Rect>	m_Inner;
+	private Func<Rect, Rect>	m_Buttons;
 	#endregion
 
 	#region Parts
-	protected virtual Action<Rect>		CreateBannerNode { get { return null; } }
-	protected virtual Func<Rect, Rect>	CreateTextsNode { get { return null; } }
-	protected virtual Func<Rect, Rect>	CreateInnerContentNode { get { return null; } }
-	protected virtual Func<Rect, Rect>	CreateButtonsNode { get { return null; } }
+	protected virtual Action<Rect>		CreateBannerNode { get { return m_Banner; } }
+	protected virtual Func<Rect, Rect>	CreateTextsNode { get { return m_Texts; } }
+	protected virtual Func<Rect, Rect>	CreateInnerContentNode { get { return m_Inner; } }
+	protected virtual Func<Rect, Rect>	CreateButtonsNode { get { return m_Buttons; } }
 	#endregion
 
 	#region Creation
+	/// <summary>
+	/// A notification of one thing: the banner with the title, the subtitle, the thing's name (upper-cased if asked)
+	/// and text, its icon (in a frame if asked) with the flag of the game it belongs to, then the button and an
+	/// optional second one; _Close (if any) runs after a button.
+	/// </summary>
+	public static UIDialogNotificationContent Create(UINode _Parent, Rect _Rect, string _Title, string _Subtitle, string _Name, bool _UpperName, string _Text, BannerColor _Color, UIStyle _Icon, string _Button, Action _Action, string _SecondButton, Action _SecondAction, Action _Close, string _FlagText, UIStyle _FlagIcon, bool _IconFrame)
+	{
+		UIDialogNotificationContent content = UITools.CreateObject<UIDialogNotificationContent>(_Parent, "content");
+		content.m_Banner = r => content.CreateBanner(content, r, _Color, _Title);
+		content.m_Texts = r =>
+		{
+			float y = r.y + GAP;
+			foreach (string text in new[] { _Subtitle, _UpperName && _Name != null ? _Name.ToUpperInvariant() : _Name, _Text })
+			{
+				if (string.IsNullOrEmpty(text))
+					continue;
+				UIStyle style = UIRender.GetStyle("dialog_modal_text");
+				float height = style.CalcScreenHeight(text, r.width - 2 * GAP);
+				UIText.Create(content, "text", new Rect(r.x + GAP, y, r.width - 2 * GAP, height), text, style);
+				y += height;
+			}
+			return Rect.MinMaxRect(r.x, r.y, r.xMax, y);
+		};
+		content.m_Inner = r =>
+		{
+			Rect icon = new Rect(r.x + (r.width - ICON_SIZE) * 0.5f, r.y + GAP, ICON_SIZE, ICON_SIZE);
+			UIImage.Create(content, "icon", icon, _Icon);
+			if (_IconFrame)
+				UIUtils.CreateInnerFrame(content, icon);
+			float y = icon.yMax;
+			if (_FlagText != null)
+			{
+				UIImage.Create(content, "flag_icon", new Rect(r.x + GAP, y + GAP, BANNER_HEIGHT, BANNER_HEIGHT), _FlagIcon);
+				UIText.Create(content, "flag_text", new Rect(r.x + GAP + BANNER_HEIGHT, y + GAP, r.width - 2 * GAP - BANNER_HEIGHT, BANNER_HEIGHT), _FlagText, UIRender.GetStyle("dialog_modal_text"));
+				y += GAP + BANNER_HEIGHT;
+			}
+			return Rect.MinMaxRect(r.x, r.y, r.xMax, y);
+		};
+		content.m_Buttons = r =>
+		{
+			UIContentButton first = new UIContentButton() { Text = _Button, Delegate = _Action };
+			if (_SecondButton == null)
+				return content.CreateButtons(content, r, new[] { first });
+			return content.CreateButtons(content, r, new[] { first, new UIContentButton() { Text = _SecondButton, Delegate = _SecondAction } });
+		};
+		content.Create(_Rect, _Close);
+		return content;
+	}
+
 	protected void Create(Rect _Rect, Action _Close)
 	{
 		Create(_Rect);

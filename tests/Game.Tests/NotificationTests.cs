@@ -21,6 +21,12 @@ public class NotificationTests
 		EngineDriver.Step();
 	}
 
+	private static Achievement FirstWin(GameID _Game)
+	{
+		AchievementManager.instance.AddGroup(new AchievementGroup() { ID = 1, Visible = true });
+		return new Achievement() { GameID = _Game, Description = new AchievementDescription() { Name = "First win", Text = "Win a hand", Icon = "first_win", GroupID = 1, Rank = 2 } };
+	}
+
 	private static T Child<T>(UINode _Parent, string _Name) where T : UINode
 	{
 		return _Parent.GetComponentsInChildren<T>().First(n => n.name == _Name);
@@ -33,11 +39,15 @@ public class NotificationTests
 		UINode screen = StartScreen();
 		int accepted = 0, declined = 0, returned = 0;
 		UINotificationModal note = UINotificationModal.Create(screen, new UISize(300, 150), new UISize(600, 400), UINotificationUtility.IconContentControlStyle, 5f,
-			n => UINotificationUtility.CreateBlankIcon(n),
+			n => UINotificationUtility.CreateAchievementIcon(n, FirstWin(GameID.POKER)),
+			n => UINotificationUtility.CreateGlow(n, Color.white),
 			n => UINotificationUtility.CreateMessage(n, "Title", "A text", null, ""),
 			n => UINotificationUtility.CreateReward(n, HorizontalAlignment.Left, true, 100, 0, 5, 0),
 			n => UINotificationUtility.CreateButtons(n, () => accepted++, () => declined++, 5f, UINotificationUtility.ButtonBehaviour.ActiveForOneClick));
 		note.Return = () => returned++;
+		// the achievement's icon from the atlas, its rank badge (its group is visible), the glow
+		Assert.Equal(new[] { "icon", "rank", "glow" }, note.IconContainer.GetChilds().Select(c => c.name));
+		Assert.True(Child<UIImage>(note, "image").Style.StateNormal.Sprite.Loaded);
 
 		// the reward row (put first), the title and one text (empty ones skipped), stacked from the left of the content
 		var content = note.ContentContainer.GetChilds();
@@ -85,5 +95,27 @@ public class NotificationTests
 		Assert.Equal(0, ran);
 		Assert.NotNull(note);
 		Assert.True(EngineDriver.RunUntil(() => note == null, 200));
+	}
+
+	[Fact]
+	public void AchievementDialogOffersToPlayInTheAchievementsGameOnlyWhenItIsAnother()
+	{
+		StartScreen();
+		UIDialogModal dialog = UIDialogAchievement.Instantiate(FirstWin(AppConfig.GAME_ID));
+		string[] texts = dialog.GetComponentsInChildren<UIText>().Select(t => t.Text).ToArray();
+		Assert.Equal(new[] { "ACHIEVEMENT", "First win", "Win a hand" }, texts);		// no flag of another game
+		Assert.Equal("OK", Child<UIButton>(dialog, "button_0").Text);
+		Assert.DoesNotContain(dialog.GetComponentsInChildren<UIButton>(), b => b.name == "button_1");
+		Assert.True(Child<UIImage>(dialog, "icon").Style.StateNormal.Sprite.Loaded);
+		Tap(Child<UIButton>(dialog, "button_0"));
+		Assert.True(EngineDriver.RunUntil(() => dialog == null, 60));
+
+		dialog = UIDialogAchievement.Instantiate(FirstWin(GameID.BLACKJACK));
+		Assert.Equal("Blackjack", Child<UIText>(dialog, "flag_text").Text);
+		UIButton play = Child<UIButton>(dialog, "button_1");
+		Assert.Equal("PLAY IN BLACKJACK", play.Text);
+		Tap(play);
+		Assert.Equal("blackjack://open", Application.OpenedURLs.Last());
+		Assert.True(EngineDriver.RunUntil(() => dialog == null, 60));
 	}
 }
