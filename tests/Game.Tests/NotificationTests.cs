@@ -13,7 +13,11 @@ public class NotificationTests
 
 	private static void Tap(UINode _Node)
 	{
-		Vector2 at = _Node.RectInWCS.center;
+		Tap(_Node.RectInWCS.center);
+	}
+
+	private static void Tap(Vector2 at)
+	{
 		at.y = UICamera.height - at.y;
 		Input.PointerDown(at);
 		EngineDriver.Step();
@@ -117,5 +121,24 @@ public class NotificationTests
 		Tap(play);
 		Assert.Equal("blackjack://open", Application.OpenedURLs.Last());
 		Assert.True(EngineDriver.RunUntil(() => dialog == null, 60));
+	}
+
+	[Fact]
+	public void TipPointsWhereAskedAndClosesOnATouchOutsideOrWithItsOwner()
+	{
+		UINode screen = StartScreen();
+		UINode owner = UINode.Create(screen, "help", new Rect(500, 400, 40, 40));
+		UITip tip = UITip.Instantiate(new Rect(200, 200, 508, 170), owner.RectInWCS, "Title", null, "Text", null, 520f, UITip.TriangleAlign.Bottom, owner);
+		Assert.Equal(new Rect(508, 370, 24, 24), Child<UIImage>(tip, "tip_triangle").RectInWCS);
+		Assert.Equal("Text", Child<UIText>(tip, "tip_text").Text);
+		Tap(owner.RectInWCS.center);				// the control that opened it: stays
+		Assert.NotNull(tip);
+		Tap(new Vector2(10, 10));
+		Assert.True(tip == null);
+
+		tip = UITip.Instantiate(new Rect(200, 200, 508, 170), owner.RectInWCS, null, null, "Text", null, 520f, UITip.TriangleAlign.Top, owner);
+		owner.Remove();
+		EngineDriver.Run(2);
+		Assert.True(tip == null);
 	}
 }
