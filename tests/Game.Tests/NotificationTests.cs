@@ -141,4 +141,17 @@ public class NotificationTests
 		EngineDriver.Run(2);
 		Assert.True(tip == null);
 	}
+
+	[Fact]
+	public void NotificationAvatarFollowsComplaintsAndSupport()
+	{
+		UINode screen = StartScreen();
+		ComplaintManager.instance.AddComplaint(7, ComplaintManager.ComplaintType.Avatar);
+		System.Func<PlayerInfo, string> avatar = p => Child<UIImage>(UINotificationModal.Create(screen, new UISize(300, 150), new UISize(600, 400),
+			UINotificationUtility.IconContentStyle, 1f, n => UINotificationUtility.CreateAvatar(n, p)), "image").Style.Name;
+		Assert.Equal("default_avatar", avatar(new PlayerInfo() { ID = 7, Avatar = "avatar_1" }));
+		Assert.Equal("default_avatar", avatar(null));
+		Assert.Equal("support_avatar", avatar(new PlayerInfo() { ID = 8, Avatar = "avatar_1", IsSupport = true }));
+		Assert.Equal("Avatars/avatar_1", avatar(new PlayerInfo() { ID = 9, Avatar = "avatar_1" }));
+	}
 }
