@@ -55,14 +55,6 @@ public class Account
 	public readonly System.Collections.Generic.Dictionary<GameID, long> MaxPlayedBuyin = new System.Collections.Generic.Dictionary<GameID, long>();
 
 	/// <summary>
-	/// The account's own player where it is not seated (the holder of its dialogs).
-	/// </summary>
-	public PlayerBase DialogHolder
-	{
-		get { return new PlayerBase(null, Info, -1); }
-	}
-
-	/// <summary>
 	/// The marathon of daily bonuses.
 	/// </summary>
 	public MarathonDailyBonus MarathonInfo
@@ -70,7 +62,40 @@ public class Account
 		get { return MarathonDailyBonus; }
 	}
 	public bool EnableVip;
+
+	/// <summary>
+	/// The node the account's dialogs are held by (none: they stand alone).
+	/// </summary>
+	public UINode DialogHolder { get; set; }
 	#endregion
+
+	#region Games
+	/// <summary>
+	/// The casino's game of the id; null for none.
+	/// </summary>
+	public GameInfo GetInfoByGameID(GameID _GameID)
+	{
+		return System.Enum.IsDefined(typeof(GameID), _GameID) && _GameID != GameID.INVALID ? new GameInfo(_GameID) : null;
+	}
+
+	/// <summary>
+	/// Opens the app of another game of the casino.
+	/// </summary>
+	public void GotoExternalApp(GameID _GameID)
+	{
+		GameInfo game = GetInfoByGameID(_GameID);
+		if (game != null)
+			UnityEngine.Application.OpenURL(game.AppUrl);
+	}
+	#endregion
+
+	/// <summary>
+	/// VIP accounts are shown in the VIP skin.
+	/// </summary>
+	public bool EnableVipSkin
+	{
+		get { return EnableVip; }
+	}
 
 	/// <summary>
 	/// Takes the account from a successful login reply and saves its login and token for the next start.

@@ -17,6 +17,9 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
 		gameObject.AddComponent<GameClient>();
+		gameObject.AddComponent<SpeechManager>();
+		CreateTextManager();
+		PluginUtility.CreateSinglton<AtlasManager>();
 		Print.Log("GameManager started");
 		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 		// The loader is on the TableManager's object before TableManager's Awake registers the loaders there.
@@ -37,6 +40,18 @@ public class GameManager : MonoBehaviour
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// Creates the TextManager with its line-break rule assets set before its Awake reads them, as the scene held it.
+	/// </summary>
+	private void CreateTextManager()
+	{
+		GameObject go = new GameObject("TextManager");
+		go.SetActive(false);
+		go.transform.SetParent(transform);
+		go.AddComponent<TextManager>().LineBreakRules = Resources.LoadAll<TextAsset>("LineBreakRules");
+		go.SetActive(true);
+	}
 
 	/// <summary>
 	/// Quits the application through the engine.

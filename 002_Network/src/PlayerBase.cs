@@ -1,17 +1,27 @@
+using UnityEngine;
+
 /// <summary>
-/// A player seated at a table.
+/// A player seated at a table: the player's view at the seat.
 /// </summary>
-public class PlayerBase
+public class PlayerBase : UINode
 {
 	#region Variables
-	private readonly Table m_Table;
+	private Table m_Table;
 	#endregion
 
-	public PlayerBase(Table _Table, PlayerInfo _Info, int _PlaceIndex)
+	/// <summary>
+	/// Creates the player's view at the place, under the table's root for player views.
+	/// </summary>
+	public static PlayerBase Create(Table _Table, PlayerInfo _Info, int _PlaceIndex)
 	{
-		m_Table = _Table;
-		Info = _Info;
-		PlaceIndex = _PlaceIndex;
+		PlayerBase player = UITools.CreateObject<PlayerBase>(_Table.UIRootForPlayerChat, "player_" + _PlaceIndex);
+		player.m_Table = _Table;
+		player.Info = _Info;
+		player.PlaceIndex = _PlaceIndex;
+		Rect rect = new Rect();
+		if (_Table.GetRectForPlayer(player, ref rect))
+			player.Create(rect);
+		return player;
 	}
 
 	#region Properties

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The poker table view: the seats around the table, each seated player in a portrait view, the table camera and
+/// The poker table view: the seats around the table with the players seated, the table camera and
 /// the chat notifications shown one at a time while the camera stands still. Leaving the view leaves the table on
 /// the server unless the leave was already sent.
 /// </summary>
@@ -42,7 +42,7 @@ public class PokerTable : Table
 	public override UINode GetGiftView(ulong _PlayerID)
 	{
 		PlayerBase player = GetPlayerByID(_PlayerID);
-		return player == null ? null : GetPlayerView(player);
+		return player;
 	}
 
 	/// <summary>
@@ -83,28 +83,16 @@ public class PokerTable : Table
 		GUICamera = camera.AddComponent<GUICamera>();
 		Session = _Session;
 		foreach (Tuple<int, PlayerInfo> seat in _Seats)
-			AddPlayer(new PlayerBase(this, seat.Item2, seat.Item1));
+			AddPlayer(PlayerBase.Create(this, seat.Item2, seat.Item1));
 	}
 
-	protected override void OnPlayerAdded(PlayerBase _Player)
-	{
-		Rect rect = new Rect();
-		if (GetRectForPlayer(_Player, ref rect))
-			UITools.CreateObject<GUIPlayerViewPortrait>(UIRootForPlayerChat, "player_" + _Player.PlaceIndex).Create(rect);
-		base.OnPlayerAdded(_Player);
-	}
-
+	/// <summary>
+	/// A player who leaves takes the view away.
+	/// </summary>
 	protected override void OnPlayerRemoved(PlayerBase _Player)
 	{
-		UINode view = GetPlayerView(_Player);
-		if (view != null)
-			view.Remove();
 		base.OnPlayerRemoved(_Player);
-	}
-
-	private UINode GetPlayerView(PlayerBase _Player)
-	{
-		return UIRootForPlayerChat.GetChilds().Find(n => n.name == "player_" + _Player.PlaceIndex);
+		_Player.Remove();
 	}
 
 	public override void OnDetachView()

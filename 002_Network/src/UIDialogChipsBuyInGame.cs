@@ -9,10 +9,11 @@ public static class UIDialogChipsBuyInGame
 	public const string ID = "UIDialogChipsBuyInGame";
 
 	/// <summary>
-	/// Opens the dialog for the player (seated, or the account's holder) with the account's balance. _Success
+	/// Opens the dialog over the table, held by the seated player's view (or the account's holder), with the
+	/// account's balance. _Success
 	/// gets the amount and the auto-rebuy choice; _Close runs when the dialog is closed without OK.
 	/// </summary>
-	public static UIDialogModal Instantiate(Table _Table, TableInfo _Info, PlayerBase _Holder, Action<long, bool> _Success, Action _Close, bool _AutoRebuyEnabled)
+	public static UIDialogModal Instantiate(Table _Table, TableInfo _Info, UINode _Holder, Action<long, bool> _Success, Action _Close, bool _AutoRebuyEnabled)
 	{
 		UIDialogModal dialog = null;
 		Action close = delegate
@@ -20,7 +21,7 @@ public static class UIDialogChipsBuyInGame
 			if (dialog.IsNotNULL())
 				dialog.Remove();
 		};
-		dialog = UIDialogModal.Instantiate(ID, _Table, delegate(Rect _Rect)
+		dialog = UIDialogModal.Instantiate(ID, _Holder.IsNotNULL() ? _Holder : _Table, delegate(Rect _Rect)
 		{
 			return UIWindowFrame.Create(null, "window_chips", _Rect, delegate(UINode _Frame, Rect _FrameRect)
 			{

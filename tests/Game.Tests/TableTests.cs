@@ -151,7 +151,7 @@ public class TableTests
 		table.PlayerAdded += added.Add;
 		table.PlayerRemoved += removed.Add;
 
-		PlayerBase other = new PlayerBase(table, new PlayerInfo() { ID = 5, Nick = "Bob" }, 3);
+		PlayerBase other = PlayerBase.Create(table, new PlayerInfo() { ID = 5, Nick = "Bob" }, 3);
 		table.AddPlayer(other);
 		table.AddPlayer(other);
 		Assert.Single(added);
