@@ -54,6 +54,26 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// True when the account's balance covers the amount (then _Enough runs). Otherwise the not-enough-chips
+	/// dialog (title and message keys, the message given the amount) offers the store; its cancel runs _Cancel.
+	/// </summary>
+	public bool IsEnoughChips(double _Amount, System.Action _Enough, string _Title, string _Message, System.Action _Cancel)
+	{
+		if (Account.instance.Info.RealAmount >= _Amount)
+		{
+			if (_Enough != null)
+				_Enough();
+			return true;
+		}
+		UIDialogText.Instantiate("NOT_ENOUGH_CHIPS", Language.Get(_Title), Language.Format(_Message, Utility.ToDisplayCurrencyString(_Amount)), new UIContentButton[]
+		{
+			new UIContentButton() { Text = Language.Get("GENERAL_CANCEL"), Delegate = _Cancel },
+			new UIContentButton() { Text = Language.Get("DIALOG_CHIPS_BUY_CHIPS"), Type = UIContentButton.ButtonType.Positive, Delegate = () => MenuStore.Instantiate(UIStore.PageType.Chips) }
+		});
+		return false;
+	}
+
+	/// <summary>
 	/// Quits the application through the engine.
 	/// </summary>
 	public static void ApplicationQuit()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The store screen, shown over the views at a page.
+/// The store screen, shown over the views at a page, with the item picked for the player (or for a gift).
 /// </summary>
 public class MenuStore : UINode
 {
@@ -9,13 +9,37 @@ public class MenuStore : UINode
 	private static MenuStore s_Instance;
 	#endregion
 
+	#region Properties
 	/// <summary>The page shown.</summary>
 	public UIStore.PageType Page { get; private set; }
+
+	/// <summary>The item the store opened at, null for none.</summary>
+	public StoreItem SelectedItem { get; private set; }
+
+	/// <summary>The player the purchase is a gift for, null for the account.</summary>
+	public PlayerInfo GiftTo { get; private set; }
+	#endregion
 
 	/// <summary>
 	/// Opens the store at the page (or turns the open one to it).
 	/// </summary>
 	public static MenuStore Instantiate(UIStore.PageType _Page)
+	{
+		return Instantiate(_Page, null);
+	}
+
+	/// <summary>
+	/// Opens the store at the page and at the item _Select picks from the store's items.
+	/// </summary>
+	public static MenuStore Instantiate(UIStore.PageType _Page, StoreItem.Select _Select)
+	{
+		return Instantiate(_Page, _Select, null, false);
+	}
+
+	/// <summary>
+	/// Opens the store at the page and item; with _Gift the purchase is a gift for the player.
+	/// </summary>
+	public static MenuStore Instantiate(UIStore.PageType _Page, StoreItem.Select _Select, PlayerInfo _Player, bool _Gift)
 	{
 		if (s_Instance == null)
 		{
@@ -24,6 +48,8 @@ public class MenuStore : UINode
 			s_Instance.Create(UICamera.viewPort);
 		}
 		s_Instance.Page = _Page;
+		s_Instance.SelectedItem = _Select == null ? null : _Select(PaymentManager.instance.Items);
+		s_Instance.GiftTo = _Gift ? _Player : null;
 		return s_Instance;
 	}
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// In-app payments
+/// In-app payments: a plain stand-in for the store's billing service. Nothing can be bought (gift purchases not
+/// available, no products) unless a test's own call sets it.
 /// </summary>
 public class PaymentManager
 {
@@ -11,4 +14,16 @@ public class PaymentManager
 		Error,
 		Ignore,
 	}
+
+	public static PaymentManager instance { get; private set; } = new PaymentManager();
+
+	/// <summary>
+	/// Chips can be bought as a gift for another player
+	/// </summary>
+	public bool GiftPurchaseAvaible { get; set; }
+
+	/// <summary>
+	/// The products the billing service offers
+	/// </summary>
+	public List<StoreItem> Items { get; private set; } = new List<StoreItem>();
 }

@@ -13,9 +13,12 @@ public static class StatisticManager
 		Log("error_message", _Message);
 	}
 
-	public static void LogUIButtonClick(string _Button)
+	/// <summary>
+	/// A tap on a button, with a value that goes with it (none when null).
+	/// </summary>
+	public static void LogUIButtonClick(string _Button, string _Value = null)
 	{
-		Log("ui_button_click", _Button);
+		Log("ui_button_click", _Value == null ? _Button : _Button + " " + _Value);
 	}
 
 	private static void Log(string _Event, string _Value)

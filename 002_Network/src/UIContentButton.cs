@@ -21,4 +21,15 @@ public class UIContentButton
 	/// <summary>The dialog stays open when the button is pressed.</summary>
 	public bool			DontCloseOnPress;
 	public KeyCode		HotKey = KeyCode.None;
+
+	/// <summary>Height of a content button.</summary>
+	public const float	HEIGHT = 70f;
+
+	/// <summary>
+	/// The rect of a button of the standard height, centred in the rect given.
+	/// </summary>
+	public static Rect GetButtonRect(Rect _Rect)
+	{
+		return new Rect(_Rect.x, _Rect.center.y - HEIGHT * 0.5f, _Rect.width, HEIGHT);
+	}
 }

@@ -21,6 +21,8 @@ namespace Servers
 			public string Login, Password, Nick, Token, Device, SocialToken;
 			public long Balance = 10000;
 			public int Games, GamesWon;
+			/// <summary>The A/B group's auto-rebuy threshold, null for no group.</summary>
+			public string AutoRebuy;
 		}
 
 		private class Table
@@ -91,6 +93,12 @@ namespace Servers
 		public void AddBalance(ulong _PlayerID, long _Amount)
 		{
 			lock (m_Accounts) m_Accounts.First(a => a.ID == _PlayerID).Balance += _Amount;
+		}
+
+		/// <summary>Puts a player in an A/B group with the auto-rebuy threshold (HIDE, LESS_PERCENT_50, ...), told at login.</summary>
+		public void SetABTest(ulong _PlayerID, string _AutoRebuy)
+		{
+			lock (m_Accounts) m_Accounts.First(a => a.ID == _PlayerID).AutoRebuy = _AutoRebuy;
 		}
 
 		public long Balance(ulong _PlayerID)
@@ -180,6 +188,7 @@ namespace Servers
 				string cmd = (string)head.Attribute("CMD");
 				if (cmd == "LOGIN") error = Login(p, reply, _Client);
 				else if (cmd == "GETPLAYERSTATS") error = PlayerStats(p, reply);
+				else if (cmd == "TRANSFER" && me != null) error = Transfer(p, reply, me);
 				else if (me == null) error = "Not logged in";
 				else if (cmd == "PLAYNOW" || cmd == "CREATEDESK") error = TableCommand(cmd, p, reply, me, null);
 				else if (table == null) error = "Table not found";
@@ -225,7 +234,21 @@ namespace Servers
 			m_Sessions[_Client] = account;
 			XElement tables = new XElement("TABLES", m_Tables.Where(t => t.Players.Contains(account.ID)).Select(t => DeskNode(t, account)));
 			_Reply.Add(new XElement("P", PlayerNode(account), new XElement("ACCOUNT", new XAttribute("LOGIN", account.Login ?? string.Empty), new XAttribute("TOKEN", account.Token)), tables,
+				account.AutoRebuy == null ? null : new XElement("ABTEST", new XAttribute("AUTOREBUY", account.AutoRebuy)),
 				UpdatePath == null ? null : new XElement("UPDATE", new XAttribute("PATH", UpdatePath), new XAttribute("ESSENTIAL", EssentialUpdate ? 1 : 0))));
+			return null;
+		}
+
+		/// <summary>Sends chips from the asker's balance to another player.</summary>
+		private string Transfer(XElement _P, XElement _Reply, Account _Me)
+		{
+			Account to = m_Accounts.FirstOrDefault(a => a.ID.ToString() == (string)_P.Attribute("PLAYERID"));
+			long amount = (long)_P.Attribute("AMOUNT");
+			if (to == null || to == _Me) return "Unknown player";
+			if (amount <= 0 || amount > _Me.Balance) return "Not enough chips";
+			_Me.Balance -= amount;
+			to.Balance += amount;
+			_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance))));
 			return null;
 		}
 
