@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -37,9 +38,10 @@ public class MenuStore : UINode
 	}
 
 	/// <summary>
-	/// Opens the store at the page and item; with _Gift the purchase is a gift for the player.
+	/// Opens the store at the page and item, the purchase a gift for the player when one is given (null: for the
+	/// account); an animated store fades in.
 	/// </summary>
-	public static MenuStore Instantiate(UIStore.PageType _Page, StoreItem.Select _Select, PlayerInfo _Player, bool _Gift)
+	public static MenuStore Instantiate(UIStore.PageType _Page, StoreItem.Select _Select, PlayerInfo _Player, bool _Animated)
 	{
 		if (s_Instance == null)
 		{
@@ -49,7 +51,19 @@ public class MenuStore : UINode
 		}
 		s_Instance.Page = _Page;
 		s_Instance.SelectedItem = _Select == null ? null : _Select(PaymentManager.instance.Items);
-		s_Instance.GiftTo = _Gift ? _Player : null;
+		s_Instance.GiftTo = _Player;
+		if (_Animated)
+			s_Instance.StartCoroutine(s_Instance.FadeIn());
 		return s_Instance;
+	}
+
+	private IEnumerator FadeIn()
+	{
+		for (float t = 0f; t < 0.2f; t += Time.deltaTime)
+		{
+			Alpha = t / 0.2f;
+			yield return null;
+		}
+		Alpha = 1f;
 	}
 }

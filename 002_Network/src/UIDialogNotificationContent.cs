@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Content of a notification dialog, built top to bottom in its rect: a coloured banner with the title, the
-/// texts, the inner content and the buttons. A subclass gives the builder of each part (none: the part is left
-/// out); a part's builder gets the rect left below the parts above and returns the rect it used. The node's
+/// inner content, the texts (which may read what the inner content made) and the buttons. A subclass gives the
+/// builder of each part (none: the part is left out); a part's builder gets the rect left below the parts above and returns the rect it used. The node's
 /// height then fits what was built. m_Close closes the dialog.
 /// </summary>
 public class UIDialogNotificationContent : UINode
@@ -96,7 +96,7 @@ public class UIDialogNotificationContent : UINode
 			CreateBannerNode(new Rect(0f, 0f, _Rect.width, BANNER_HEIGHT));
 			y = BANNER_HEIGHT;
 		}
-		foreach (Func<Rect, Rect> part in new[] { CreateTextsNode, CreateInnerContentNode, CreateButtonsNode })
+		foreach (Func<Rect, Rect> part in new[] { CreateInnerContentNode, CreateTextsNode, CreateButtonsNode })
 		{
 			if (part != null)
 				y = part(new Rect(0f, y, _Rect.width, Mathf.Max(0f, _Rect.height - y))).yMax;
