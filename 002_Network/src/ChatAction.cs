@@ -3,6 +3,4 @@
 /// </summary>
 public class ChatAction : ChatEntity
 {
-	public ulong PlayerID;
-	public string Text;
 }

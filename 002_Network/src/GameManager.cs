@@ -30,6 +30,7 @@ public class GameManager : MonoBehaviour
 		GameObject sound = new GameObject("SoundManager", typeof(AudioListener));
 		DontDestroyOnLoad(sound);
 		sound.AddComponent<SoundManager>();
+		DontDestroyOnLoad(new GameObject("DialogManager").AddComponent<DialogManager>());
 	}
 
 	private void OnDestroy()
