@@ -48,12 +48,11 @@ public class Account
 	/// </summary>
 	public ABTest ABTest;
 	public bool EnableMultiview;
-	public bool EnableVip;
 
 	/// <summary>
-	/// The chips won in the everyday lottery and not yet shown.
+	/// The largest buy-in of the tables played in each game.
 	/// </summary>
-	public double LotteryPrize { get; set; }
+	public readonly System.Collections.Generic.Dictionary<GameID, long> MaxPlayedBuyin = new System.Collections.Generic.Dictionary<GameID, long>();
 
 	/// <summary>
 	/// The marathon of daily bonuses.
@@ -62,7 +61,46 @@ public class Account
 	{
 		get { return MarathonDailyBonus; }
 	}
+	public bool EnableVip;
+
+	/// <summary>
+	/// The chips won in the everyday lottery and not yet shown.
+	/// </summary>
+	public double LotteryPrize { get; set; }
+
+	/// <summary>
+	/// The node the account's dialogs are held by (none: they stand alone).
+	/// </summary>
+	public UINode DialogHolder { get; set; }
 	#endregion
+
+	#region Games
+	/// <summary>
+	/// The casino's game of the id; null for none.
+	/// </summary>
+	public GameInfo GetInfoByGameID(GameID _GameID)
+	{
+		return System.Enum.IsDefined(typeof(GameID), _GameID) && _GameID != GameID.INVALID ? new GameInfo(_GameID) : null;
+	}
+
+	/// <summary>
+	/// Opens the app of another game of the casino.
+	/// </summary>
+	public void GotoExternalApp(GameID _GameID)
+	{
+		GameInfo game = GetInfoByGameID(_GameID);
+		if (game != null)
+			UnityEngine.Application.OpenURL(game.AppUrl);
+	}
+	#endregion
+
+	/// <summary>
+	/// VIP accounts are shown in the VIP skin.
+	/// </summary>
+	public bool EnableVipSkin
+	{
+		get { return EnableVip; }
+	}
 
 	/// <summary>
 	/// Takes the account from a successful login reply and saves its login and token for the next start.
@@ -73,8 +111,31 @@ public class Account
 		ID = _Response.Player.ID;
 		Login = _Response.Login;
 		AuthToken = _Response.AuthToken;
+		ABTest = _Response.ABTest;
 		PlayerPrefsController.SetString(PREFS_LOGIN, Login);
 		PlayerPrefsController.SetString(PREFS_TOKEN, AuthToken);
+	}
+
+	/// <summary>
+	/// Keeps the buy-in of a table the account sat down at when it is the largest so far in its game.
+	/// </summary>
+	public void SetMaxPlayedDeskCategoryID(GameID _Game, TableInfo.BuyinRange _Buyin)
+	{
+		long played;
+		if (!MaxPlayedBuyin.TryGetValue(_Game, out played) || played < _Buyin.MinBuyin)
+			MaxPlayedBuyin[_Game] = _Buyin.MinBuyin;
+	}
+
+	/// <summary>
+	/// The bets at tables of a buy-in: a poker table's blinds, its maximum buy-in being a hundred big blinds
+	/// ("50/100"); the buy-in range for the other games.
+	/// </summary>
+	public string GetDeskBetsStringByBuyIn(GameID _Game, TableInfo.BuyinRange _Buyin)
+	{
+		if (_Game != GameID.POKER)
+			return Utility.ToDisplayCurrencyString(_Buyin.MinBuyin) + " - " + Utility.ToDisplayCurrencyString(_Buyin.MaxBuyin);
+		long bigBlind = _Buyin.MaxBuyin / 100;
+		return Utility.ToDisplayCurrencyString(bigBlind / 2) + "/" + Utility.ToDisplayCurrencyString(bigBlind);
 	}
 
 	/// <summary>

@@ -6,12 +6,14 @@ public class MenuMain : MultiviewNode
 	/// <summary>
 	/// Shows the main menu in the slot shown, attaching it there when the slot holds another view or none.
 	/// </summary>
-	public static void Instantiate()
+	public static MenuMain Instantiate()
 	{
 		MultiviewSlot slot = MultiviewManager.instance.CurrentSlot;
-		if (!(MultiviewManager.instance.GetViewInSlot(slot) is MenuMain))
-			MultiviewManager.instance.AttachView<MenuMain>(slot);
+		MenuMain view = MultiviewManager.instance.GetViewInSlot(slot) as MenuMain;
+		if (view == null)
+			view = MultiviewManager.instance.AttachView<MenuMain>(slot);
 		MultiviewManager.instance.SwitchToView(slot);
+		return view;
 	}
 
 	/// <summary>

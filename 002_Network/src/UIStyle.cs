@@ -15,6 +15,11 @@ public class UIStyle
 	public int			FontSize = 20;
 	public RectOffset	Padding = new RectOffset();
 	public Vector2		ContentOffset;
+	public UIStyleState	StateNormal = new UIStyleState();
+	public TextAnchor	Alignment = TextAnchor.UpperLeft;
+	/// <summary>Borders of the sprite that are not stretched.</summary>
+	public RectOffset	Border = new RectOffset();
+	public Color		FontColor = Color.white;
 	#endregion
 
 	/// <summary>The empty style.</summary>
@@ -35,6 +40,10 @@ public class UIStyle
 		FontSize		= _Other.FontSize;
 		Padding			= new RectOffset(_Other.Padding.left, _Other.Padding.right, _Other.Padding.top, _Other.Padding.bottom);
 		ContentOffset	= _Other.ContentOffset;
+		StateNormal		= new UIStyleState(_Other.StateNormal);
+		Alignment		= _Other.Alignment;
+		Border			= new RectOffset(_Other.Border.left, _Other.Border.right, _Other.Border.top, _Other.Border.bottom);
+		FontColor		= _Other.FontColor;
 	}
 
 	#region Sizes
@@ -80,6 +89,32 @@ public class UIStyle
 		while (fit.FontSize > 1 && fit.CalcSize(_Text, _Width, true).y > _Height)
 			fit.FontSize--;
 		return fit;
+	}
+
+	/// <summary>
+	/// Size of the text wrapped within the given width.
+	/// </summary>
+	public Vector2 CalcSize(string _Text, float _MaxWidth)
+	{
+		return CalcSize(_Text, _MaxWidth, true);
+	}
+
+	/// <summary>
+	/// A size measured in the style's units, on the screen (UI units are screen units here).
+	/// </summary>
+	public Vector2 CalcScreenSize(Vector2 _Size)
+	{
+		return _Size;
+	}
+
+	public float CalcScreenWidth(string _Text)
+	{
+		return CalcScreenSize(new Vector2(CalcWidth(_Text), 0f)).x;
+	}
+
+	public float CalcScreenHeight(string _Text, float _MaxWidth)
+	{
+		return CalcScreenSize(CalcSize(_Text, _MaxWidth)).y;
 	}
 	#endregion
 }

@@ -158,19 +158,50 @@ public static class Utility
 	}
 
 	/// <summary>
-	/// An amount of money for display: with the "$" sign, compact (1.5K), whole, thousands grouped by ",", as asked.
+	/// Numbers as money is shown: thousands grouped by ",", no decimals.
+	/// </summary>
+	public static readonly NumberFormatInfo CurrencyFormatInfo = new NumberFormatInfo() { NumberGroupSeparator = ",", NumberDecimalSeparator = ".", NumberDecimalDigits = 0 };
+
+	/// <summary>
+	/// An amount of money for display: with the "$" sign, compact (1.5K), whole, thousands grouped, as asked.
 	/// </summary>
 	public static string ToDisplayCurrencyString(double _Value, bool _Sign = true, bool _Compact = false, bool _Whole = true, bool _Grouped = true)
 	{
-		string[] suffixes = { string.Empty, "K", "M", "B" };
+		string text;
+		if (_Compact)
+			text = CashToCompactString(_Value);
+		else
+			text = _Value.ToString((_Grouped ? "N" : "F") + (_Whole ? "0" : "2"), CurrencyFormatInfo);
+		return (_Sign ? "$" : string.Empty) + text;
+	}
+
+	/// <summary>
+	/// An amount in at most three digits and a suffix: 950, 1.5K, 12M, 3B.
+	/// </summary>
+	public static string CashToCompactString(double _Value)
+	{
+		string[] suffixes = { string.Empty, "K", "M", "B", "T" };
 		int i = 0;
-		while (_Compact && Math.Abs(_Value) >= 1000.0 && i < suffixes.Length - 1)
+		double value = Math.Abs(_Value);
+		while (value >= 1000.0 && i < suffixes.Length - 1)
 		{
-			_Value /= 1000.0;
+			value /= 1000.0;
 			i++;
 		}
-		string format = _Compact ? "0.#" : (_Grouped ? "#,0" : "0") + (_Whole ? string.Empty : ".00");
-		return (_Sign ? "$" : string.Empty) + _Value.ToString(format, CultureInfo.InvariantCulture) + suffixes[i];
+		value = Math.Floor(value * 10.0) / 10.0;
+		return (_Value < 0 ? "-" : string.Empty) + value.ToString(value >= 100.0 || i == 0 ? "0" : "0.#", CultureInfo.InvariantCulture) + suffixes[i];
+	}
+
+	/// <summary>
+	/// A time span in its largest unit: 3 d, 5 h, 12 min (under a minute: 0 min).
+	/// </summary>
+	public static string TimeSpanToWords(TimeSpan _Span)
+	{
+		if (_Span.TotalDays >= 1.0)
+			return (int)_Span.TotalDays + " d";
+		if (_Span.TotalHours >= 1.0)
+			return (int)_Span.TotalHours + " h";
+		return Math.Max(0, (int)_Span.TotalMinutes) + " min";
 	}
 	#endregion
 }

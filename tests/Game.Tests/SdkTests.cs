@@ -11,6 +11,7 @@ public class SdkTests
 	/// <summary>Starts the game with these remote settings served and waits for the config to load.</summary>
 	static void StartWithConfig(Dictionary<string, object> _Settings)
 	{
+		StandInServers.StartAll();
 		lock (StandInServers.RemoteConfig.Settings) StandInServers.RemoteConfig.Settings[AppConfig.CLIENT_TYPE] = _Settings;
 		bool _Updated = false;
 		System.Action _Mark = () => _Updated = true;
