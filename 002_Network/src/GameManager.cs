@@ -31,10 +31,13 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(sound);
 		sound.AddComponent<SoundManager>();
 		DontDestroyOnLoad(new GameObject("DialogManager").AddComponent<DialogManager>());
+		EventSink.Crosslogin += OnCrosslogin;
+		MenuLogin.Instantiate(true, false);
 	}
 
 	private void OnDestroy()
 	{
+		EventSink.Crosslogin -= OnCrosslogin;
 		if (instance == this)
 		{
 			instance = null;
@@ -72,6 +75,14 @@ public class GameManager : MonoBehaviour
 			new UIContentButton() { Text = Language.Get("DIALOG_CHIPS_BUY_CHIPS"), Type = UIContentButton.ButtonType.Positive, Delegate = () => MenuStore.Instantiate(UIStore.PageType.Chips) }
 		});
 		return false;
+	}
+
+	/// <summary>
+	/// The account logged in on another device: back to the login screen with the cross-login dialog.
+	/// </summary>
+	private static void OnCrosslogin()
+	{
+		MenuLogin.Relogin();
 	}
 
 	/// <summary>

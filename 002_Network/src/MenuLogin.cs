@@ -375,14 +375,14 @@ public class MenuLogin : MultiviewNode
             // single; otherwise it only watches. Without full info the table is always opened as
             // an observer preview.
             if (_Table.HasPlayer(Account.instance.ID) || _Table.IsSingle) {
-                TableManager.instance.Play(_Table, MenuMain.Instantiate);
+                TableManager.instance.Play(_Table, () => MenuMain.Instantiate());
             }
             else {
-                TableManager.instance.Observe(_Table, MenuMain.Instantiate);
+                TableManager.instance.Observe(_Table, () => MenuMain.Instantiate());
             }
         }
         else {
-            TableManager.instance.Observe(_Table, MenuMain.Instantiate, _RequestTableInfo: true);
+            TableManager.instance.Observe(_Table, () => MenuMain.Instantiate(), _RequestTableInfo: true);
         }
 
         return true;

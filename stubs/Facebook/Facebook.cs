@@ -21,6 +21,8 @@ namespace Prime31
 	{
 		/// <summary>The user signed in to the service on this device; null: not signed in.</summary>
 		public static string SignedInUser;
+		/// <summary>The user closes the sign-in dialog: the login fails with no message.</summary>
+		public static bool UserCancels;
 		internal static string s_Token;
 		private static List<object> s_Permissions = new List<object>();
 		public static readonly List<KeyValuePair<string, object>> LoggedEvents = new List<KeyValuePair<string, object>>();
@@ -31,9 +33,9 @@ namespace Prime31
 
 		public static void loginWithReadPermissions(string[] _Permissions)
 		{
-			if (SignedInUser == null)
+			if (SignedInUser == null || UserCancels)
 			{
-				FacebookManager.instance.loginFailed("not signed in");
+				FacebookManager.instance.loginFailed(UserCancels ? string.Empty : "not signed in");
 				return;
 			}
 			s_Token = Guid.NewGuid().ToString("N");

@@ -17,6 +17,8 @@ public static class TestSetup
 		// No saved session: the login screen shows its form instead of logging in again.
 		PlayerPrefs.DeleteKey(Account.PREFS_TOKEN);
 		Account.AutoLogin = true;
+		// As in a new process: no cross-login dialog (pushed by an earlier test) holds back the login flow.
+		typeof(MenuLogin).GetField("m_StopDefaultLoginType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		return new GameObject("GameManager").AddComponent<GameManager>();
 	}
 }

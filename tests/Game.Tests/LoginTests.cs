@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Servers;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The login screen as the start opens it, driven through taps and keys, against the game-server stand-in.
+/// </summary>
+public class LoginTests
+{
+	#region Helpers
+	/// <summary>Starts the program and waits for the login form.</summary>
+	private static void Start()
+	{
+		TestSetup.StartGame();
+		Assert.True(EngineDriver.RunUntil(() => Find<UINode>("fields_login") != null, 100));
+	}
+
+	private static T Find<T>(string _Name) where T : Component { GameObject go = GameObject.Find(_Name); return go == null ? null : go.GetComponent<T>(); }
+
+	private static void Tap(string _Name)
+	{
+		Vector2 at = Find<UINode>(_Name).RectInWCS.center;
+		at.y = UICamera.height - at.y;
+		Input.PointerDown(at);
+		EngineDriver.Step();
+		Input.PointerUp(at);
+		EngineDriver.Step();
+	}
+
+	private static void Type(string _Text) { Input.TypeText(_Text); EngineDriver.Step(); }
+	private static void Key(KeyCode _Key) { Input.PressKey(_Key); EngineDriver.Step(); }
+
+	/// <summary>Taps the e-mail field and clears the login saved by an earlier test.</summary>
+	private static void ClearLogin()
+	{
+		Tap("fields_login");
+		while (Find<UITextField>("fields_login").Text.Length > 0)
+			Key(KeyCode.Backspace);
+	}
+
+	/// <summary>Types the e-mail and the password into the form and confirms the password with Return.</summary>
+	private static void LogIn(string _Email, string _Password)
+	{
+		ClearLogin();
+		Type(_Email);
+		Key(KeyCode.Return);
+		Type(_Password);
+		Key(KeyCode.Return);
+	}
+
+	private static bool WaitLogged() { return EngineDriver.RunUntil(() => Account.instance.Status == AccountStatus.Logged, 1000); }
+
+	private static string ErrorShown()
+	{
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("error_label") != null && GameObject.Find("splash") == null, 1000));
+		return GameObject.Find("error_group").activeSelf ? Find<UIText>("error_label").Text : null;
+	}
+
+	/// <summary>Whether the statistics server got the event with the value within a few seconds.</summary>
+	private static bool Logged(string _Event, string _Key, string _Value)
+	{
+		for (int i = 0; i < 500; i++, System.Threading.Thread.Sleep(10))
+		{
+			lock (StandInServers.Statistic.Events)
+				if (StandInServers.Statistic.Events.Any(e => e.Value["event"] == _Event && e.Value.GetValueOrDefault(_Key) == _Value))
+					return true;
+		}
+		return false;
+	}
+
+	private static string NewEmail() { return Guid.NewGuid().ToString("N") + "@mail.test"; }
+	#endregion
+
+	[Fact]
+	public void LoginIsEnabledForAValidEmailAndPasswordAndReachesTheMainView()
+	{
+		Start();
+		UIButton login = Find<UIButton>("button_login");
+		string name = Guid.NewGuid().ToString("N");
+		ClearLogin();
+		Type(name);
+		Key(KeyCode.Tab);
+		Type("secret");
+		Assert.False(login.Condition);		// no e-mail yet
+		Key(KeyCode.Tab);
+		Type("@mail.test");
+		Assert.True(login.Condition);
+		Tap("fields_password");
+		Key(KeyCode.Backspace);
+		Assert.True(login.Condition);
+
+		float before = Time.realtimeSinceStartup;
+		Tap("button_login");
+		Assert.True(WaitLogged());
+		Assert.Null(GameObject.Find("splash"));
+		Assert.Null(GameObject.Find("MenuLogin"));
+		Assert.IsType<MenuMain>(MultiviewManager.instance.GetViewInSlot(MultiviewSlot.TopLeft));
+		Assert.True(MenuLogin.InitTime >= before);
+		Assert.True(Logged("application_loaded", "stage", "main_menu"));
+
+		// Logging out shows the form again with the login saved.
+		MenuLogin.Instantiate(false, false);
+		EngineDriver.Step();
+		Assert.Equal(name + "@mail.test", Find<UITextField>("fields_login").Text);
+		Assert.Equal(AccountStatus.Disconnect, Account.instance.Status);
+	}
+
+	[Fact]
+	public void ErrorsOfTheServerAndTheSignInShowUnderTheForm()
+	{
+		Start();
+		string email = NewEmail();
+		LogIn(email, "secret");
+		Assert.True(WaitLogged());
+		MenuLogin.Instantiate(false, false);
+		EngineDriver.Step();
+		Tap("fields_password");
+		Type("wrong");
+		Key(KeyCode.Return);
+		Assert.Equal("Wrong password for " + email, ErrorShown());
+		Assert.True(Logged("login_error", "text", "Wrong password for " + email));
+
+		Tap("button_social");
+		Assert.Equal("not signed in", ErrorShown());
+		Prime31.FacebookAndroid.UserCancels = true;
+		try
+		{
+			Tap("button_social");
+			Assert.Equal("Cannot connect to the server.", ErrorShown());
+		}
+		finally
+		{
+			Prime31.FacebookAndroid.UserCancels = false;
+		}
+		Assert.NotEqual(AccountStatus.Logged, Account.instance.Status);
+	}
+
+	[Fact]
+	public void GuestLoginOffersTheUpdateAndAnEssentialOneQuitsOnCancel()
+	{
+		Start();
+		GameServerStandIn server = StandInServers.GameServer;
+		server.UpdatePath = "http://update.test/client";
+		try
+		{
+			Tap("button_guest");
+			Assert.True(WaitLogged());
+			Assert.StartsWith("Guest", Account.instance.Info.Nick);
+			Assert.Contains("Casino", Find<UIText>("text").Text);
+			Tap("button_1");
+			Assert.Contains("http://update.test/client", Application.OpenedURLs);
+			Assert.Null(GameObject.Find("dialog"));
+			Assert.False(EngineDriver.QuitRequested);
+
+			server.EssentialUpdate = true;
+			MenuLogin.Instantiate(true, false);		// logs in again with the saved token
+			Assert.True(WaitLogged());
+			Tap("button_0");
+			Assert.True(EngineDriver.QuitRequested);
+		}
+		finally
+		{
+			server.UpdatePath = null;
+			server.EssentialUpdate = false;
+		}
+	}
+
+	[Fact]
+	public void EscapeAsksToExitAndCrossloginRestoresTheLoginFlowByItsButton()
+	{
+		Start();
+		Key(KeyCode.Escape);
+		UIDialogModal exit = Find<UIDialogModal>("EXIT_APP");
+		Assert.NotNull(exit);
+		exit.Remove(false);
+		LogIn(NewEmail(), "secret");
+		Assert.True(WaitLogged());
+
+		StandInServers.GameServer.Notify("crosslogin", string.Empty);
+		Assert.True(EngineDriver.RunUntil(() => GameObject.Find("CROSSLOGIN") != null, 200));
+		Assert.Equal(AccountStatus.Disconnect, Account.instance.Status);
+		Assert.NotNull(GameObject.Find("splash"));
+		Assert.Null(GameObject.Find("fields_login"));
+		Tap("button_0");
+		Assert.True(WaitLogged());
+		Assert.Null(GameObject.Find("splash"));
+	}
+}
