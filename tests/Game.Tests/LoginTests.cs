@@ -188,4 +188,22 @@ public class LoginTests
 		Assert.True(WaitLogged());
 		Assert.Null(GameObject.Find("splash"));
 	}
+
+	[Fact]
+	public void ATableOfTheReplyIsPlayedAndTheFurtherOnesLeft()
+	{
+		Start();
+		LogIn(NewEmail(), "secret");
+		Assert.True(WaitLogged());
+		GameServerStandIn server = StandInServers.GameServer;
+		ulong me = Account.instance.ID, first = server.AddTable(1, "First", 100, 1000), second = server.AddTable(1, "Second", 100, 1000);
+		server.Sit(first, me);
+		server.Sit(second, me);
+
+		MenuLogin.Instantiate(true, false);		// logs in again with the saved token: the reply lists both tables
+		Assert.True(WaitLogged());
+		Assert.True(EngineDriver.RunUntil(() => TableManager.instance.GetTableView(t => t.Session.Table.ID == first) != null, 1000));
+		Assert.True(EngineDriver.RunUntil(() => server.SeatMoney(second, me) == null, 1000));
+		Assert.NotNull(server.SeatMoney(first, me));
+	}
 }
