@@ -84,6 +84,39 @@ public class Account
 	}
 
 	/// <summary>
+	/// True for a game of the casino this client knows (a friend may play one it does not).
+	/// </summary>
+	public bool IsGameEnabled(GameID _GameID)
+	{
+		return GetInfoByGameID(_GameID) != null;
+	}
+
+	/// <summary>
+	/// The title of a game of the casino; the id itself for a game this client does not know.
+	/// </summary>
+	public string GetTitleByGameID(GameID _GameID)
+	{
+		GameInfo game = GetInfoByGameID(_GameID);
+		return game != null ? game.Name : _GameID.ToString();
+	}
+
+	/// <summary>
+	/// The casino's games that pass the filter, in the order asked.
+	/// </summary>
+	public System.Collections.Generic.List<GameInfo> GetGames(System.Predicate<GameInfo> _Filter, System.Comparison<GameInfo> _Order)
+	{
+		System.Collections.Generic.List<GameInfo> games = new System.Collections.Generic.List<GameInfo>();
+		foreach (GameID id in System.Enum.GetValues(typeof(GameID)))
+		{
+			GameInfo game = GetInfoByGameID(id);
+			if (game != null && _Filter(game))
+				games.Add(game);
+		}
+		games.Sort(_Order);
+		return games;
+	}
+
+	/// <summary>
 	/// Opens the app of another game of the casino.
 	/// </summary>
 	public void GotoExternalApp(GameID _GameID)

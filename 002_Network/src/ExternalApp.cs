@@ -17,6 +17,16 @@ public static class ExternalApp
 	}
 
 	/// <summary>
+	/// Opens the app of a game of the casino.
+	/// </summary>
+	public static void Open(GameID _GameID, Location _Location)
+	{
+		GameInfo game = Account.instance.GetInfoByGameID(_GameID);
+		if (game != null)
+			Application.OpenURL(game.AppUrl + "?from=" + _Location);
+	}
+
+	/// <summary>
 	/// Opens the app of the table's game at that table.
 	/// </summary>
 	public static void OpenTable(TableInfo _Table, Location? _Location)

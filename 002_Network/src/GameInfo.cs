@@ -8,6 +8,15 @@ public class GameInfo
 		ID = _ID;
 	}
 
+	#region Filters
+	/// <summary>The games this client knows.</summary>
+	public static readonly System.Predicate<GameInfo> OnlyEnabled = _Game => Account.instance.IsGameEnabled(_Game.ID);
+
+	/// <summary>This client's game first, then the others by their number.</summary>
+	public static readonly System.Comparison<GameInfo> ByPriorityAndCurrGameFirst = (_A, _B) =>
+		_A.ID == _B.ID ? 0 : _A.ID == AppConfig.GAME_ID ? -1 : _B.ID == AppConfig.GAME_ID ? 1 : _A.ID.CompareTo(_B.ID);
+	#endregion
+
 	#region Properties
 	public GameID ID { get; private set; }
 

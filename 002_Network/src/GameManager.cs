@@ -78,6 +78,15 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Takes the account's location anew from the device's country (none: unknown).
+	/// </summary>
+	public void UpdateLocation()
+	{
+		string country = HWUtils.getCountryCode();
+		Account.instance.Info.Location = string.IsNullOrEmpty(country) ? string.Empty : new System.Globalization.RegionInfo(country).EnglishName;
+	}
+
+	/// <summary>
 	/// The account logged in on another device: back to the login screen with the cross-login dialog.
 	/// </summary>
 	private static void OnCrosslogin()

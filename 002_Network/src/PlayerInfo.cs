@@ -57,6 +57,10 @@ public class PlayerInfo
 	/// </summary>
 	public DateTime LastLogin;
 	/// <summary>
+	/// When the player registered (local time).
+	/// </summary>
+	public DateTime Registration;
+	/// <summary>
 	/// An official support account: shown with the support avatar and status.
 	/// </summary>
 	public bool IsSupport;
@@ -92,6 +96,35 @@ public class PlayerInfo
 	public static UnityEngine.Color StateToColor(State _State)
 	{
 		return _State == State.Online ? new UnityEngine.Color(0.4f, 0.85f, 0.3f) : new UnityEngine.Color(0.6f, 0.6f, 0.6f);
+	}
+
+	/// <summary>
+	/// The player's statistics in a game; null when there are none.
+	/// </summary>
+	public PlayerStats GetStatsByGameID(GameID _GameID)
+	{
+		return Stats.FirstOrDefault(s => s.GameID == _GameID);
+	}
+
+	/// <summary>
+	/// True when the player has played games of the game.
+	/// </summary>
+	public bool WasPlayInGame(GameID _GameID)
+	{
+		PlayerStats stats = GetStatsByGameID(_GameID);
+		return stats != null && stats.Games > 0;
+	}
+
+	/// <summary>
+	/// Takes the numbers of a game that the server sent (GetPlayerStats).
+	/// </summary>
+	public void SetStats(GameID _GameID, Network.Packets.GetPlayerStats _Reply)
+	{
+		PlayerStats stats = GetStatsByGameID(_GameID);
+		if (stats == null)
+			Stats = Utility.Concat(Stats, new[] { stats = new PlayerStats() { GameID = _GameID } });
+		stats.Games = _Reply.PlayerStats.Games;
+		stats.GamesWon = _Reply.PlayerStats.GamesWon;
 	}
 
 	public static string StateToString(State _State)
@@ -140,6 +173,7 @@ public class PlayerInfo
 			Location = _Node.GetStrAttr("LOCATION", string.Empty),
 			OnlineGID = (GameID)_Node.GetIntAttr("ONLINE", 0),
 			LastLogin = _Node.GetLongAttr("LASTLOGIN", 0) == 0 ? default(DateTime) : DateTimeOffset.FromUnixTimeSeconds(_Node.GetLongAttr("LASTLOGIN", 0)).LocalDateTime,
+			Registration = DateTimeOffset.FromUnixTimeSeconds(_Node.GetLongAttr("REGDATE", 0)).LocalDateTime,
 			IsSupport = _Node.GetBoolAttr("SUPPORT", false),
 			Stats = PlayerStats.TryParseAll(_Node.Element("GAMESTATS"))
 		};

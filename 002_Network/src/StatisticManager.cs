@@ -30,6 +30,22 @@ public static class StatisticManager
 		Log("ui_button_click", "button", _Button, _Details);
 	}
 
+	/// <summary>
+	/// A friend's online notification was shown (the friend, the game he is in).
+	/// </summary>
+	public static void LogFriendsOnlineNotification(ulong _PlayerID, GameID _GameID)
+	{
+		Log("friends_online_notification", "player", _PlayerID.ToString(), _GameID);
+	}
+
+	/// <summary>
+	/// An event in a player's profile (opened at a table or from the menu).
+	/// </summary>
+	public static void LogUIProfileEvent(PlayerInfo _Player, Table _Table, string _Event)
+	{
+		Log("ui_profile", "event", _Event, _Player == null ? null : (object)_Player.ID, _Table.IsNotNULL() ? "table" : "profile");
+	}
+
 	private static void Log(string _Event, string _Key, string _Value, params object[] _Details)
 	{
 		Dictionary<string, string> values = new Dictionary<string, string>() { { _Key, _Value } };

@@ -6,7 +6,7 @@ using UnityEngine;
 /// while its Condition holds. TouchDown/TouchUp are the handlers of the press and the release; the release
 /// handler is the click by default.
 /// </summary>
-public class UIButton : UIImage
+public class UIButton : UILabel
 {
 	#region Variables
 	private Action						m_Action;
@@ -17,7 +17,6 @@ public class UIButton : UIImage
 	#endregion
 
 	#region Properties
-	public string				Text { get; set; }
 	/// <summary>The action runs only while the condition holds.</summary>
 	public bool					Condition { get; set; } = true;
 	public object				Tag { get; set; }

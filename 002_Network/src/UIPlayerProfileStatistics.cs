@@ -72,6 +72,23 @@ public class UIPlayerProfileStatistics : UINode {
         CreateGameIcons(_IconSize, _UpperElementOffset);
 
         CreateGameStats(m_Player.GetStatsByGameID(AppConfig.GAME_ID), _ShowLocation, _HeaderWidth, _TextHeight, _TextOffset);
+
+        StartCoroutine(RequestStats());
+    }
+
+    /// <summary>
+    /// Asks the server for the player's numbers, which Update then shows; a refusal shows its text in the games row.
+    /// </summary>
+    private System.Collections.IEnumerator RequestStats() {
+        Network.Packets.GetPlayerStats request = new Network.Packets.GetPlayerStats();
+        request.Params.SetAttributeValue("PLAYERID", m_Player.ID);
+        GameClient.instance.Send(request);
+        while (!request.IsOK && request.ErrorMSG == null)
+            yield return null;
+        if (request.IsOK)
+            m_Player.SetStats(AppConfig.GAME_ID, request);
+        else
+            m_GamesNode.Text = request.ErrorMSG;
     }
 
     private float GetAlphaForGame(GameID _GameID) {

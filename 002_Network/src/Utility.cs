@@ -203,5 +203,21 @@ public static class Utility
 			return (int)_Span.TotalHours + " h";
 		return Math.Max(0, (int)_Span.TotalMinutes) + " min";
 	}
+
+	/// <summary>
+	/// A memory size given in kilobytes in its largest unit: 512 KB, 1.5 MB, 2.25 GB.
+	/// </summary>
+	public static string FormatMemSizeString(long _KiloBytes)
+	{
+		string[] units = { "KB", "MB", "GB" };
+		double size = _KiloBytes;
+		int i = 0;
+		while (Math.Abs(size) >= 1024.0 && i < units.Length - 1)
+		{
+			size /= 1024.0;
+			i++;
+		}
+		return size.ToString("0.##", CultureInfo.InvariantCulture) + " " + units[i];
+	}
 	#endregion
 }

@@ -21,6 +21,7 @@ namespace Servers
 			public string Login, Password, Nick, Token, Device, SocialToken;
 			public long Balance = 10000;
 			public int Games, GamesWon;
+			public long Registered = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			/// <summary>The A/B group's auto-rebuy threshold, null for no group.</summary>
 			public string AutoRebuy;
 		}
@@ -289,6 +290,12 @@ namespace Servers
 					break;
 				case "GETDESKINFO":
 					break;
+				case "INVITE":
+					Account invited = m_Accounts.FirstOrDefault(a => a.ID.ToString() == (string)_P.Attribute("PLAYERID"));
+					if (invited == null) return "Unknown player";
+					foreach (KeyValuePair<Stream, Account> session in m_Sessions.Where(s => s.Value == invited))
+						Write(session.Key, new XElement("R", new XElement("R", new XAttribute("NOTIFY", "invitation")), new XElement("P", DeskNode(_Table, invited), PlayerNode(_Me))).ToString(SaveOptions.DisableFormatting));
+					break;
 				case "LEAVE":
 					if (!_Table.Players.Remove(_Me.ID) && !_Table.Observers.Remove(_Me.ID)) return "You are not at this table";
 					_Me.Balance += _Table.Money.GetValueOrDefault(_Me.ID);
@@ -340,7 +347,7 @@ namespace Servers
 
 		private static XElement PlayerNode(Account _Account, params XAttribute[] _More)
 		{
-			return new XElement("PLAYER", _More, new XAttribute("ID", _Account.ID), new XAttribute("NICK", _Account.Nick), new XAttribute("AMOUNT", _Account.Balance),
+			return new XElement("PLAYER", _More, new XAttribute("ID", _Account.ID), new XAttribute("NICK", _Account.Nick), new XAttribute("AMOUNT", _Account.Balance), new XAttribute("REGDATE", _Account.Registered),
 				new XElement("GAMESTATS", new XElement("STATS", new XAttribute("GID", 1), new XAttribute("GAMES", _Account.Games), new XAttribute("GAMESWON", _Account.GamesWon))));
 		}
 		#endregion

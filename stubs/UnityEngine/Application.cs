@@ -58,6 +58,7 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier = Environment.MachineName.ToLowerInvariant() + "-0000";
 		public static string operatingSystem = Environment.OSVersion.ToString();
 		public static int systemMemorySize = 2048;
+		public static int supportsStencil = 8;
 	}
 
 	public static class Debug

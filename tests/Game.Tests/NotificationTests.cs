@@ -11,7 +11,7 @@ public class NotificationTests
 		return UINode.Create(null, "screen", UICamera.viewPort);
 	}
 
-	private static void Tap(UINode _Node)
+	internal static void Tap(UINode _Node)
 	{
 		Tap(_Node.RectInWCS.center);
 	}
@@ -31,7 +31,7 @@ public class NotificationTests
 		return new Achievement() { GameID = _Game, Description = new AchievementDescription() { Name = "First win", Text = "Win a hand", Icon = "first_win", GroupID = 1, Rank = 2 } };
 	}
 
-	private static T Child<T>(UINode _Parent, string _Name) where T : UINode
+	internal static T Child<T>(UINode _Parent, string _Name) where T : UINode
 	{
 		return _Parent.GetComponentsInChildren<T>().First(n => n.name == _Name);
 	}
