@@ -82,7 +82,7 @@ public class InvitationTests
 		StandInServers.GameServer.RecordGame(me, true);
 		StandInServers.GameServer.RecordGame(me, false);
 		UINode screen = UINode.Create(null, "screen", UICamera.viewPort);
-		UIPlayerProfileStatistics stats = UIPlayerProfileStatistics.Create(screen, "stats", new Rect(0, 0, 400, 300), Account.instance.Info, null, false, 60, 150, 20, 5, 0);
+		UIPlayerProfileStatistics stats = UIPlayerProfileStatistics.Create(screen, "stats", new Rect(0, 0, 400, 300), Account.instance.Info, null, true, 60, 150, 20, 5, 0);
 		Func<UINode, string> games = s => Child<UIText>(s, "games_value").Text;
 		Assert.Equal("0", games(stats));				// as the login said
 		Assert.True(Wait(() => games(stats) == "2"));
@@ -93,6 +93,15 @@ public class InvitationTests
 		Assert.Equal(new[] { 1f, 0.5f, 0.5f }, icons.Select(i => i.Alpha));
 		Tap(icons[2]);
 		Assert.Equal("roulette://open?from=PROFILE", Application.OpenedURLs.Last());
+
+		// the account's location: the device's country when tapped
+		UIButton location = Child<UIButton>(stats, "button");
+		Assert.Equal("UNKNOWN", location.Text);
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("nb-NO");
+		Tap(location);
+		System.Globalization.CultureInfo.CurrentCulture = culture;
+		Assert.Equal("NORWAY", location.Text);
 
 		UIPlayerProfileStatistics unknown = UIPlayerProfileStatistics.Create(screen, "unknown", new Rect(0, 300, 400, 300), new PlayerInfo() { ID = ulong.MaxValue }, null, false, 60, 150, 20, 5, 0);
 		Assert.True(Wait(() => games(unknown) == "Unknown player"));
