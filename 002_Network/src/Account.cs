@@ -52,7 +52,8 @@ public class Account
 	#endregion
 
 	/// <summary>
-	/// Takes the account from a successful login reply and saves its login and token for the next start.
+	/// Takes the account from a successful login reply and saves its login and token for the next start; loads the
+	/// account's events history and hands the tournaments to the TournamentManager.
 	/// </summary>
 	public void OnLogin(Network.Packets.Login.ResponseArgs _Response)
 	{
@@ -62,6 +63,11 @@ public class Account
 		AuthToken = _Response.AuthToken;
 		PlayerPrefsController.SetString(PREFS_LOGIN, Login);
 		PlayerPrefsController.SetString(PREFS_TOKEN, AuthToken);
+		DailyBonusInfo = _Response.DailyBonus;
+		MarathonDailyBonus.Init();
+		EventManager.instance.Load(ID);
+		TournamentManager.instance.Unitialize();
+		TournamentManager.instance.Init(_Response.SitNGoTypes, _Response.ShootoutTypes, _Response.WeeklyTournaments);
 	}
 
 	/// <summary>
@@ -73,6 +79,7 @@ public class Account
 		ID = 0;
 		Info = new PlayerInfo();
 		DailyBonusInfo = null;
+		TournamentManager.instance.Unitialize();
 		Status = AccountStatus.Disconnect;
 	}
 }

@@ -40,6 +40,12 @@ public static class EventSink
 	public static event System.Action<WeeklyTournamentLostRankEventArgs> WeeklyTournamentLostRank;
 	public static void InvokeWeeklyTournamentLostRank(WeeklyTournamentLostRankEventArgs _Args) { if (WeeklyTournamentLostRank != null) WeeklyTournamentLostRank(_Args); }
 
+	public static event System.Action<WeeklyTournamentStartedEventArgs> WeeklyTournamentStarted;
+	public static void InvokeWeeklyTournamentStarted(WeeklyTournamentStartedEventArgs _Args) { if (WeeklyTournamentStarted != null) WeeklyTournamentStarted(_Args); }
+
+	public static event System.Action<WeeklyTournamentFinishedEventArgs> WeeklyTournamentFinished;
+	public static void InvokeWeeklyTournamentFinished(WeeklyTournamentFinishedEventArgs _Args) { if (WeeklyTournamentFinished != null) WeeklyTournamentFinished(_Args); }
+
 	public static event System.Action<FriendStatusChangedEventArgs> FriendStatusChanged;
 	public static void InvokeFriendStatusChanged(FriendStatusChangedEventArgs _Args) { if (FriendStatusChanged != null) FriendStatusChanged(_Args); }
 

@@ -17,6 +17,10 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		RemoteConfig.Load();
 		gameObject.AddComponent<GameClient>();
+		PluginUtility.CreateSinglton<EventManager>();
+		// The first use of TournamentManager creates it; after a fresh scene it is created again.
+		if (TournamentManager.instance == null)
+			PluginUtility.CreateSinglton<TournamentManager>();
 		Print.Log("GameManager started");
 		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}

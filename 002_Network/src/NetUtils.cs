@@ -16,7 +16,7 @@ public static class NetUtils
 	}
 
 	/// <summary>
-	/// An EVENT node (TYPE broadcast, message or level) as the action raising its event; null for another type.
+	/// An EVENT node (TYPE broadcast, message, level or weeklytnfinished with the tournament ID) as the action raising its event; null for another type.
 	/// </summary>
 	public static Action ParseEvent(bool _Replay, XElement _Event)
 	{
@@ -31,6 +31,9 @@ public static class NetUtils
 			case "level":
 				LevelEarnedEventArgs level = new LevelEarnedEventArgs(_Replay, _Event.GetIntAttr("LEVEL"));
 				return () => EventSink.InvokeLevelEarned(level);
+			case "weeklytnfinished":
+				WeeklyTournamentFinishedEventArgs finished = new WeeklyTournamentFinishedEventArgs(_Replay, _Event.GetIntAttr("ID"));
+				return () => EventSink.InvokeWeeklyTournamentFinished(finished);
 		}
 		Print.LogWarning("Unknown server event " + _Event);
 		return null;

@@ -99,7 +99,6 @@ public class WeeklyTournamentInfo
 		return Ranks != null ? Ranks.LastOrDefault(r => r.FirstPlace <= _Place) : null;
 	}
 
-#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
 	/// <summary>
 	/// With _ForceUpdate false, a rating already loaded is given straight to the callback with no
 	/// request.
@@ -136,6 +135,7 @@ public class WeeklyTournamentInfo
 		}
 	}
 
+#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
 	public UIStyle GetCupIcon()
 	{
 		return AtlasManager.instance.PrefetchCupIcon(CupManager.instance.GetCupInfo(CupID));

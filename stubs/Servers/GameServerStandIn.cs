@@ -1,6 +1,7 @@
 // Stand-in for the game server: a TCP server on 127.0.0.1 speaking the client's protocol (XML messages ended by a
 // zero byte; requests <R><R CMD RID/><P .../></R>, replies <R><R CMD RID CODE [MSG]/><P>...</P></R>, pushed
-// messages <R><R NOTIFY/><P>...</P></R>) on a small in-memory state: accounts, balances, stats and tables.
+// messages <R><R NOTIFY/><P>...</P></R>) on a small in-memory state: accounts, balances, stats, tables and weekly
+// tournaments.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +22,19 @@ namespace Servers
 			public string Login, Password, Nick, Token, Device, SocialToken;
 			public long Balance = 10000;
 			public int Games, GamesWon;
+			public List<ulong> Friends = new List<ulong>();
+			public int BonusLevel = 1;
+			public DateTime BonusAvailable;
+		}
+
+		private class Tournament
+		{
+			public int ID, Cup;
+			public string Title;
+			public DateTime Start, Finish;
+			/// <summary>The last place of each reward rank, best rank first.</summary>
+			public int[] RankEnds;
+			public Dictionary<ulong, long> Points = new Dictionary<ulong, long>();
 		}
 
 		private class Table
@@ -36,6 +50,9 @@ namespace Servers
 		private readonly List<Stream> m_Clients = new List<Stream>();
 		private readonly List<Account> m_Accounts = new List<Account>();
 		private readonly List<Table> m_Tables = new List<Table>();
+		private readonly List<Tournament> m_Tournaments = new List<Tournament>();
+		/// <summary>The account logged in on this connection (each connection is served on its own thread).</summary>
+		[ThreadStatic] private static Account t_Session;
 		private ulong m_LastID = 1000;
 
 		public string ServerID = "game-1";
@@ -76,6 +93,55 @@ namespace Servers
 				account.Games++;
 				if (_Won) account.GamesWon++;
 			}
+		}
+
+		/// <summary>Plans a weekly tournament starting after _FromNow (negative: already started) for _Length; gives its ID.</summary>
+		public int AddTournament(string _Title, int _Cup, TimeSpan _FromNow, TimeSpan _Length, params int[] _RankEnds)
+		{
+			lock (m_Accounts)
+			{
+				Tournament tournament = new Tournament { ID = (int)++m_LastID, Title = _Title, Cup = _Cup, Start = DateTime.UtcNow + _FromNow, RankEnds = _RankEnds };
+				tournament.Finish = tournament.Start + _Length;
+				m_Tournaments.Add(tournament);
+				return tournament.ID;
+			}
+		}
+
+		/// <summary>Adds to a player's points in a tournament.</summary>
+		public void AddPoints(int _TournamentID, ulong _PlayerID, long _Points)
+		{
+			lock (m_Accounts)
+			{
+				Dictionary<ulong, long> points = m_Tournaments.First(t => t.ID == _TournamentID).Points;
+				points[_PlayerID] = (points.TryGetValue(_PlayerID, out long had) ? had : 0) + _Points;
+			}
+		}
+
+		public void AddFriends(ulong _PlayerID, ulong _FriendID)
+		{
+			lock (m_Accounts)
+			{
+				m_Accounts.First(a => a.ID == _PlayerID).Friends.Add(_FriendID);
+				m_Accounts.First(a => a.ID == _FriendID).Friends.Add(_PlayerID);
+			}
+		}
+
+		/// <summary>Sets a player's marathon bonus day and the time until it can be taken.</summary>
+		public void SetDailyBonus(ulong _PlayerID, int _Level, TimeSpan _TillAvailable)
+		{
+			lock (m_Accounts)
+			{
+				Account account = m_Accounts.First(a => a.ID == _PlayerID);
+				account.BonusLevel = _Level;
+				account.BonusAvailable = DateTime.UtcNow + _TillAvailable;
+			}
+		}
+
+		/// <summary>Ends a tournament now and tells every connected client.</summary>
+		public void FinishTournament(int _TournamentID)
+		{
+			lock (m_Accounts) m_Tournaments.First(t => t.ID == _TournamentID).Finish = DateTime.UtcNow;
+			Notify("event", "<EVENT TYPE='weeklytnfinished' ID='" + _TournamentID + "'/>");
 		}
 
 		/// <summary>Pushes a notification (NOTIFY type and the nodes under P) to every connected client.</summary>
@@ -146,6 +212,7 @@ namespace Servers
 				{
 					case "LOGIN": error = Login(p, reply); break;
 					case "GETPLAYERSTATS": error = PlayerStats(p, reply); break;
+					case "SEEWEEKLYTOURNAMENT": error = SeeWeeklyTournament(p, reply); break;
 					default: error = "Unknown command"; break;
 				}
 			}
@@ -186,11 +253,50 @@ namespace Servers
 					return "Unknown login type";
 			}
 			account.Token = Guid.NewGuid().ToString("N");
+			t_Session = account;
 			XElement tables = new XElement("TABLES", m_Tables.Where(t => t.Players.Contains(account.ID)).Select(t =>
 				new XElement("DESK", new XAttribute("ID", t.ID), new XAttribute("GID", t.GameID), new XAttribute("NAME", t.Name),
 					new XAttribute("MINBUYIN", t.MinBuyin), new XAttribute("MAXBUYIN", t.MaxBuyin), t.Players.Select(id => new XElement("PLAYER", new XAttribute("ID", id))))));
 			_Reply.Add(new XElement("P", PlayerNode(account), new XElement("ACCOUNT", new XAttribute("LOGIN", account.Login ?? string.Empty), new XAttribute("TOKEN", account.Token)), tables,
-				UpdatePath == null ? null : new XElement("UPDATE", new XAttribute("PATH", UpdatePath), new XAttribute("ESSENTIAL", EssentialUpdate ? 1 : 0))));
+				UpdatePath == null ? null : new XElement("UPDATE", new XAttribute("PATH", UpdatePath), new XAttribute("ESSENTIAL", EssentialUpdate ? 1 : 0)),
+				new XElement("TOURNAMENTS", new XElement("SITNGO", DeskType(1, "Sit'n'Go")), new XElement("SHOOTOUT", DeskType(2, "Shootout"))),
+				new XElement("WEEKLY_TOURNAMENTS", m_Tournaments.Select(t => new XElement("TOURNAMENT", new XAttribute("ID", t.ID), new XAttribute("TITLE", t.Title), new XAttribute("CUP", t.Cup),
+					new XAttribute("MILLIS_TILL_START", (long)(t.Start - DateTime.UtcNow).TotalMilliseconds), new XAttribute("MILLIS_TILL_FINISH", (long)(t.Finish - DateTime.UtcNow).TotalMilliseconds)))),
+				DailyBonus(account)));
+			return null;
+		}
+
+		private static XElement DeskType(int _ID, string _Name)
+		{
+			return new XElement("DESKTYPE", new XAttribute("ID", _ID), new XAttribute("NAME", _Name));
+		}
+
+		/// <summary>
+		/// The marathon bonus: its day (level, 1 to 5, a prize of chips each) and when it can be taken (a day to take it).
+		/// </summary>
+		private static XElement DailyBonus(Account _Account)
+		{
+			long till = Math.Max(0, (long)(_Account.BonusAvailable - DateTime.UtcNow).TotalMilliseconds);
+			return new XElement("DAILY_BONUS", new XAttribute("CURRENT_LEVEL", _Account.BonusLevel), new XAttribute("MAX_LEVEL", 5),
+				new XAttribute("MILLIS_TILL_AVAILABLE", till), new XAttribute("MILLIS_TILL_EXPIRED", till + 86400000),
+				Enumerable.Range(1, 5).Select(l => new XElement("PRIZES", new XAttribute("LEVEL", l),
+					new XElement("PRIZE", new XAttribute("ICON_ID", "chips"), new XAttribute("TYPE", "CHIPS"), new XAttribute("QUANTITY", l * 1000)))));
+		}
+
+		/// <summary>
+		/// A tournament's rating by points, among the asking account and its friends or overall, and its ranks.
+		/// </summary>
+		private string SeeWeeklyTournament(XElement _P, XElement _Reply)
+		{
+			Tournament tournament = m_Tournaments.FirstOrDefault(t => t.ID.ToString() == (string)_P.Attribute("ID"));
+			if (tournament == null) return "Unknown tournament";
+			if (t_Session == null) return "Not logged in";
+			bool friends = (string)_P.Attribute("FRIENDS") == "1";
+			var top = tournament.Points.Where(p => !friends || p.Key == t_Session.ID || t_Session.Friends.Contains(p.Key)).OrderByDescending(p => p.Value).ToList();
+			_Reply.Add(new XElement("P", new XElement("TOP", top.Select((p, i) => new XElement("PLACE", new XAttribute("VALUE", i + 1), PlayerNode(m_Accounts.First(a => a.ID == p.Key))))),
+				new XElement("RANKS", tournament.RankEnds.Select((end, i) => new XElement("RANK", new XAttribute("VALUE", i + 1), new XAttribute("FROM", i == 0 ? 1 : tournament.RankEnds[i - 1] + 1), new XAttribute("TO", end),
+					new XAttribute("CUP", i == 0 ? tournament.Cup : 0), new XAttribute("CHIPS", 1000 * (tournament.RankEnds.Length - i)), new XAttribute("GOLD", 0), new XAttribute("PROPERTY", string.Empty),
+					new XAttribute("MAIN_REWARD", i == 0 ? "Cup" : "Chips"))))));
 			return null;
 		}
 

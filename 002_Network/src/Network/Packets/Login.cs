@@ -31,6 +31,13 @@ namespace Network.Packets
 			/// True when this client may no longer play without the update.
 			/// </summary>
 			public bool EssentialUpdate;
+			public SitNGoTournamentDeskType[] SitNGoTypes;
+			public ShootoutTournamentDeskType[] ShootoutTypes;
+			public WeeklyTournamentInfo[] WeeklyTournaments;
+			/// <summary>
+			/// The account's daily (marathon) bonus, null when the reply has none.
+			/// </summary>
+			public DailyBonusInfo DailyBonus;
 		}
 		#endregion
 
@@ -57,6 +64,7 @@ namespace Network.Packets
 				}
 				XElement account = _Packet.SelectSingleElement("/R/P/ACCOUNT");
 				XElement update = _Packet.SelectSingleElement("/R/P/UPDATE");
+				XElement dailyBonus = _Packet.SelectSingleElement("/R/P/DAILY_BONUS");
 				m_Response = new ResponseArgs()
 				{
 					Player = PlayerInfo.Parse(_Packet.SelectSingleElement("/R/P/PLAYER")) ?? throw new System.Exception("PLAYER not found"),
@@ -64,7 +72,11 @@ namespace Network.Packets
 					AuthToken = account.GetStrAttr("TOKEN"),
 					Tables = _Packet.SelectElements("/R/P/TABLES/DESK").Select(d => TableInfo.Parse(d, false)).ToArray(),
 					UpdatePath = update != null ? update.GetStrAttr("PATH") : null,
-					EssentialUpdate = update != null && update.GetBoolAttr("ESSENTIAL", false)
+					EssentialUpdate = update != null && update.GetBoolAttr("ESSENTIAL", false),
+					SitNGoTypes = _Packet.SelectElements("/R/P/TOURNAMENTS/SITNGO/DESKTYPE").Select(d => new SitNGoTournamentDeskType(d)).ToArray(),
+					ShootoutTypes = _Packet.SelectElements("/R/P/TOURNAMENTS/SHOOTOUT/DESKTYPE").Select(d => new ShootoutTournamentDeskType(d)).ToArray(),
+					WeeklyTournaments = WeeklyTournamentInfo.ParseAll(_Packet.SelectElements("/R/P/WEEKLY_TOURNAMENTS/TOURNAMENT")),
+					DailyBonus = dailyBonus != null ? new DailyBonusInfo(dailyBonus) : null
 				};
 				IsOK = true;
 			}
