@@ -21,6 +21,9 @@ public class GameManager : MonoBehaviour
 		// The first use of TournamentManager creates it; after a fresh scene it is created again.
 		if (TournamentManager.instance == null)
 			PluginUtility.CreateSinglton<TournamentManager>();
+		gameObject.AddComponent<SpeechManager>();
+		CreateTextManager();
+		PluginUtility.CreateSinglton<AtlasManager>();
 		Print.Log("GameManager started");
 		DontDestroyOnLoad(new GameObject("BatteryStatusManager").AddComponent<BatteryStatusManager>());
 	}
@@ -33,6 +36,18 @@ public class GameManager : MonoBehaviour
 		}
 	}
 	#endregion
+
+	/// <summary>
+	/// Creates the TextManager with its line-break rule assets set before its Awake reads them, as the scene held it.
+	/// </summary>
+	private void CreateTextManager()
+	{
+		GameObject go = new GameObject("TextManager");
+		go.SetActive(false);
+		go.transform.SetParent(transform);
+		go.AddComponent<TextManager>().LineBreakRules = Resources.LoadAll<TextAsset>("LineBreakRules");
+		go.SetActive(true);
+	}
 
 	/// <summary>
 	/// Quits the application through the engine.

@@ -135,10 +135,8 @@ public class WeeklyTournamentInfo
 		}
 	}
 
-#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
 	public UIStyle GetCupIcon()
 	{
 		return AtlasManager.instance.PrefetchCupIcon(CupManager.instance.GetCupInfo(CupID));
 	}
-#endif
 }

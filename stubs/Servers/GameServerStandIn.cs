@@ -296,7 +296,7 @@ namespace Servers
 			_Reply.Add(new XElement("P", new XElement("TOP", top.Select((p, i) => new XElement("PLACE", new XAttribute("VALUE", i + 1), PlayerNode(m_Accounts.First(a => a.ID == p.Key))))),
 				new XElement("RANKS", tournament.RankEnds.Select((end, i) => new XElement("RANK", new XAttribute("VALUE", i + 1), new XAttribute("FROM", i == 0 ? 1 : tournament.RankEnds[i - 1] + 1), new XAttribute("TO", end),
 					new XAttribute("CUP", i == 0 ? tournament.Cup : 0), new XAttribute("CHIPS", 1000 * (tournament.RankEnds.Length - i)), new XAttribute("GOLD", 0), new XAttribute("PROPERTY", string.Empty),
-					new XAttribute("MAIN_REWARD", i == 0 ? "Cup" : "Chips"))))));
+					new XAttribute("MAIN_REWARD", i == 0 ? "Cup" : "Chips"), new XAttribute("REWARD_PIC_ID", 1))))));
 			return null;
 		}
 

@@ -85,7 +85,7 @@ public class TournamentTests
 	{
 		TestSetup.StartGame();
 		GameServerStandIn server = StandInServers.GameServer;
-		int id = server.AddTournament("Past", 7, TimeSpan.FromHours(-2), TimeSpan.FromHours(1), 1, 3, 10);
+		int id = server.AddTournament("Past", 1, TimeSpan.FromHours(-2), TimeSpan.FromHours(1), 1, 3, 10);
 		ulong[] players = new ulong[3];
 		for (int i = 0; i < 3; i++)
 		{
@@ -103,7 +103,8 @@ public class TournamentTests
 		Assert.Equal(players, got.Select(p => p.Player.ID));
 		Assert.Equal(3, info.MyPlaceOverall.PlaceNumber);
 		Assert.Equal(2, info.MyRankOverall.Number);
-		Assert.Equal(7, info.Ranks[0].RewardCupId);
+		Assert.Equal(1, info.Ranks[0].RewardCupId);
+		Assert.Equal("Icons/Cups/1", info.GetCupIcon().Name);
 
 		got = null;
 		info.GetRatingAsync(true, callback);
