@@ -1,11 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// The account's history of server events by kind (events whose Type is not NotLoggable), kept in the preferences
-/// per account: a list marked dirty is saved at the end of the frame.
+/// Server events held back to be raised later (after a table's animation); leaving a table drops its game events.
+/// Also the account's history of server events by kind (events whose Type is not NotLoggable), kept in the
+/// preferences per account: a list marked dirty is saved at the end of the frame.
 /// </summary>
 public class EventManager : MonoBehaviour
 {
@@ -38,6 +40,9 @@ public class EventManager : MonoBehaviour
 	#endregion
 
 	#region Variables
+	/// <summary>The kinds of events that belong to a game at a table.</summary>
+	public static readonly Type[] GameEventTypes = { typeof(GameEventArgs) };
+
 	private const string PREFS_HISTORY = "EventsHistory";
 	private static readonly XmlSerializer s_Serializer = new XmlSerializer(typeof(List<ServerEventArgs>), new[] { typeof(WeeklyTournamentStartedEventArgs) });
 
@@ -45,17 +50,27 @@ public class EventManager : MonoBehaviour
 
 	public Dictionary<ServerEventType, EventsList> History { get; private set; } = new Dictionary<ServerEventType, EventsList>();
 
+	private readonly List<KeyValuePair<float, GameEventArgs>> m_Delayed = new List<KeyValuePair<float, GameEventArgs>>();
 	private ulong m_AccountID;
 	#endregion
 
 	#region Mono
-	void Awake()
+	private void Awake()
 	{
 		instance = this;
 		EventSink.WeeklyTournamentStarted += Log;
 	}
 
-	void LateUpdate()
+	private void Update()
+	{
+		foreach (KeyValuePair<float, GameEventArgs> delayed in m_Delayed.ToArray())
+		{
+			if (delayed.Key <= Time.time && m_Delayed.Remove(delayed))
+				delayed.Value.Invoke();
+		}
+	}
+
+	private void LateUpdate()
 	{
 		foreach (KeyValuePair<ServerEventType, EventsList> pair in History)
 		{
@@ -64,7 +79,7 @@ public class EventManager : MonoBehaviour
 		}
 	}
 
-	void OnDestroy()
+	private void OnDestroy()
 	{
 		EventSink.WeeklyTournamentStarted -= Log;
 		if (instance == this)
@@ -74,6 +89,22 @@ public class EventManager : MonoBehaviour
 
 	#region Methods
 	/// <summary>
+	/// Raises the event after the delay in seconds.
+	/// </summary>
+	public void DelayEvent(GameEventArgs _Args, float _Delay)
+	{
+		m_Delayed.Add(new KeyValuePair<float, GameEventArgs>(Time.time + _Delay, _Args));
+	}
+
+	/// <summary>
+	/// Drops the held events of the given kinds.
+	/// </summary>
+	public void StopDelayEvents(Type[] _Types)
+	{
+		m_Delayed.RemoveAll(d => Array.Exists(_Types, t => t.IsInstanceOfType(d.Value)));
+	}
+
+	/// <summary>
 	/// Takes the saved history of the account that logged in, saving the previous account's changes first.
 	/// </summary>
 	public void Load(ulong _AccountID)
@@ -81,7 +112,7 @@ public class EventManager : MonoBehaviour
 		LateUpdate();
 		m_AccountID = _AccountID;
 		History.Clear();
-		foreach (ServerEventType type in System.Enum.GetValues(typeof(ServerEventType)))
+		foreach (ServerEventType type in Enum.GetValues(typeof(ServerEventType)))
 		{
 			string saved = PlayerPrefsController.GetString(PrefsKey(type));
 			if (!string.IsNullOrEmpty(saved))

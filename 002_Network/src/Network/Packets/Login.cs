@@ -31,6 +31,10 @@ namespace Network.Packets
 			/// True when this client may no longer play without the update.
 			/// </summary>
 			public bool EssentialUpdate;
+			/// <summary>
+			/// The account's A/B test group, null when none.
+			/// </summary>
+			public ABTest ABTest;
 			public SitNGoTournamentDeskType[] SitNGoTypes;
 			public ShootoutTournamentDeskType[] ShootoutTypes;
 			public WeeklyTournamentInfo[] WeeklyTournaments;
@@ -76,7 +80,8 @@ namespace Network.Packets
 					SitNGoTypes = _Packet.SelectElements("/R/P/TOURNAMENTS/SITNGO/DESKTYPE").Select(d => new SitNGoTournamentDeskType(d)).ToArray(),
 					ShootoutTypes = _Packet.SelectElements("/R/P/TOURNAMENTS/SHOOTOUT/DESKTYPE").Select(d => new ShootoutTournamentDeskType(d)).ToArray(),
 					WeeklyTournaments = WeeklyTournamentInfo.ParseAll(_Packet.SelectElements("/R/P/WEEKLY_TOURNAMENTS/TOURNAMENT")),
-					DailyBonus = dailyBonus != null ? new DailyBonusInfo(dailyBonus) : null
+					DailyBonus = dailyBonus != null ? new DailyBonusInfo(dailyBonus) : null,
+					ABTest = ABTest.Parse(_Packet.SelectSingleElement("/R/P/ABTEST"))
 				};
 				IsOK = true;
 			}
