@@ -64,6 +64,11 @@ public class Account
 	public bool EnableVip;
 
 	/// <summary>
+	/// The chips won in the everyday lottery and not yet shown.
+	/// </summary>
+	public double LotteryPrize { get; set; }
+
+	/// <summary>
 	/// The node the account's dialogs are held by (none: they stand alone).
 	/// </summary>
 	public UINode DialogHolder { get; set; }

@@ -15,4 +15,12 @@ public class MenuMain : MultiviewNode
 		MultiviewManager.instance.SwitchToView(slot);
 		return view;
 	}
+
+	/// <summary>
+	/// Removes the main menu, detaching it from its slot.
+	/// </summary>
+	public static void DestroyInstance()
+	{
+		MenuUtils.DestroyInstance<MenuMain>();
+	}
 }

@@ -66,4 +66,15 @@ public class MenuStore : UINode
 		}
 		Alpha = 1f;
 	}
+
+	/// <summary>
+	/// Removes the store.
+	/// </summary>
+	public static void DestroyInstance()
+	{
+		if (s_Instance != null)
+			s_Instance.Remove();
+		s_Instance = null;
+	}
 }
+

@@ -1,29 +1,40 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Collects the statistic events of the session (button clicks, error messages shown).
+/// Logs the session's statistic events (screens loaded, buttons clicked, error messages shown) to the
+/// statistics server.
 /// </summary>
 public static class StatisticManager
 {
-	/// <summary>The events logged, oldest first.</summary>
-	public static readonly List<string> Events = new List<string>();
-
-	public static void LogErrorMessage(string _Message)
+	/// <summary>
+	/// The application reached a stage of loading ("login", "main_menu").
+	/// </summary>
+	public static void LogApplicationLoaded(string _Stage)
 	{
-		Log("error_message", _Message);
+		Log("application_loaded", "stage", _Stage);
 	}
 
 	/// <summary>
-	/// A tap on a button, with a value that goes with it (none when null).
+	/// An error message (its strings-table key) was shown.
 	/// </summary>
-	public static void LogUIButtonClick(string _Button, string _Value = null)
+	public static void LogErrorMessage(string _Message)
 	{
-		Log("ui_button_click", _Value == null ? _Button : _Button + " " + _Value);
+		Log("error_message", "text", _Message);
 	}
 
-	private static void Log(string _Event, string _Value)
+	/// <summary>
+	/// A button was clicked; the details (a player, a game...) go with it.
+	/// </summary>
+	public static void LogUIButtonClick(string _Button, params object[] _Details)
 	{
-		Print.Log("Statistic: " + _Event + " " + _Value);
-		Events.Add(_Event + ":" + _Value);
+		Log("ui_button_click", "button", _Button, _Details);
+	}
+
+	private static void Log(string _Event, string _Key, string _Value, params object[] _Details)
+	{
+		Dictionary<string, string> values = new Dictionary<string, string>() { { _Key, _Value } };
+		for (int i = 0; _Details != null && i < _Details.Length; i++)
+			values["detail" + i] = _Details[i] == null ? string.Empty : _Details[i].ToString();
+		MetricsManager.instance.Post("statistic", _Event, values);
 	}
 }

@@ -18,4 +18,14 @@ public static class UIDialogGiftsShop
 			return content;
 		}, true, null, UIDialog.BehaviourType.HideIfHidden);
 	}
+
+	/// <summary>
+	/// Closes the dialog when it is open.
+	/// </summary>
+	public static void DestroyInstance()
+	{
+		UnityEngine.GameObject dialog = UnityEngine.GameObject.Find(ID);
+		if (dialog != null)
+			dialog.GetComponent<UIDialogModal>().Remove(false);
+	}
 }

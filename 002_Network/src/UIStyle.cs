@@ -81,6 +81,17 @@ public class UIStyle
 	}
 
 	/// <summary>
+	/// A copy of the style whose font size is lowered until the text, wrapped to the width, fits the height.
+	/// </summary>
+	public UIStyle GetFitStyle(string _Text, float _Width, float _Height)
+	{
+		UIStyle fit = new UIStyle(this);
+		while (fit.FontSize > 1 && fit.CalcSize(_Text, _Width, true).y > _Height)
+			fit.FontSize--;
+		return fit;
+	}
+
+	/// <summary>
 	/// Size of the text wrapped within the given width.
 	/// </summary>
 	public Vector2 CalcSize(string _Text, float _MaxWidth)

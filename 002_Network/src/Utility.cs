@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using System.Linq;
 using UnityEngine;
@@ -130,6 +131,16 @@ public static class Utility
 	}
 
 	#region Text
+	private static readonly Regex EMAIL = new Regex(@"^[^@\s]+@[^@\s]+\.[^@\s.]+$");
+
+	/// <summary>
+	/// True for an e-mail address: a name, "@", and a domain with a dot.
+	/// </summary>
+	public static bool IsEmailAddressValid(this string _Address)
+	{
+		return _Address != null && EMAIL.IsMatch(_Address);
+	}
+
 	/// <summary>
 	/// string.Format; a format that does not take the arguments is given back as it is (logged).
 	/// </summary>

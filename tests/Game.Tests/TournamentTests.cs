@@ -40,7 +40,8 @@ public class TournamentTests
 		EventSink.WeeklyTournamentStarted += onStarted;
 		try
 		{
-			Login(LoginManager.Instance.PokerLogin(NewEmail(), "secret"));
+			string email = NewEmail();
+			Login(LoginManager.Instance.PokerLogin(email, "secret"));
 			Login(LoginManager.Instance.AutoLogin());
 			Assert.Equal(new[] { first }, started);
 			Assert.Equal(1, TournamentManager.instance.GetUnreadCount());
@@ -52,7 +53,7 @@ public class TournamentTests
 
 			// A new start keeps the history saved: the older notice is marked read, the current one stays unread.
 			TestSetup.StartGame();
-			Login(LoginManager.Instance.AutoLogin());
+			Login(LoginManager.Instance.PokerLogin(email, "secret"));
 			Assert.Equal(2, started.Count);
 			Assert.True(Notice(first).IsRead);
 			Assert.False(Notice(next).IsRead);
