@@ -27,6 +27,7 @@ public abstract class ServerEventArgs : EventArgs
 	/// <summary>
 	/// True once the event is deleted: it is not to be shown again.
 	/// </summary>
+	[System.Xml.Serialization.XmlIgnore]
 	public bool IsDeleted { get; private set; }
 
 	#region View

@@ -35,6 +35,13 @@ namespace Network.Packets
 			/// The account's A/B test group, null when none.
 			/// </summary>
 			public ABTest ABTest;
+			public SitNGoTournamentDeskType[] SitNGoTypes;
+			public ShootoutTournamentDeskType[] ShootoutTypes;
+			public WeeklyTournamentInfo[] WeeklyTournaments;
+			/// <summary>
+			/// The account's daily (marathon) bonus, null when the reply has none.
+			/// </summary>
+			public DailyBonusInfo DailyBonus;
 		}
 		#endregion
 
@@ -61,6 +68,7 @@ namespace Network.Packets
 				}
 				XElement account = _Packet.SelectSingleElement("/R/P/ACCOUNT");
 				XElement update = _Packet.SelectSingleElement("/R/P/UPDATE");
+				XElement dailyBonus = _Packet.SelectSingleElement("/R/P/DAILY_BONUS");
 				m_Response = new ResponseArgs()
 				{
 					Player = PlayerInfo.Parse(_Packet.SelectSingleElement("/R/P/PLAYER")) ?? throw new System.Exception("PLAYER not found"),
@@ -69,6 +77,10 @@ namespace Network.Packets
 					Tables = _Packet.SelectElements("/R/P/TABLES/DESK").Select(d => TableInfo.Parse(d, false)).ToArray(),
 					UpdatePath = update != null ? update.GetStrAttr("PATH") : null,
 					EssentialUpdate = update != null && update.GetBoolAttr("ESSENTIAL", false),
+					SitNGoTypes = _Packet.SelectElements("/R/P/TOURNAMENTS/SITNGO/DESKTYPE").Select(d => new SitNGoTournamentDeskType(d)).ToArray(),
+					ShootoutTypes = _Packet.SelectElements("/R/P/TOURNAMENTS/SHOOTOUT/DESKTYPE").Select(d => new ShootoutTournamentDeskType(d)).ToArray(),
+					WeeklyTournaments = WeeklyTournamentInfo.ParseAll(_Packet.SelectElements("/R/P/WEEKLY_TOURNAMENTS/TOURNAMENT")),
+					DailyBonus = dailyBonus != null ? new DailyBonusInfo(dailyBonus) : null,
 					ABTest = ABTest.Parse(_Packet.SelectSingleElement("/R/P/ABTEST"))
 				};
 				IsOK = true;
