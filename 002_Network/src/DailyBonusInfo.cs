@@ -99,7 +99,6 @@ public class DailyBonusInfo
 			Level        = _Level;
 		}
 
-#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
         public bool IsGift
         {
             get { return IsGiftOrProperty && !IsProperty; }
@@ -125,7 +124,6 @@ public class DailyBonusInfo
 	            return false;
 	        }
 	    }
-#endif
 
 		private bool IsGiftOrProperty
 		{

@@ -58,7 +58,6 @@ public class MarathonBonusItem
         get { return m_Prize.Type; }
     }
 
-#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
     public bool IsGift
     {
         get { return m_Prize.IsGift; }
@@ -68,7 +67,6 @@ public class MarathonBonusItem
     {
         get { return m_Prize.IsProperty; }
     }
-#endif
 
     public string Id
     {

@@ -80,7 +80,6 @@ public class Property {
     }
 
 
-#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
     /// <summary>
     /// Filter properties by shop group
     /// </summary>
@@ -103,7 +102,6 @@ public class Property {
 
         return properties.ToArray();
     }
-#endif
 
     /// <summary>
     /// Optimized <c>SingleOrDefault</c> method anonimous implementation

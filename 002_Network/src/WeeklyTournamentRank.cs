@@ -41,7 +41,6 @@ public class WeeklyTournamentRank
 		Cup
 	}
 
-#if SHOP_AND_ICONS // the shop, atlas and cup managers are not in the build yet
 	/// <summary>
 	/// Gives null when the main reward is a cup with id 0 or an unknown property item.
 	/// </summary>
@@ -71,5 +70,4 @@ public class WeeklyTournamentRank
 		}
 		return null;
 	}
-#endif
 }

@@ -102,6 +102,24 @@ public class ModelTests
 	}
 
 	[Fact]
+	public void ShopCatalogueGroupsPropertiesAndGivesPrizeKindsAndRankIcons()
+	{
+		TestSetup.StartGame();
+		Property[] properties = Property.ParseAll(X("<P><PROPERTY TYPEID='vip_card'/><PROPERTY TYPEID='gift_rose'/><PROPERTY TYPEID='unknown'/></P>").Elements());
+		Assert.Equal(new[] { "vip_card" }, Property.GetPropertyByGroup(properties, new ShopClass(2)).Select(p => p.TypeID));
+		Assert.True(new DailyBonusInfo.Prize(X("<PRIZE ICON_ID='vip_card' TYPE='Property'/>"), 1).IsProperty);
+		DailyBonusInfo.Prize gift = new DailyBonusInfo.Prize(X("<PRIZE ICON_ID='gift_rose' TYPE='gift'/>"), 1);
+		Assert.True(gift.IsGift && !gift.IsProperty);
+		Assert.True(new DailyBonusInfo.Prize(X("<PRIZE ICON_ID='unknown' TYPE='property'/>"), 1).IsGift);
+		Assert.False(new DailyBonusInfo.Prize(X("<PRIZE ICON_ID='x' TYPE='chips'/>"), 1).IsGift);
+
+		WeeklyTournamentRank rank = new WeeklyTournamentRank(X("<RANK VALUE='1' FROM='1' TO='1' CUP='0' CHIPS='0' GOLD='0' PROPERTY='vip_card' MAIN_REWARD='Property'/>"));
+		Assert.NotSame(UIStyle.none, rank.GetIcon());
+		rank.RewardProperty = "unknown";
+		Assert.Null(rank.GetIcon());
+	}
+
+	[Fact]
 	public void WeeklyTournamentsTimesRanksAndPlaces()
 	{
 		WeeklyTournamentInfo[] all = WeeklyTournamentInfo.ParseAll(X("<T><TN ID='2' TITLE='Next' MILLIS_TILL_START='3600000' MILLIS_TILL_FINISH='7200000'/>" +
