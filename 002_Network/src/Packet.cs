@@ -40,6 +40,18 @@ public abstract class Packet
 	public abstract void ResponseParser(XContainer _Packet);
 
 	/// <summary>
+	/// Whether the reply's head (/R/R) says OK; when not, ErrorMSG takes its MSG (or the generic error text).
+	/// </summary>
+	protected bool HeadIsOK(XContainer _Packet)
+	{
+		XElement head = _Packet.SelectSingleElement("/R/R");
+		if (head.GetStrAttr("CODE") == "OK")
+			return true;
+		ErrorMSG = head.GetStrAttr("MSG", Language.Get("ERROR"));
+		return false;
+	}
+
+	/// <summary>
 	/// The message sent: &lt;R&gt;&lt;R CMD=".." RID=".."/&gt;&lt;P .../&gt;&lt;/R&gt;.
 	/// </summary>
 	public XDocument ToRequest(int _RequestID)

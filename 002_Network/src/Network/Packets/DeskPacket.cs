@@ -33,12 +33,8 @@ namespace Network.Packets
 		{
 			try
 			{
-				XElement head = _Packet.SelectSingleElement("/R/R");
-				if (head.GetStrAttr("CODE") != "OK")
-				{
-					ErrorMSG = head.GetStrAttr("MSG", Language.Get("ERROR"));
+				if (!HeadIsOK(_Packet))
 					return;
-				}
 				XElement desk = _Packet.SelectSingleElement("/R/P/DESK");
 				Table = TableInfo.Parse(desk, false);
 				Seats = desk.Elements("PLAYER").Select(p => Tuple.Create(p.GetIntAttr("PLACE", -1), PlayerInfo.Parse(p))).ToArray();

@@ -16,9 +16,7 @@ namespace Network.Packets
 
 		public override void ResponseParser(XContainer _Packet)
 		{
-			XElement head = _Packet.SelectSingleElement("/R/R");
-			IsOK = head.GetStrAttr("CODE") == "OK";
-			ErrorMSG = IsOK ? null : head.GetStrAttr("MSG", Language.Get("ERROR"));
+			IsOK = HeadIsOK(_Packet);
 		}
 	}
 }

@@ -60,12 +60,8 @@ namespace Network.Packets
 		{
 			try
 			{
-				XElement head = _Packet.SelectSingleElement("/R/R");
-				if (head.GetStrAttr("CODE") != "OK")
-				{
-					ErrorMSG = head.GetStrAttr("MSG", Language.Get("ERROR"));
+				if (!HeadIsOK(_Packet))
 					return;
-				}
 				XElement account = _Packet.SelectSingleElement("/R/P/ACCOUNT");
 				XElement update = _Packet.SelectSingleElement("/R/P/UPDATE");
 				XElement dailyBonus = _Packet.SelectSingleElement("/R/P/DAILY_BONUS");

@@ -30,12 +30,8 @@ namespace Network.Packets
 		{
 			try
 			{
-				XElement head = _Packet.SelectSingleElement("/R/R");
-				if (head.GetStrAttr("CODE") != "OK")
-				{
-					ErrorMSG = head.GetStrAttr("MSG", Language.Get("ERROR"));
+				if (!HeadIsOK(_Packet))
 					return;
-				}
 				m_Top = WeeklyTournamentPlace.ParseAll(_Packet.SelectSingleElement("/R/P/TOP"));
 				m_Ranks = _Packet.SelectElements("/R/P/RANKS/RANK").Select(r => new WeeklyTournamentRank(r)).OrderBy(r => r.FirstPlace).ToArray();
 				IsOK = true;
