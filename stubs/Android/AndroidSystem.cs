@@ -51,7 +51,6 @@ namespace Device
 	/// <summary>The package's info (also its application info).</summary>
 	public class PackageInfo
 	{
-		public string packageName = Activity.PackageName;
 		public string versionName = Application.version;
 	}
 

@@ -68,9 +68,8 @@ namespace Device
 		public static string Serial = Environment.MachineName;
 		/// <summary>Null: since Android 6 apps are not given the MAC address.</summary>
 		public static string MacAddress;
-		public static object Context { get; private set; }
 
-		public static void initialize(AndroidJavaObject _Context) { Context = _Context.Instance; }
+		public static void initialize(AndroidJavaObject _Context) { }
 		public static string getAndroidId() { return AndroidId; }
 		public static string getSerial() { return Serial; }
 		public static string getMacAddr() { return MacAddress; }

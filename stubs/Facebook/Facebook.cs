@@ -27,9 +27,7 @@ namespace Prime31
 		private static List<object> s_Permissions = new List<object>();
 		public static readonly List<KeyValuePair<string, object>> LoggedEvents = new List<KeyValuePair<string, object>>();
 		public static readonly List<object> ShownDialogs = new List<object>();
-		public static bool Initialized { get; private set; }
-
-		public static void init(bool _LogEvents) { Initialized = true; }
+		public static void init(bool _LogEvents) { }
 
 		public static void loginWithReadPermissions(string[] _Permissions)
 		{

@@ -8,18 +8,14 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { English, Russian, German, French, Spanish, Italian, Unknown }
 
 	public static class Application
 	{
 		/// <summary>Android by default (the build whose classes are complete); settable by the host or a test.</summary>
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static bool isEditor = false;
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string version = "1.0";
-		public static int targetFrameRate = 30;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		/// <summary>URLs the program asked to open, newest last (nothing is opened here).</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
 
@@ -32,14 +28,12 @@ namespace UnityEngine
 				return _Path;
 			}
 		}
-		public static string persistentDataPath { get { return temporaryCachePath; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 
 		public static void OpenURL(string _URL) { Debug.Log("OpenURL " + _URL); OpenedURLs.Add(_URL); }
 		public static void Quit() { EngineDriver.QuitRequested = true; }
 	}
 
-	public struct Resolution { public int width, height, refreshRate; }
+	public struct Resolution { public int width, height; }
 
 	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
@@ -49,15 +43,13 @@ namespace UnityEngine
 		public static int height = 720;
 		public static float dpi = 320;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceModel = "Stand-in Device";
 		public static string deviceUniqueIdentifier = Environment.MachineName.ToLowerInvariant() + "-0000";
-		public static string operatingSystem = Environment.OSVersion.ToString();
-		public static int systemMemorySize = 2048;
 		public static int supportsStencil = 8;
 	}
 

@@ -21,7 +21,6 @@ namespace UnityEngine
 		private object m_Wait;
 		private float m_WaitUntil;
 		internal readonly IEnumerator Root;
-		internal string InvokeName;
 		internal string MethodName;
 		internal bool AtEndOfFrame { get { return m_Wait is WaitForEndOfFrame; } }
 		public bool IsDone { get; private set; }

@@ -9,19 +9,16 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
 		private static bool s_Mouse, s_MouseDown, s_MouseUp;
 
 		/// <summary>The pointer in screen pixels, origin bottom-left as in the engine.</summary>
 		public static Vector3 mousePosition;
 		public static string inputString { get; private set; } = string.Empty;
-		public static bool anyKeyDown { get { return s_Down.Count > 0 || s_MouseDown; } }
 
 		public static bool GetMouseButton(int _Button) { return _Button == 0 && s_Mouse; }
 		public static bool GetMouseButtonDown(int _Button) { return _Button == 0 && s_MouseDown; }
 		public static bool GetMouseButtonUp(int _Button) { return _Button == 0 && s_MouseUp; }
 		public static bool GetKeyDown(KeyCode _Key) { return s_Down.Contains(_Key); }
-		public static bool GetKey(KeyCode _Key) { return s_Held.Contains(_Key) || s_Down.Contains(_Key); }
 
 		#region Feeding (host and tests)
 		public static void PointerDown(Vector2 _Position) { mousePosition = _Position; s_Mouse = true; s_MouseDown = true; }
@@ -32,6 +29,6 @@ namespace UnityEngine
 		#endregion
 
 		internal static void EndFrame() { s_Down.Clear(); s_MouseDown = false; s_MouseUp = false; inputString = string.Empty; }
-		internal static void Clear() { EndFrame(); s_Held.Clear(); s_Mouse = false; mousePosition = Vector3.zero; }
+		internal static void Clear() { EndFrame(); s_Mouse = false; mousePosition = Vector3.zero; }
 	}
 }

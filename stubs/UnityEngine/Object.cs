@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object _Obj) { Destroy(_Obj, 0f); }
 		public static void Destroy(Object _Obj, float _Delay) { if (!ReferenceEquals(_Obj, null)) EngineDriver.ScheduleDestroy(_Obj, _Delay); }
-		public static void DestroyImmediate(Object _Obj) { if (!ReferenceEquals(_Obj, null)) _Obj.DestroyNow(); }
 		public static void DontDestroyOnLoad(Object _Obj) { }
 
 		public static T FindObjectOfType<T>() where T : Object
@@ -53,8 +52,6 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		private bool m_ActiveSelf = true;
 		public Transform transform { get; private set; }
-		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string _Name)
@@ -156,7 +153,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.transform; } }
 		public override string name { get { return m_GameObject == null ? base.name : m_GameObject.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type _Type) { return m_GameObject.GetComponent(_Type); }
@@ -241,13 +237,9 @@ namespace UnityEngine
 
 		public void Invoke(string _Method, float _Delay) { StartCoroutine(InvokeRoutine(_Method, _Delay, -1f)); }
 		public void InvokeRepeating(string _Method, float _Delay, float _Rate) { StartCoroutine(InvokeRoutine(_Method, _Delay, _Rate)); }
-		public void CancelInvoke() { foreach (Coroutine _C in m_Coroutines.Where(c => c.InvokeName != null).ToArray()) StopCoroutine(_C); }
-		public void CancelInvoke(string _Method) { foreach (Coroutine _C in m_Coroutines.Where(c => c.InvokeName == _Method).ToArray()) StopCoroutine(_C); }
-		public bool IsInvoking(string _Method) { return m_Coroutines.Any(c => c.InvokeName == _Method && !c.IsDone); }
 
 		private IEnumerator InvokeRoutine(string _Method, float _Delay, float _Rate)
 		{
-			m_Coroutines[m_Coroutines.Count - 1].InvokeName = _Method;
 			if (_Delay > 0) yield return new WaitForSeconds(_Delay);
 			do
 			{
@@ -256,8 +248,6 @@ namespace UnityEngine
 				yield return new WaitForSeconds(_Rate);
 			} while (true);
 		}
-
-		public static void print(object _Message) { Debug.Log(_Message); }
 
 		internal override void DestroyNow()
 		{
@@ -282,8 +272,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-		public int childCount { get { return Children.Count; } }
-		public Transform GetChild(int _Index) { return Children[_Index]; }
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 
 		public void SetParent(Transform _Parent) { SetParent(_Parent, true); }
@@ -310,8 +298,5 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return Children.ToArray().GetEnumerator(); }
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-	}
+	public class ScriptableObject : Object { }
 }

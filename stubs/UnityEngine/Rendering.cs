@@ -27,9 +27,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public readonly Dictionary<string, Texture> Textures = new Dictionary<string, Texture>();
-		public Material(Shader _Shader) { shader = _Shader; }
+		public Material(Shader _Shader) { }
 		public void SetTexture(string _Name, Texture _Texture) { Textures[_Name] = _Texture; }
 	}
 
@@ -92,7 +91,6 @@ namespace UnityEngine
 		public void Play() { PlayDelayed(0); }
 		public void Play(ulong _DelaySamples) { PlayDelayed(clip == null ? 0 : (float)_DelaySamples / clip.frequency); }
 		public void PlayDelayed(float _Delay) { m_StartTime = Time.time + _Delay; }
-		public void PlayOneShot(AudioClip _Clip) { }
 		public void Stop() { m_StartTime = float.MaxValue; }
 	}
 

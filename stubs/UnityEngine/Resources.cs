@@ -28,14 +28,13 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public TextureFormat format { get; private set; }
-		public bool mipmap { get; private set; }
 		/// <summary>The encoded image last loaded, kept as it is: nothing is decoded to pixels here.</summary>
 		public byte[] EncodedData { get; internal set; }
 
 		public Texture2D(int _Width, int _Height) : this(_Width, _Height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int _Width, int _Height, TextureFormat _Format, bool _Mipmap)
 		{
-			width = _Width; height = _Height; format = _Format; mipmap = _Mipmap;
+			width = _Width; height = _Height; format = _Format;
 		}
 
 		/// <summary>Takes a PNG or JPEG; the size comes from its header. False when the data is neither.</summary>

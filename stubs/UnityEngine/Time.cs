@@ -8,14 +8,12 @@ namespace UnityEngine
 		private static readonly Stopwatch s_Watch = Stopwatch.StartNew();
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; private set; }
-		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get { return (float)s_Watch.Elapsed.TotalSeconds; } }
 
 		internal static void BeginFrame(float _Step)
 		{
-			deltaTime = _Step * timeScale;
+			deltaTime = _Step;
 			time += deltaTime;
 			frameCount++;
 		}
