@@ -35,6 +35,4 @@ public static class MiniJSON
 			default: return null;
 		}
 	}
-
-	public static string Serialize(object _Value) { return JsonSerializer.Serialize(_Value); }
 }

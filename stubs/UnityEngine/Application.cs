@@ -6,8 +6,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+	public enum NetworkReachability { ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -58,7 +58,6 @@ namespace UnityEngine
 		public static void Log(object _Message) { Console.WriteLine(_Message); }
 		public static void LogWarning(object _Message) { Console.WriteLine("Warning: " + _Message); }
 		public static void LogError(object _Message) { Console.Error.WriteLine("Error: " + _Message); }
-		public static void LogException(Exception _E) { Console.Error.WriteLine("Exception: " + _E); }
 	}
 
 	/// <summary>Saved preferences, kept in memory for the process.</summary>

@@ -6,11 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, MiddleLeft }
 
 	public class Camera : Behaviour
 	{
-		public static Camera main;
 		public float orthographicSize = 5f;
 		/// <summary>A plain pinhole mapping: screen pixels to world units at the given depth.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 _P)

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeOutQuint }
+	public enum EaseType { easeOutQuint }
 
 	private Hashtable m_Args;
 	private float m_Elapsed;
