@@ -290,7 +290,6 @@ namespace UnityEngine
 			get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }
 			set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 eulerAngles;
 
 		public void Rotate(float _X, float _Y, float _Z) { eulerAngles = eulerAngles + new Vector3(_X, _Y, _Z); }

@@ -26,9 +26,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public readonly Dictionary<string, Texture> Textures = new Dictionary<string, Texture>();
 		public Material(Shader _Shader) { }
-		public void SetTexture(string _Name, Texture _Texture) { Textures[_Name] = _Texture; }
+		public void SetTexture(string _Name, Texture _Texture) { }
 	}
 
 	public class RenderTexture : Texture
@@ -51,7 +50,6 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
-		public Color color = Color.white;
 	}
 
 	public class AudioClip : Object

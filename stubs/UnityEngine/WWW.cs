@@ -16,7 +16,7 @@ namespace UnityEngine
 		public byte[] data { get { return new FormUrlEncodedContent(Fields).ReadAsByteArrayAsync().Result; } }
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		private static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 		private volatile bool m_Done;
@@ -28,8 +28,6 @@ namespace UnityEngine
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 
 		public WWW(string _URL) : this(_URL, (byte[])null) { }
 		public WWW(string _URL, WWWForm _Form) : this(_URL, _Form.data, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
@@ -82,6 +80,5 @@ namespace UnityEngine
 
 		public static string EscapeURL(string _S) { return Uri.EscapeDataString(_S ?? string.Empty).Replace("%20", "+"); }
 		public static string UnEscapeURL(string _S) { return Uri.UnescapeDataString((_S ?? string.Empty).Replace("+", " ")); }
-		public void Dispose() { }
 	}
 }
