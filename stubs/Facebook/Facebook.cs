@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Prime31
 {
-	public enum HTTPVerb { GET, POST, PUT, DELETE }
+	public enum HTTPVerb { GET, POST }
 
 	public class FacebookGameRequestContent
 	{
@@ -75,12 +75,11 @@ namespace Prime31
 			if (_Key == "me") m_Graph[_Key] = new Dictionary<string, object> { { "id", FacebookAndroid.SignedInUser.GetHashCode().ToString("x") }, { "name", FacebookAndroid.SignedInUser } };
 			Dictionary<string, object> _Node;
 			m_Graph.TryGetValue(_Key, out _Node);
-			if (_Verb == HTTPVerb.POST || _Verb == HTTPVerb.PUT)
+			if (_Verb == HTTPVerb.POST)
 			{
 				if (_Node == null) m_Graph[_Key] = _Node = new Dictionary<string, object>();
 				foreach (KeyValuePair<string, object> _P in _Parameters ?? new Dictionary<string, object>()) _Node[_P.Key] = _P.Value;
 			}
-			else if (_Verb == HTTPVerb.DELETE && _Node != null) m_Graph.Remove(_Key);
 			if (_Node == null) _Callback("unknown path " + _Path, null);
 			else _Callback(null, new Dictionary<string, object>(_Node));
 		}
