@@ -1,5 +1,5 @@
 // Stand-in for the device behind the engine's Java bridge (AndroidJavaClass, AndroidJavaObject, AndroidJavaProxy).
-// A Java class name is dispatched to a small C# class registered for it (AndroidDevice.Register) whose public
+// A Java class name is dispatched to a small C# class marked for it ([JavaClass]) whose public
 // members carry the Java names; static calls go to its static members, instance calls to the wrapped object.
 // A class or member that the device does not have throws, as the bridge does.
 using System;
@@ -18,8 +18,6 @@ namespace UnityEngine
 	public static class AndroidDevice
 	{
 		private static readonly Dictionary<string, Type> s_Classes = new Dictionary<string, Type>();
-
-		public static void Register(string _JavaClass, Type _Type) { s_Classes[_JavaClass] = _Type; }
 
 		internal static Type Resolve(string _JavaClass)
 		{

@@ -99,7 +99,6 @@ namespace UnityEngine
 		public RectOffset(int _Left, int _Right, int _Top, int _Bottom) { left = _Left; right = _Right; top = _Top; bottom = _Bottom; }
 		public int horizontal { get { return left + right; } }
 		public int vertical { get { return top + bottom; } }
-		public Rect Add(Rect r) { return new Rect(r.x - left, r.y - top, r.width + horizontal, r.height + vertical); }
 		public Rect Remove(Rect r) { return new Rect(r.x + left, r.y + top, r.width - horizontal, r.height - vertical); }
 	}
 

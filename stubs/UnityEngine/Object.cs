@@ -98,7 +98,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return m_Components.Where(c => !c.m_Destroyed).OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type _Type) { return m_Components.FirstOrDefault(c => !c.m_Destroyed && _Type.IsInstanceOfType(c)); }
 		public T[] GetComponents<T>() { return m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>()
 		{
@@ -155,7 +154,6 @@ namespace UnityEngine
 		public override string name { get { return m_GameObject == null ? base.name : m_GameObject.name; } set { if (m_GameObject != null) m_GameObject.name = value; } }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type _Type) { return m_GameObject.GetComponent(_Type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
@@ -272,7 +270,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 
 		public void SetParent(Transform _Parent) { SetParent(_Parent, true); }
 		public void SetParent(Transform _Parent, bool _WorldPositionStays)

@@ -103,7 +103,7 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public string name;
-		public float time, speed = 1f;
+		public float time;
 		public float length { get { return clip == null ? 0 : clip.length; } }
 	}
 

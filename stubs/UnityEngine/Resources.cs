@@ -28,8 +28,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public TextureFormat format { get; private set; }
-		/// <summary>The encoded image last loaded, kept as it is: nothing is decoded to pixels here.</summary>
-		public byte[] EncodedData { get; internal set; }
 
 		public Texture2D(int _Width, int _Height) : this(_Width, _Height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int _Width, int _Height, TextureFormat _Format, bool _Mipmap)
@@ -42,15 +40,13 @@ namespace UnityEngine
 		{
 			int w, h;
 			if (!ImageHeader.TryGetSize(_Data, out w, out h)) return false;
-			width = w; height = h; EncodedData = _Data;
+			width = w; height = h;
 			return true;
 		}
-		public bool LoadImage(byte[] _Data) { return LoadImage(_Data, false); }
 
 		/// <summary>Copies from the active render texture (the renderer's work: the size is kept, no pixels).</summary>
 		public void ReadPixels(Rect _Source, int _DestX, int _DestY) { }
 		public void Apply(bool _UpdateMipmaps = true, bool _MakeNoLongerReadable = false) { }
-		public void Resize(int _Width, int _Height) { width = _Width; height = _Height; }
 	}
 
 	internal static class ImageHeader
@@ -133,6 +129,6 @@ namespace UnityEngine
 
 		public static void UnloadUnusedAssets() { GC.Collect(); }
 		/// <summary>Frees the asset's loaded data (a texture drops its image; it keeps its size).</summary>
-		public static void UnloadAsset(Object _Asset) { if (_Asset is Texture2D _T) _T.EncodedData = null; }
+		public static void UnloadAsset(Object _Asset) { }
 	}
 }
