@@ -20,14 +20,12 @@ namespace UnityEngine
 		private readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		private object m_Wait;
 		private float m_WaitUntil;
-		internal readonly IEnumerator Root;
 		internal string MethodName;
 		internal bool AtEndOfFrame { get { return m_Wait is WaitForEndOfFrame; } }
 		public bool IsDone { get; private set; }
 
 		internal Coroutine(MonoBehaviour _Owner, IEnumerator _Routine)
 		{
-			Root = _Routine;
 			m_Stack.Push(_Routine);
 		}
 

@@ -53,7 +53,6 @@ namespace UnityEngine
 		private bool m_ActiveSelf = true;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string _Name)
 		{
 			name = _Name;
@@ -67,7 +66,6 @@ namespace UnityEngine
 			foreach (Type _T in _Components) AddComponent(_T);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
@@ -157,7 +155,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string _Method, object _Value = null) { m_GameObject.SendMessage(_Method, _Value); }
 
 		internal override void DestroyNow()
 		{
@@ -227,13 +224,8 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string _Method) { foreach (Coroutine _C in m_Coroutines.Where(c => c.MethodName == _Method).ToArray()) StopCoroutine(_C); }
 		public void StopCoroutine(Coroutine _Routine) { if (_Routine != null) { _Routine.Stop(); m_Coroutines.Remove(_Routine); } }
-		public void StopCoroutine(IEnumerator _Routine)
-		{
-			foreach (Coroutine _C in m_Coroutines.Where(c => c.Root == _Routine).ToArray()) StopCoroutine(_C);
-		}
 		public void StopAllCoroutines() { foreach (Coroutine _C in m_Coroutines.ToArray()) StopCoroutine(_C); }
 
-		public void Invoke(string _Method, float _Delay) { StartCoroutine(InvokeRoutine(_Method, _Delay, -1f)); }
 		public void InvokeRepeating(string _Method, float _Delay, float _Rate) { StartCoroutine(InvokeRoutine(_Method, _Delay, _Rate)); }
 
 		private IEnumerator InvokeRoutine(string _Method, float _Delay, float _Rate)
@@ -280,7 +272,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.Children.Remove(this); m_Parent.Children.Insert(0, this); } }
-		public Transform Find(string _Name) { return Children.FirstOrDefault(c => c.name == _Name); }
 
 		public Vector3 position
 		{

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> Fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string _Name, string _Value) { Fields.Add(new KeyValuePair<string, string>(_Name, _Value)); }
-		public void AddField(string _Name, int _Value) { AddField(_Name, _Value.ToString()); }
 		public byte[] data { get { return new FormUrlEncodedContent(Fields).ReadAsByteArrayAsync().Result; } }
 	}
 
