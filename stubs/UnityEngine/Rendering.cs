@@ -33,10 +33,9 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
-		public RenderTextureFormat format;
 		public static RenderTexture GetTemporary(int _Width, int _Height, int _Depth, RenderTextureFormat _Format)
 		{
-			return new RenderTexture { width = _Width, height = _Height, format = _Format };
+			return new RenderTexture { width = _Width, height = _Height };
 		}
 		public static void ReleaseTemporary(RenderTexture _Texture) { }
 	}
@@ -102,7 +101,6 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public AnimationClip clip;
-		public string name;
 		public float time;
 		public float length { get { return clip == null ? 0 : clip.length; } }
 	}
@@ -110,7 +108,7 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		private readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
-		public void AddClip(AnimationClip _Clip, string _Name) { m_States[_Name] = new AnimationState { clip = _Clip, name = _Name }; }
+		public void AddClip(AnimationClip _Clip, string _Name) { m_States[_Name] = new AnimationState { clip = _Clip }; }
 		public AnimationClip GetClip(string _Name) { return m_States.TryGetValue(_Name, out AnimationState s) ? s.clip : null; }
 		public AnimationState this[string _Name] { get { return m_States.TryGetValue(_Name, out AnimationState s) ? s : null; } }
 	}
