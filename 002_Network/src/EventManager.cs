@@ -5,8 +5,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// Server events held back to be raised later (after a table's animation); leaving a table drops its game events.
-/// Also the account's history of server events by kind (events whose Type is not NotLoggable), kept in the
+/// The account's history of server events by kind (events whose Type is not NotLoggable), kept in the
 /// preferences per account: a list marked dirty is saved at the end of the frame.
 /// </summary>
 public class EventManager : MonoBehaviour
@@ -50,7 +49,6 @@ public class EventManager : MonoBehaviour
 
 	public Dictionary<ServerEventType, EventsList> History { get; private set; } = new Dictionary<ServerEventType, EventsList>();
 
-	private readonly List<KeyValuePair<float, GameEventArgs>> m_Delayed = new List<KeyValuePair<float, GameEventArgs>>();
 	private ulong m_AccountID;
 	#endregion
 
@@ -59,15 +57,6 @@ public class EventManager : MonoBehaviour
 	{
 		instance = this;
 		EventSink.WeeklyTournamentStarted += Log;
-	}
-
-	private void Update()
-	{
-		foreach (KeyValuePair<float, GameEventArgs> delayed in m_Delayed.ToArray())
-		{
-			if (delayed.Key <= Time.time && m_Delayed.Remove(delayed))
-				delayed.Value.Invoke();
-		}
 	}
 
 	private void LateUpdate()
@@ -89,19 +78,10 @@ public class EventManager : MonoBehaviour
 
 	#region Methods
 	/// <summary>
-	/// Raises the event after the delay in seconds.
-	/// </summary>
-	public void DelayEvent(GameEventArgs _Args, float _Delay)
-	{
-		m_Delayed.Add(new KeyValuePair<float, GameEventArgs>(Time.time + _Delay, _Args));
-	}
-
-	/// <summary>
-	/// Drops the held events of the given kinds.
+	/// Drops the held events of the given kinds: this version holds none back.
 	/// </summary>
 	public void StopDelayEvents(Type[] _Types)
 	{
-		m_Delayed.RemoveAll(d => Array.Exists(_Types, t => t.IsInstanceOfType(d.Value)));
 	}
 
 	/// <summary>

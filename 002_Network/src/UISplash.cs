@@ -35,11 +35,6 @@ public abstract class UISplash : UINode
 		}
 	}
 
-	public static float Progress
-	{
-		get { return s_Instance == null ? 0f : s_Instance.m_Progress; }
-	}
-
 	public override UIEventType SupportEvents
 	{
 		get { return base.SupportEvents | UIEventType.TouchDown | UIEventType.TouchMove | UIEventType.TouchUp; }
