@@ -69,8 +69,6 @@ public class SingleAtlas : UIRuntimeAtlas
 		Rect place;
 		if (m_Packer.Pack(_Order.Size, _Order.Size, out place) && place.yMax <= m_Texture.height)
 		{
-			_Order.Rect.Atlas = m_Texture;
-			_Order.Rect.Rect = place;
 			_Order.Rect.Loaded = true;
 		}
 		else if (m_Texture.width < MaxSize)

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A named sprite place in a runtime atlas, with how it fills a node; Loaded tells whether its texture is packed in.
 /// </summary>
@@ -8,10 +6,6 @@ public class UIAtlasRect
 	public string		Name { get; private set; }
 	public UIScaleMode	ScaleMode { get; private set; }
 	public bool			Loaded { get; set; }
-	/// <summary>The atlas texture holding the sprite.</summary>
-	public Texture2D	Atlas { get; set; }
-	/// <summary>Place of the sprite in the atlas, in pixels.</summary>
-	public Rect			Rect { get; set; }
 
 	public UIAtlasRect(string _Name, UIScaleMode _ScaleMode)
 	{

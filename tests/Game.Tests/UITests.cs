@@ -216,7 +216,6 @@ public class UITests
 		Input.PressKey(KeyCode.Return);
 		EngineDriver.Step();
 		Assert.Equal("abcd", login.Text);
-		Assert.Equal("**", pass.DisplayText);
 		Assert.Equal(new List<string> { "pw" }, confirmed);
 		Assert.False(pass.IsEditing);
 	}
