@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The store screen, shown over the views at a page, with the item picked for the player (or for a gift).
+/// The store screen, shown over the views at a page, for the account or for a gift.
 /// </summary>
 public class MenuStore : UINode
 {
@@ -13,9 +13,6 @@ public class MenuStore : UINode
 	#region Properties
 	/// <summary>The page shown.</summary>
 	public UIStore.PageType Page { get; private set; }
-
-	/// <summary>The item the store opened at, null for none.</summary>
-	public StoreItem SelectedItem { get; private set; }
 
 	/// <summary>The player the purchase is a gift for, null for the account.</summary>
 	public PlayerInfo GiftTo { get; private set; }
@@ -30,7 +27,7 @@ public class MenuStore : UINode
 	}
 
 	/// <summary>
-	/// Opens the store at the page and at the item _Select picks from the store's items.
+	/// Opens the store at the page (the store offers no items here for _Select to pick from).
 	/// </summary>
 	public static MenuStore Instantiate(UIStore.PageType _Page, StoreItem.Select _Select)
 	{
@@ -38,7 +35,7 @@ public class MenuStore : UINode
 	}
 
 	/// <summary>
-	/// Opens the store at the page and item, the purchase a gift for the player when one is given (null: for the
+	/// Opens the store at the page, the purchase a gift for the player when one is given (null: for the
 	/// account); an animated store fades in.
 	/// </summary>
 	public static MenuStore Instantiate(UIStore.PageType _Page, StoreItem.Select _Select, PlayerInfo _Player, bool _Animated)
@@ -50,7 +47,6 @@ public class MenuStore : UINode
 			s_Instance.Create(UICamera.viewPort);
 		}
 		s_Instance.Page = _Page;
-		s_Instance.SelectedItem = _Select == null ? null : _Select(PaymentManager.instance.Items);
 		s_Instance.GiftTo = _Player;
 		if (_Animated)
 			s_Instance.StartCoroutine(s_Instance.FadeIn());

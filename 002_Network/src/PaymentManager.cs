@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// In-app payments: a plain stand-in for the store's billing service. Nothing can be bought (gift purchases not
 /// available, no products) unless a test's own call sets it.
@@ -21,9 +19,4 @@ public class PaymentManager
 	/// Chips can be bought as a gift for another player
 	/// </summary>
 	public bool GiftPurchaseAvaible { get; set; }
-
-	/// <summary>
-	/// The products the billing service offers
-	/// </summary>
-	public List<StoreItem> Items { get; private set; } = new List<StoreItem>();
 }

@@ -11,7 +11,6 @@ public abstract class UIBaseTableGridRow : UINode
 
 	private UIText[] m_Labels;
 	private Action<UIBaseTableGridRow> m_SelectAction;
-	private UITableGrid m_Grid;
 	#endregion
 
 	#region Properties
@@ -28,7 +27,6 @@ public abstract class UIBaseTableGridRow : UINode
 	{
 		Create(_Rect);
 		m_SelectAction = _SelectAction;
-		m_Grid = _TableGrid;
 		m_Labels = new UIText[COLUMNS];
 		float width = _Rect.width / COLUMNS;
 		for (int i = 0; i < COLUMNS; i++)

@@ -23,20 +23,12 @@ public class UINotificationImage : UINode
 	{
 		get { return m_Image; }
 	}
-
-	/// <summary>The background gradient, top and bottom colour, and the colour of the image's shadow.</summary>
-	public Color BackgroundTopColor { get; private set; }
-	public Color BackgroundBottomColor { get; private set; }
-	public Color ShadowColor { get; private set; }
 	#endregion
 
 	public static UINotificationImage Create(UINode _Parent, string _ID, Rect _Rect, UIStyle _Style, Rect _BackgroundRect, Color _ImageFrom, Color _ImageTo, Color _BackgroundTop, Color _BackgroundBottom, Color _Shadow, Vector2 _Shift, float _Duration, bool animateColor = true, bool animateLocation = true)
 	{
 		UINotificationImage node = UITools.CreateObject<UINotificationImage>(_Parent, _ID);
 		node.Create(_Rect);
-		node.BackgroundTopColor = _BackgroundTop;
-		node.BackgroundBottomColor = _BackgroundBottom;
-		node.ShadowColor = _Shadow;
 		UIImage background = UIImage.Create(node, "background", new Rect(_BackgroundRect.x - _Rect.x, _BackgroundRect.y - _Rect.y, _BackgroundRect.width, _BackgroundRect.height), UIRender.GetStyle("white_pattern"));
 		background.Color = _BackgroundTop;
 		background.IgnoreEvents = true;
