@@ -1,15 +1,11 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds dialogs asked for while they may not be shown (during a game) and shows them when Show is called.
+/// Shows, when Show is called, the dialogs asked for while they may not be shown (during a game).
 /// </summary>
 public class DialogManager : MonoBehaviour
 {
 	public static DialogManager instance { get; private set; }
-
-	private readonly Queue<Action> m_Pending = new Queue<Action>();
 
 	private void Awake()
 	{
@@ -23,19 +19,9 @@ public class DialogManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keeps a dialog to open on the next Show.
-	/// </summary>
-	public void Enqueue(Action _Open)
-	{
-		m_Pending.Enqueue(_Open);
-	}
-
-	/// <summary>
-	/// Opens the dialogs kept.
+	/// Opens the dialogs kept: nothing asks to keep one in this version.
 	/// </summary>
 	public void Show()
 	{
-		while (m_Pending.Count > 0)
-			m_Pending.Dequeue()();
 	}
 }

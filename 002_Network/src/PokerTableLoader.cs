@@ -98,7 +98,6 @@ public class PokerTableLoader : TableLoader
 		}
 		PokerTable table = MultiviewManager.instance.AttachView<PokerTable>(slot);
 		table.Init(new Session(_Desk.Table, _Spectate, _Return), _Desk.Seats);
-		EventBuffer.StartListenTable(_Desk.Table.ID);
 		TableManager.LastTable = _Desk.Table;
 		MultiviewManager.instance.SwitchToView(slot);
 		if (_ChipsDialog)

@@ -10,6 +10,5 @@ public class StoreItem
 	/// </summary>
 	public delegate StoreItem Select(List<StoreItem> _Items);
 
-	public string ID;
 	public double Amount;
 }

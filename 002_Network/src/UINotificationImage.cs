@@ -18,13 +18,6 @@ public class UINotificationImage : UINode
 	private float m_Time;
 	#endregion
 
-	#region Properties
-	public UIImage Image
-	{
-		get { return m_Image; }
-	}
-	#endregion
-
 	public static UINotificationImage Create(UINode _Parent, string _ID, Rect _Rect, UIStyle _Style, Rect _BackgroundRect, Color _ImageFrom, Color _ImageTo, Color _BackgroundTop, Color _BackgroundBottom, Color _Shadow, Vector2 _Shift, float _Duration, bool animateColor = true, bool animateLocation = true)
 	{
 		UINotificationImage node = UITools.CreateObject<UINotificationImage>(_Parent, _ID);
