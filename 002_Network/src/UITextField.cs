@@ -27,12 +27,22 @@ public class UITextField : UINode
 	#endregion
 
 	#region Properties
+	public string					Placeholder { get; set; }
+	public UIStyle					Style { get; set; }
+	public UIKeyboardType			KeyboardType { get; private set; }
+	public bool						Autocorrection { get; private set; }
 	public bool						IsEditing { get; private set; }
 
 	public string Text
 	{
 		get { return m_Text; }
 		set { m_Text = value ?? string.Empty; }
+	}
+
+	/// <summary>What the field shows: the text, or the placeholder while empty.</summary>
+	public virtual string DisplayText
+	{
+		get { return m_Text.Length == 0 ? Placeholder : m_Text; }
 	}
 
 	public override UIEventType SupportEvents
@@ -52,8 +62,12 @@ public class UITextField : UINode
 		T field = UITools.CreateObject<T>(_Parent, _ID);
 		field.Create(_Rect);
 		field.Text				= _Text;
+		field.Placeholder		= _Placeholder;
+		field.Style				= _Style;
 		field.m_MaxLength		= _MaxLength;
 		field.m_SingleLine		= _SingleLine;
+		field.KeyboardType		= _Keyboard;
+		field.Autocorrection	= _Autocorrection;
 		s_Fields.Add(field);
 		return field;
 	}

@@ -216,6 +216,7 @@ public class UITests
 		Input.PressKey(KeyCode.Return);
 		EngineDriver.Step();
 		Assert.Equal("abcd", login.Text);
+		Assert.Equal("**", pass.DisplayText);
 		Assert.Equal(new List<string> { "pw" }, confirmed);
 		Assert.False(pass.IsEditing);
 	}
