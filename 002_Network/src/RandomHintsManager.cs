@@ -124,9 +124,11 @@ public class RandomHintsManager : Prime31.AbstractManager
 
 	public string GetRandomHint ()
 	{
-        // The comparer returns random values, so the sort gives some random order.
+        // Each hint gets one random key for this search, so the sort gives some random order.
         var avalibleHints = m_HintsAvailability.ToList();
-        avalibleHints.Sort(CompareAvailability);
+        var randomKeys = new Dictionary<int, int>();
+        foreach ( var item in avalibleHints ) randomKeys[item.Key] = UnityEngine.Random.Range(0, 100);
+        avalibleHints.Sort((_A, _B) => randomKeys[_A.Key].CompareTo(randomKeys[_B.Key]));
 
 		foreach ( var item in avalibleHints )
 		{
@@ -146,12 +148,6 @@ public class RandomHintsManager : Prime31.AbstractManager
 		// restarts; this always finds one because General hints are always available.
 		Clear();
 		return GetRandomHint();
-	}
-
-	int CompareAvailability(KeyValuePair<int, Availability> _A, KeyValuePair<int, Availability> _B)
-	{
-        // Returns a random number from -50 to 49 and ignores both arguments.
-        return UnityEngine.Random.Range(0, 100) - 50;
 	}
 
     public void ExcludeHint(int _hintId)
