@@ -63,7 +63,7 @@ namespace Prime31
 			_Callback(FacebookAndroid.s_Token != null && FacebookAndroid.SignedInUser != null);
 		}
 
-		/// <summary>Calls back (error, result): GET reads an object, POST/PUT write its fields, DELETE removes it.</summary>
+		/// <summary>Calls back (error, result): GET reads an object, POST writes its fields ("me" is the signed-in user).</summary>
 		public void graphRequest(string _Path, HTTPVerb _Verb, Dictionary<string, object> _Parameters, Action<string, object> _Callback)
 		{
 			if (FacebookAndroid.s_Token == null)

@@ -1,13 +1,15 @@
 // Stand-in for the AdX ad-tracking server (ad service, plain stand-in) on 127.0.0.1: records every request it gets.
 // An app open (/atrk/andrdapp) needs clientid and udid; it answers the device's attributed referral (set by a test's
 // Attribute call) and, on the first open of a device that has none, asks for a swish. An event
-// (/API/androidevent.php) needs oursecret, udid and event. Anything else, or a missing field, is refused with 400.
+// (/API/androidevent.php) needs oursecret, udid and event. A referral (/ad/) applies c=applyreferral?ads_referral=R,
+// R a referral it attributed. Anything else, or a missing field, is refused with 400.
 using System.Collections.Generic;
 
 namespace Servers
 {
 	public class AdXServer : HttpStandIn
 	{
+		private const string APPLY_REFERRAL = "applyreferral?ads_referral=";
 		private readonly object m_Lock = new object();
 		private readonly Dictionary<string, string> m_Referrals = new Dictionary<string, string>();
 		private readonly HashSet<string> m_Opened = new HashSet<string>();
@@ -34,7 +36,11 @@ namespace Servers
 				{
 					return "<adx><Success>true</Success></adx>";
 				}
-				if (_Path == "/ad/") return "<adx><Success>true</Success></adx>";
+				string _Apply;
+				if (_Path == "/ad/" && _Query.TryGetValue("c", out _Apply) && _Apply.StartsWith(APPLY_REFERRAL) && m_Referrals.ContainsValue(_Apply.Substring(APPLY_REFERRAL.Length)))
+				{
+					return "<adx><Success>true</Success></adx>";
+				}
 				_Status = 400;
 				return "bad request";
 			}

@@ -128,7 +128,7 @@ namespace UnityEngine
 		}
 
 		public static void UnloadUnusedAssets() { GC.Collect(); }
-		/// <summary>Frees the asset's loaded data (a texture drops its image; it keeps its size).</summary>
+		/// <summary>Does nothing: the stand-in's assets hold no engine-side data to free.</summary>
 		public static void UnloadAsset(Object _Asset) { }
 	}
 }

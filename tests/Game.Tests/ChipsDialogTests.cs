@@ -38,7 +38,7 @@ public class ChipsDialogTests
 	#endregion
 
 	[Fact]
-	public void BuyInSliderAutoRebuyAndClose()
+	public void BuyInSliderAutoRebuyRefusalAndClose()
 	{
 		ulong me = TableTests.StartAndLogin();
 		string email = Account.instance.Login;
@@ -67,6 +67,17 @@ public class ChipsDialogTests
 		TableTests.Tap("button_0");
 		Assert.True(EngineDriver.RunUntil(() => Server.SeatMoney(info.ID, me) == 2500, 1000));
 		Assert.True(table.Session.AutoRebuyEnabled);
+		Assert.True(EngineDriver.RunUntil(() => Account.instance.Info.RealAmount == 10000 - 2500, 1000));
+
+		// A buy-in the server refuses shows the error
+		table.DidBuyInThisRound = false;
+		table.ShowDialogChipsBuyInGame();
+		Server.AddBalance(me, -Server.Balance(me));
+		TableTests.Tap("button_0");
+		Assert.True(EngineDriver.RunUntil(() => GameObject.Find(UIDialogModal.DEFAULT_ID) != null, 1000));
+		Assert.False(table.DidBuyInThisRound);
+		Assert.Equal(2500, Server.SeatMoney(info.ID, me));
+		GameObject.Find(UIDialogModal.DEFAULT_ID).GetComponent<UIDialogModal>().Remove(false);
 
 		// Starting at the last buy-in, capped at the max the balance allows; closing without OK fails once
 		Account.instance.Info.RealAmount = 2000;

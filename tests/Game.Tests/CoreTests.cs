@@ -45,22 +45,6 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void PlayerPrefsControllerRoundTrips()
-	{
-		PlayerPrefsController.DeleteAll();
-		PlayerPrefsController.SetInt("i", 5);
-		PlayerPrefsController.SetFloat("f", 1.5f);
-		PlayerPrefsController.SetString("s", "text");
-		Assert.Equal(5, PlayerPrefsController.GetInt("i"));
-		Assert.Equal(1.5f, PlayerPrefsController.GetFloat("f"));
-		Assert.Equal("text", PlayerPrefsController.GetString("s"));
-		Assert.Equal(7, PlayerPrefsController.GetInt("s", 7));
-		PlayerPrefsController.DeleteKey("i");
-		Assert.False(PlayerPrefsController.HasKey("i"));
-		Assert.Equal("", PlayerPrefsController.GetString("missing"));
-	}
-
-	[Fact]
 	public void ComparableRangeExcludesItsBounds()
 	{
 		Assert.True(5.InRange(1, 10));

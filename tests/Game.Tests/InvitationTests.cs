@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
+using Network.Packets;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -105,6 +106,12 @@ public class InvitationTests
 
 		UIPlayerProfileStatistics unknown = UIPlayerProfileStatistics.Create(screen, "unknown", new Rect(0, 300, 400, 300), new PlayerInfo() { ID = ulong.MaxValue }, null, false, 60, 150, 20, 5, 0);
 		Assert.True(Wait(() => games(unknown) == "Unknown player"));
+
+		// a reply with no CODE is refused as malformed
+		GetPlayerStats noCode = new GetPlayerStats();
+		noCode.Complete(XDocument.Parse("<R><R/></R>"));
+		Assert.False(noCode.IsOK);
+		Assert.Equal(Language.Get("ERROR_INVALID_RESPONSE_FORMAT"), noCode.ErrorMSG);
 	}
 
 	[Fact]

@@ -173,9 +173,13 @@ public class LoginTests
 	{
 		Start();
 		Key(KeyCode.Escape);
-		UIDialogModal exit = Find<UIDialogModal>("EXIT_APP");
-		Assert.NotNull(exit);
-		exit.Remove(false);
+		Assert.NotNull(Find<UIDialogModal>("EXIT_APP"));
+		Key(KeyCode.Escape);		// no: the dialog closes and the program goes on
+		Assert.Null(GameObject.Find("EXIT_APP"));
+		Assert.False(EngineDriver.QuitRequested);
+		Key(KeyCode.Escape);
+		Tap("button_1");
+		Assert.True(EngineDriver.QuitRequested);
 		LogIn(NewEmail(), "secret");
 		Assert.True(WaitLogged());
 

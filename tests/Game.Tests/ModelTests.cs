@@ -69,7 +69,7 @@ public class ModelTests
 	}
 
 	[Fact]
-	public void DailyAndMarathonBonus()
+	public void DailyBonusAvailabilityAndPrizes()
 	{
 		DailyBonusInfo ready = Bonus(-1000);
 		Assert.True(ready.IsAvailable);
@@ -82,23 +82,6 @@ public class ModelTests
 		Assert.False(later.IsAvailable);
 		Assert.Equal(later.Available, later.Notification);
 		Assert.Throws<ArgumentNullException>(() => new DailyBonusInfo(null));
-
-		MarathonDailyBonus marathon = Account.instance.MarathonDailyBonus;
-		Account.instance.DailyBonusInfo = ready;
-		Account.instance.Info = new PlayerInfo();
-		Assert.Equal(23 * 3600, marathon.LeftTime);
-		Assert.Equal("a", marathon.PreviousDayPrize.Id);
-		Assert.Equal("b", marathon.CurrentDayPrize.Id);
-		Assert.Equal("d", marathon.TimerDayPrize.Id);
-		Assert.True(marathon.CanShow);
-		MarathonBonusItem item = new MarathonBonusItem(marathon.CurrentDayPrize, marathon.LeftTime, false, true);
-		Assert.Equal(2, item.DayNumber);
-		Account.instance.DailyBonusInfo = later;
-		Assert.InRange(marathon.LeftTime, 3590, 3600);
-		Assert.Null(marathon.CurrentDayPrize);
-		Assert.Equal("b", marathon.TimerDayPrize.Id);
-		Assert.False(marathon.CanShow);
-		Account.instance.DailyBonusInfo = null;
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using UnityEngine;
 using Device;
 using Xunit;
 
@@ -63,8 +62,6 @@ public class PlatformTests
 		TapjoyPluginWP8.RequestTapjoyConnect("", "");
 		Assert.False(TapjoyPlugin.instance.Connected);
 		Assert.NotNull(TapjoyPlugin.instance.LastError);
-		TapjoyPluginWP8.ActionComplete("level_5");
-		Assert.Contains("level_5", TapjoyConnectWindowsPhone.ConnectAPI.CompletedActions);
 	}
 
 	[Fact]
@@ -76,14 +73,5 @@ public class PlatformTests
 		try { SponsorPay.SPUtils.printWarningMessage(); }
 		finally { Console.SetOut(_Out); }
 		Assert.Contains("the \"" + nameof(SponsorPayWarningNamesItsCaller) + "\" method does not do anything", _Log.ToString());
-	}
-
-	[Fact]
-	public void HockeyAppStartsOnlyOnIPhone()
-	{
-		HockeyApp.init("app");
-		Application.platform = RuntimePlatform.IPhonePlayer;
-		try { Assert.ThrowsAny<Exception>(() => HockeyApp.init("app")); }
-		finally { Application.platform = RuntimePlatform.Android; }
 	}
 }

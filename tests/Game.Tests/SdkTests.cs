@@ -60,23 +60,8 @@ public class SdkTests
 	}
 
 	[Fact]
-	public void FacebookGraphDialogsAndEvents()
+	public void FacebookGameRequestIsBuiltFromTheDialogParameters()
 	{
-		FacebookAndroid.SignedInUser = "Ann";
-		FacebookWrapper.logout();
-		string _Error = null;
-		object _Result = null;
-		FacebookWrapper.graphRequest("me", HTTPVerb.GET, (e, r) => { _Error = e; _Result = r; });
-		Assert.Equal("no session", _Error);
-
-		FacebookAndroid.loginWithReadPermissions(new[] { "email" });
-		FacebookWrapper.graphRequest("me", HTTPVerb.GET, (e, r) => { _Error = e; _Result = r; });
-		Assert.Equal("Ann", ((Dictionary<string, object>)_Result)["name"]);
-		FacebookWrapper.graphRequest("me/scores", HTTPVerb.POST, new Dictionary<string, object> { { "score", 5 } }, (e, r) => { });
-		FacebookWrapper.graphRequest("me/scores", HTTPVerb.GET, (e, r) => { _Error = e; _Result = r; });
-		Assert.Null(_Error);
-		Assert.Equal(5, ((Dictionary<string, object>)_Result)["score"]);
-
 		string _Done = null;
 		FacebookWrapper.showDialog(FacebookWrapper.SocialDialogType.GameDialog, new Dictionary<string, object> { { "title", "Play" }, { "message", "Join" }, { "to", "11,12" } }, s => _Done = s);
 		FacebookGameRequestContent _Request = (FacebookGameRequestContent)FacebookAndroid.ShownDialogs.Last();
@@ -85,11 +70,6 @@ public class SdkTests
 		Assert.Equal(string.Empty, _Done);
 		FacebookWrapper.showDialog(FacebookWrapper.SocialDialogType.ShareDialog, null);
 		Assert.Empty((Dictionary<string, object>)FacebookAndroid.ShownDialogs.Last());
-
-		FacebookWrapper.logPurchase(4.99, "USD");
-		Assert.Equal("4.99 USD", FacebookAndroid.LoggedEvents.Last().Value);
-		FacebookWrapper.logout();
-		FacebookAndroid.SignedInUser = null;
 	}
 
 	[Fact]

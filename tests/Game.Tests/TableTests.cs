@@ -140,7 +140,7 @@ public class TableTests
 	}
 
 	[Fact]
-	public void PlayersChatAndBuyIn()
+	public void PlayersJoinLeaveAndChat()
 	{
 		ulong me = StartAndLogin();
 		TableInfo info = Info(Server.AddTable(1, "Chat", 100, 1000));
@@ -172,26 +172,6 @@ public class TableTests
 		table.RemovePlayer(other);
 		table.RemovePlayer(other);
 		Assert.Single(removed);
-
-		// Buy-in: OK sends SetPokerMoney, which moves the amount to the seat
-		int success = 0, closed = 0;
-		table.ShowDialogChipsBuyInGame(() => success++, () => closed++);
-		Tap("button_0");
-		Assert.True(Wait(() => table.DidBuyInThisRound));
-		Assert.Equal(1, success);
-		Assert.Equal(550, Server.SeatMoney(info.ID, me));
-		Assert.Equal(10000 - 550, Server.Balance(me));
-		Assert.Equal(10000 - 550, Account.instance.Info.RealAmount);
-
-		// A buy-in the server refuses shows the error
-		table.DidBuyInThisRound = false;
-		Account.instance.Info.RealAmount = 1000000;
-		table.ShowDialogChipsBuyInGame();
-		Server.AddBalance(me, -Server.Balance(me));
-		Tap("button_0");
-		Assert.True(Wait(() => GameObject.Find(UIDialogModal.DEFAULT_ID) != null));
-		Assert.False(table.DidBuyInThisRound);
-		Assert.Equal(550, Server.SeatMoney(info.ID, me));
 	}
 
 	[Fact]

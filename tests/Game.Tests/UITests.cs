@@ -342,18 +342,4 @@ public class UITests
 		Tap(Find<UIButton>("button_close").RectInWCS.center);
 		Assert.True(dialog.IsNULL());
 	}
-
-	[Fact]
-	public void ExitDialogQuitsOnYesAndStaysOnNo()
-	{
-		StartBare();
-		MenuUtils.TryExitFromApp();
-		Input.PressKey(KeyCode.Escape);
-		EngineDriver.Step();
-		Assert.Null(GameObject.Find("EXIT_APP"));
-		Assert.False(EngineDriver.QuitRequested);
-		MenuUtils.TryExitFromApp();
-		Tap(Find<UIButton>("button_1").RectInWCS.center);
-		Assert.True(EngineDriver.QuitRequested);
-	}
 }
