@@ -142,6 +142,7 @@ public class Account
 	public void OnLogin(Network.Packets.Login.ResponseArgs _Response)
 	{
 		Info = _Response.Player;
+		Info.OnlineGID = AppConfig.GAME_ID;
 		ID = _Response.Player.ID;
 		Login = _Response.Login;
 		AuthToken = _Response.AuthToken;

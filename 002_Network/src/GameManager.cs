@@ -36,12 +36,18 @@ public class GameManager : MonoBehaviour
 		sound.AddComponent<SoundManager>();
 		DontDestroyOnLoad(new GameObject("DialogManager").AddComponent<DialogManager>());
 		EventSink.Crosslogin += OnCrosslogin;
+		EventSink.GameInvite += OnGameInvite;
+		EventSink.BuddyStartedPlaying += OnBuddyStartedPlaying;
+		EventSink.BalanceUpdate += OnBalanceUpdate;
 		MenuLogin.Instantiate(true, false);
 	}
 
 	private void OnDestroy()
 	{
 		EventSink.Crosslogin -= OnCrosslogin;
+		EventSink.GameInvite -= OnGameInvite;
+		EventSink.BuddyStartedPlaying -= OnBuddyStartedPlaying;
+		EventSink.BalanceUpdate -= OnBalanceUpdate;
 		if (instance == this)
 		{
 			instance = null;
@@ -96,6 +102,31 @@ public class GameManager : MonoBehaviour
 	private static void OnCrosslogin()
 	{
 		MenuLogin.Relogin();
+	}
+
+	/// <summary>
+	/// A player invites the account to a table: the invitation dialog.
+	/// </summary>
+	private static void OnGameInvite(GameInviteEventArgs _Args)
+	{
+		UIDialogInvitation.Instantiate(_Args.Player, _Args.Table);
+	}
+
+	/// <summary>
+	/// A friend came online, in this game or another: his modal notification.
+	/// </summary>
+	private static void OnBuddyStartedPlaying(BuddyStartedPlayingEventArgs _Args)
+	{
+		PlayerInfo friend = new PlayerInfo() { ID = _Args.PlayerID, Nick = _Args.Nick, Avatar = _Args.Avatar, OnlineGID = _Args.GameID };
+		new FriendOnlineEventArgs(friend, _Args.GameID).CreateView(null, UICamera.viewPort, UIContentStyle.Modal);
+	}
+
+	/// <summary>
+	/// The server changed the account's balance: the account takes it.
+	/// </summary>
+	private static void OnBalanceUpdate(BalanceUpdateEventsArgs _Args)
+	{
+		Account.instance.Info.Amount = Account.instance.Info.RealAmount = _Args.Amount;
 	}
 
 	/// <summary>

@@ -193,6 +193,19 @@ namespace Servers
 		{
 			lock (m_Clients) foreach (Stream client in m_Clients) Write(client, _Message);
 		}
+
+		/// <summary>Pushes a notification (NOTIFY type and the nodes under P) to an account's connections but _Except.</summary>
+		private void Notify(Account _To, Stream _Except, string _Type, params XElement[] _Content)
+		{
+			foreach (Stream session in m_Sessions.Where(s => s.Value == _To && s.Key != _Except).Select(s => s.Key))
+				Write(session, new XElement("R", new XElement("R", new XAttribute("NOTIFY", _Type)), new XElement("P", _Content)).ToString(SaveOptions.DisableFormatting));
+		}
+
+		/// <summary>Tells an account's connections its balance (it has no free chips).</summary>
+		private void NotifyBalance(Account _To)
+		{
+			Notify(_To, null, "balance", new XElement("BALANCE", new XAttribute("AMOUNT", _To.Balance), new XAttribute("FREEAMOUNT", 0)));
+		}
 		#endregion
 
 		#region Connection
@@ -297,6 +310,9 @@ namespace Servers
 					return "Unknown login type";
 			}
 			account.Token = Guid.NewGuid().ToString("N");
+			Notify(account, _Client, "crosslogin");
+			foreach (Account friend in m_Accounts.Where(a => account.Friends.Contains(a.ID)))
+				Notify(friend, null, "buddystartedplaying", new XElement("PLAYER", new XAttribute("ID", account.ID), new XAttribute("NICK", account.Nick)));
 			m_Sessions[_Client] = account;
 			XElement tables = new XElement("TABLES", m_Tables.Where(t => t.Players.Contains(account.ID)).Select(t => DeskNode(t, account)));
 			_Reply.Add(new XElement("P", PlayerNode(account), new XElement("ACCOUNT", new XAttribute("LOGIN", account.Login ?? string.Empty), new XAttribute("TOKEN", account.Token)), tables,
@@ -351,6 +367,8 @@ namespace Servers
 			if (amount <= 0 || amount > _Me.Balance) return "Not enough chips";
 			_Me.Balance -= amount;
 			to.Balance += amount;
+			NotifyBalance(_Me);
+			NotifyBalance(to);
 			_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance))));
 			return null;
 		}
@@ -395,14 +413,14 @@ namespace Servers
 				case "INVITE":
 					Account invited = m_Accounts.FirstOrDefault(a => a.ID.ToString() == (string)_P.Attribute("PLAYERID"));
 					if (invited == null) return "Unknown player";
-					foreach (KeyValuePair<Stream, Account> session in m_Sessions.Where(s => s.Value == invited))
-						Write(session.Key, new XElement("R", new XElement("R", new XAttribute("NOTIFY", "invitation")), new XElement("P", DeskNode(_Table, invited), PlayerNode(_Me))).ToString(SaveOptions.DisableFormatting));
+					Notify(invited, null, "invitation", DeskNode(_Table, invited), PlayerNode(_Me));
 					break;
 				case "LEAVE":
 					if (!_Table.Players.Remove(_Me.ID) && !_Table.Observers.Remove(_Me.ID)) return "You are not at this table";
 					_Me.Balance += _Table.Money.GetValueOrDefault(_Me.ID);
 					_Table.Money.Remove(_Me.ID);
 					_Table.Place.Remove(_Me.ID);
+					NotifyBalance(_Me);
 					return null;
 				case "SETPOKERMONEY":
 					long amount = (long)_P.Attribute("AMOUNT");
@@ -412,6 +430,7 @@ namespace Servers
 					_Me.Balance -= amount;
 					_Table.Money[_Me.ID] += amount;
 					_Table.LastBuyin[_Me.ID] = amount;
+					NotifyBalance(_Me);
 					_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance))));
 					return null;
 				default:

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using Core.Network;
+using Network.Packets;
 using Servers;
 using UnityEngine;
 using Xunit;
@@ -10,67 +13,91 @@ public class InvitationTests
 {
 	private static bool Wait(Func<bool> _Condition) { return EngineDriver.RunUntil(_Condition, 1000); }
 
-	private static UINotificationModal Online(PlayerInfo _Friend, GameID _Game)
+	/// <summary>
+	/// Another device logs in with the e-mail and the password "secret": a second connection to the game server,
+	/// handing what it receives to _Received.
+	/// </summary>
+	internal static MessageSocket OtherDevice(string _Email, Action<XDocument> _Received = null)
 	{
-		FriendOnlineEventArgs args = new FriendOnlineEventArgs(_Friend, _Game);
-		Assert.True(args.HasValidView(UIContentStyle.Modal));
-		UINotificationModal note = (UINotificationModal)args.CreateView(null, UICamera.viewPort, UIContentStyle.Modal);
-		Assert.True(args.IsDeleted);				// shown once
+		MessageSocket device = new MessageSocket("127.0.0.1", StandInServers.GameServer.Port, _Received ?? (m => { }), () => { });
+		Login login = new Login("POKER", null);
+		login.Params.SetAttributeValue("LOGIN", _Email);
+		login.Params.SetAttributeValue("PASSWORD", "secret");
+		device.Send(login.ToRequest(1));
+		return device;
+	}
+
+	/// <summary>Removes the notification shown before, then waits for the next one to slide in.</summary>
+	private static UINotificationModal Online(UINotificationModal _Before)
+	{
+		if (_Before != null)
+			_Before.Remove();
+		UINotificationModal note = null;
+		Assert.True(Wait(() => (note = GameObject.Find("notification_modal")?.GetComponent<UINotificationModal>()) != null && note != _Before));
 		EngineDriver.Run(40);
 		return note;
 	}
 
 	[Fact]
-	public void FriendOnlineOffersTheOtherGameOrAnInvitationToTheSeatedTable()
+	public void AFriendsLoginShowsHisNotificationOfferingTheOtherGameOrAnInvitationToTheSeatedTable()
 	{
+		ulong friend = TableTests.StartAndLogin();
+		string login = Account.instance.Login, nick = Account.instance.Info.Nick;
 		ulong me = TableTests.StartAndLogin();
-		// the friend is this account: the server hands the invitation back to this connection
-		PlayerInfo friend = new PlayerInfo() { ID = me, Nick = "Ann" };
-		UINotificationModal note = Online(friend, GameID.BLACKJACK);
+		StandInServers.GameServer.AddFriends(me, friend);
+		List<XDocument> received = new List<XDocument>();
+		Action<XDocument> receive = m => { lock (received) received.Add(m); };
+		MessageSocket device = OtherDevice(login, receive);
+		// this game with no table played: no button
+		UINotificationModal note = Online(null);
+		Assert.Equal(nick + " is online", Child<UIText>(note, "title").Text);
+		Assert.Null(note.ControlContainer);
+
+		// in another game: its app; in a game this client does not know: no button
+		StandInServers.GameServer.Notify("buddystartedplaying", "<PLAYER ID='" + friend + "' NICK='Ann' GID='2'/>");
+		note = Online(note);
 		Assert.Equal("Ann is playing Blackjack", Child<UIText>(note, "title").Text);
 		Tap(Child<UIButton>(note, "button"));
 		Assert.Equal("blackjack://open?from=FRIENDS_PLAYING", Application.OpenedURLs.Last());
+		StandInServers.GameServer.Notify("buddystartedplaying", "<PLAYER ID='" + friend + "' NICK='Ann' GID='9'/>");
+		Assert.Null((note = Online(note)).ControlContainer);
 
-		// a game this client does not know, or this game with no table played: no button
-		Assert.Null(Online(friend, (GameID)9).ControlContainer);
-		note = Online(friend, AppConfig.GAME_ID);
-		Assert.Equal("Ann is online", Child<UIText>(note, "title").Text);
-		Assert.Null(note.ControlContainer);
-
+		// seated at a table, the friend's next login offers to invite him there
 		TableInfo info = TableTests.Info(StandInServers.GameServer.AddTable(1, "Friends", 100, 1000));
 		TableManager.instance.Play(info, null);
 		Assert.True(Wait(() => TableManager.instance.HasTableView(info)));
-		GameInviteEventArgs invitation = null;
-		Action<GameInviteEventArgs> invited = a => invitation = a;
-		EventSink.GameInvite += invited;
-		note = Online(friend, AppConfig.GAME_ID);
-		Tap(Child<UIButton>(note, "button"));
-		Assert.True(Wait(() => invitation != null));
-		EventSink.GameInvite -= invited;
-		Assert.Equal(info.ID, invitation.Table.ID);
-		Assert.Equal(me, invitation.Player.ID);
+		MessageSocket again = OtherDevice(login, receive);
+		Tap(Child<UIButton>(Online(note), "button"));
+		Assert.True(Wait(() => { lock (received) return received.Any(m => (string)m.Root.Element("R").Attribute("NOTIFY") == "invitation"
+			&& (ulong)m.Root.Element("P").Element("DESK").Attribute("ID") == info.ID && (ulong)m.Root.Element("P").Element("PLAYER").Attribute("ID") == me); }));
+		device.Close();
+		again.Close();
 	}
 
 	[Fact]
-	public void InvitationNamesPlayerAndTableAndAcceptObservesTheTableOnce()
+	public void AnInvitationOpensItsDialogWhoseAcceptObservesTheTableOnce()
 	{
-		TableTests.StartAndLogin();
-		PlayerInfo ann = new PlayerInfo() { ID = 5, Nick = "Ann" };
-		TableInfo tournament = TableInfo.Parse(new XElement("DESK", new XAttribute("ID", 77), new XAttribute("GID", 1), new XAttribute("TNID", 3)), false);
-		UIDialogModal dialog = UIDialogInvitation.Instantiate(ann, tournament);
-		Assert.Equal("Invitation to a tournament", Child<UIText>(dialog, "title").Text);
-		Assert.Equal("Players: Ann\n" + tournament, Child<UIText>(dialog, "text").Text);
-		Tap(Child<UIButton>(dialog, "button_close"));
-		Assert.True(Wait(() => dialog == null));
+		ulong me = TableTests.StartAndLogin();
+		Func<UIDialogModal> dialog = () => GameObject.Find(UIDialogInvitation.ID)?.GetComponent<UIDialogModal>();
+		StandInServers.GameServer.Notify("invitation", "<DESK ID='77' GID='1' TNID='3'/><PLAYER ID='5' NICK='Ann' AMOUNT='1'/>");
+		Assert.True(Wait(() => dialog() != null));
+		Assert.Equal("Invitation to a tournament", Child<UIText>(dialog(), "title").Text);
+		Assert.StartsWith("Players: Ann\n", Child<UIText>(dialog(), "text").Text);
+		Tap(Child<UIButton>(dialog(), "button_close"));
+		Assert.True(Wait(() => dialog() == null));
 
+		// another player logs in and invites the account to a table, twice
 		TableInfo info = TableTests.Info(StandInServers.GameServer.AddTable(1, "Invited", 100, 1000));
+		MessageSocket device = OtherDevice(Guid.NewGuid().ToString("N") + "@bob.test");
 		for (int i = 0; i < 2; i++)
 		{
-			dialog = UIDialogInvitation.Instantiate(ann, info);
-			Assert.Equal("Invitation to a game", Child<UIText>(dialog, "title").Text);
-			Tap(Child<UIButton>(dialog, "button_0"));
-			Assert.True(Wait(() => dialog == null && TableManager.instance.HasTableView(info)));
+			device.Send(new Invite(me, info.ID, null, null).ToRequest(2 + i));
+			Assert.True(Wait(() => dialog() != null));
+			Assert.Equal("Invitation to a game", Child<UIText>(dialog(), "title").Text);
+			Tap(Child<UIButton>(dialog(), "button_0"));
+			Assert.True(Wait(() => dialog() == null && TableManager.instance.HasTableView(info)));
 		}
+		device.Close();
 		Assert.True(TableTests.View(info).Session.Spectate);
 		Assert.Single(TableManager.instance.GetTableViews(t => true));
 	}

@@ -176,17 +176,21 @@ public class LoginTests
 		UIDialogModal exit = Find<UIDialogModal>("EXIT_APP");
 		Assert.NotNull(exit);
 		exit.Remove(false);
-		LogIn(NewEmail(), "secret");
+		string email = NewEmail();
+		LogIn(email, "secret");
 		Assert.True(WaitLogged());
 
-		StandInServers.GameServer.Notify("crosslogin", string.Empty);
+		// the account logs in on another device: its session there, this client back at the login screen
+		Core.Network.MessageSocket device = InvitationTests.OtherDevice(email);
 		Assert.True(EngineDriver.RunUntil(() => GameObject.Find("CROSSLOGIN") != null, 200));
 		Assert.Equal(AccountStatus.Disconnect, Account.instance.Status);
 		Assert.NotNull(GameObject.Find("splash"));
 		Assert.Null(GameObject.Find("fields_login"));
 		Tap("button_0");
+		Assert.Equal("The session has expired, please log in again", ErrorShown());
+		LogIn(email, "secret");
 		Assert.True(WaitLogged());
-		Assert.Null(GameObject.Find("splash"));
+		device.Close();
 	}
 
 	[Fact]

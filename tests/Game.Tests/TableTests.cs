@@ -195,6 +195,21 @@ public class TableTests
 	}
 
 	[Fact]
+	public void AfterLeavingATableTheBalanceIsTheServers()
+	{
+		ulong me = StartAndLogin();
+		TableInfo info = Info(Server.AddTable(1, "Leave", 100, 1000));
+		TableManager.instance.Play(info, null);
+		Assert.True(Wait(() => TableManager.instance.HasTableView(info)));
+		View(info).ShowDialogChipsBuyInGame();
+		Tap("button_0");
+		Assert.True(Wait(() => Server.SeatMoney(info.ID, me) == 550));
+		TableManager.instance.Leave(info, null);
+		Assert.True(Wait(() => Server.SeatMoney(info.ID, me) == null && Account.instance.Info.RealAmount == 10000));
+		Assert.Equal(Server.Balance(me), Account.instance.Info.Amount);
+	}
+
+	[Fact]
 	public void CameraMovesThroughItsTransitionsOverFrames()
 	{
 		TestSetup.StartGame();
