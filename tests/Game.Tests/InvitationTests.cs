@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Core.Network;
 using Network.Packets;
 using Servers;
 using UnityEngine;
@@ -17,9 +15,9 @@ public class InvitationTests
 	/// Another device logs in with the e-mail and the password "secret": a second connection to the game server,
 	/// handing what it receives to _Received.
 	/// </summary>
-	internal static MessageSocket OtherDevice(string _Email, Action<XDocument> _Received = null)
+	internal static Core.Network.MessageSocket OtherDevice(string _Email, Action<XDocument> _Received = null)
 	{
-		MessageSocket device = new MessageSocket("127.0.0.1", StandInServers.GameServer.Port, _Received ?? (m => { }), () => { });
+		Core.Network.MessageSocket device = new Core.Network.MessageSocket("127.0.0.1", StandInServers.GameServer.Port, _Received ?? (m => { }), () => { });
 		Login login = new Login("POKER", null);
 		login.Params.SetAttributeValue("LOGIN", _Email);
 		login.Params.SetAttributeValue("PASSWORD", "secret");
@@ -45,9 +43,9 @@ public class InvitationTests
 		string login = Account.instance.Login, nick = Account.instance.Info.Nick;
 		ulong me = TableTests.StartAndLogin();
 		StandInServers.GameServer.AddFriends(me, friend);
-		List<XDocument> received = new List<XDocument>();
+		System.Collections.Generic.List<XDocument> received = new System.Collections.Generic.List<XDocument>();
 		Action<XDocument> receive = m => { lock (received) received.Add(m); };
-		MessageSocket device = OtherDevice(login, receive);
+		Core.Network.MessageSocket device = OtherDevice(login, receive);
 		// this game with no table played: no button
 		UINotificationModal note = Online(null);
 		Assert.Equal(nick + " is online", Child<UIText>(note, "title").Text);
@@ -66,7 +64,7 @@ public class InvitationTests
 		TableInfo info = TableTests.Info(StandInServers.GameServer.AddTable(1, "Friends", 100, 1000));
 		TableManager.instance.Play(info, null);
 		Assert.True(Wait(() => TableManager.instance.HasTableView(info)));
-		MessageSocket again = OtherDevice(login, receive);
+		Core.Network.MessageSocket again = OtherDevice(login, receive);
 		Tap(Child<UIButton>(Online(note), "button"));
 		Assert.True(Wait(() => { lock (received) return received.Any(m => (string)m.Root.Element("R").Attribute("NOTIFY") == "invitation"
 			&& (ulong)m.Root.Element("P").Element("DESK").Attribute("ID") == info.ID && (ulong)m.Root.Element("P").Element("PLAYER").Attribute("ID") == me); }));
@@ -88,7 +86,7 @@ public class InvitationTests
 
 		// another player logs in and invites the account to a table, twice
 		TableInfo info = TableTests.Info(StandInServers.GameServer.AddTable(1, "Invited", 100, 1000));
-		MessageSocket device = OtherDevice(Guid.NewGuid().ToString("N") + "@bob.test");
+		Core.Network.MessageSocket device = OtherDevice(Guid.NewGuid().ToString("N") + "@bob.test");
 		for (int i = 0; i < 2; i++)
 		{
 			device.Send(new Invite(me, info.ID, null, null).ToRequest(2 + i));

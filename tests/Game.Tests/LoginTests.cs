@@ -176,11 +176,11 @@ public class LoginTests
 		UIDialogModal exit = Find<UIDialogModal>("EXIT_APP");
 		Assert.NotNull(exit);
 		exit.Remove(false);
-		string email = NewEmail();
-		LogIn(email, "secret");
+		LogIn(NewEmail(), "secret");
 		Assert.True(WaitLogged());
 
 		// the account logs in on another device: its session there, this client back at the login screen
+		string email = Account.instance.Login;
 		Core.Network.MessageSocket device = InvitationTests.OtherDevice(email);
 		Assert.True(EngineDriver.RunUntil(() => GameObject.Find("CROSSLOGIN") != null, 200));
 		Assert.Equal(AccountStatus.Disconnect, Account.instance.Status);
