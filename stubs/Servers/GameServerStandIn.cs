@@ -62,6 +62,8 @@ namespace Servers
 		private readonly List<Tournament> m_Tournaments = new List<Tournament>();
 		private readonly Dictionary<Stream, Account> m_Sessions = new Dictionary<Stream, Account>();
 		private ulong m_LastID = 1000;
+		/// <summary>The connection whose request is being answered.</summary>
+		private Stream m_Asking;
 
 		public string ServerID = "game-1";
 		/// <summary>Where a newer client is; sent with every login when set.</summary>
@@ -201,10 +203,10 @@ namespace Servers
 				Write(session, new XElement("R", new XElement("R", new XAttribute("NOTIFY", _Type)), new XElement("P", _Content)).ToString(SaveOptions.DisableFormatting));
 		}
 
-		/// <summary>Tells an account's connections its balance (it has no free chips).</summary>
-		private void NotifyBalance(Account _To)
+		/// <summary>Tells an account's connections but _Except (told by its reply) the balance (it has no free chips).</summary>
+		private void NotifyBalance(Account _To, Stream _Except = null)
 		{
-			Notify(_To, null, "balance", new XElement("BALANCE", new XAttribute("AMOUNT", _To.Balance), new XAttribute("FREEAMOUNT", 0)));
+			Notify(_To, _Except, "balance", new XElement("BALANCE", new XAttribute("AMOUNT", _To.Balance), new XAttribute("FREEAMOUNT", 0)));
 		}
 		#endregion
 
@@ -262,6 +264,7 @@ namespace Servers
 			{
 				Account me;
 				m_Sessions.TryGetValue(_Client, out me);
+				m_Asking = _Client;
 				Table table = m_Tables.FirstOrDefault(t => t.ID.ToString() == (string)p.Attribute("DESKID"));
 				string cmd = (string)head.Attribute("CMD");
 				if (cmd == "LOGIN") error = Login(p, reply, _Client);
@@ -367,7 +370,7 @@ namespace Servers
 			if (amount <= 0 || amount > _Me.Balance) return "Not enough chips";
 			_Me.Balance -= amount;
 			to.Balance += amount;
-			NotifyBalance(_Me);
+			NotifyBalance(_Me, m_Asking);
 			NotifyBalance(to);
 			_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance))));
 			return null;
@@ -430,7 +433,7 @@ namespace Servers
 					_Me.Balance -= amount;
 					_Table.Money[_Me.ID] += amount;
 					_Table.LastBuyin[_Me.ID] = amount;
-					NotifyBalance(_Me);
+					NotifyBalance(_Me, m_Asking);
 					_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance))));
 					return null;
 				default:
