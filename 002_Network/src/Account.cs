@@ -27,7 +27,7 @@ public class Account
 	/// <summary>
 	/// The login (e-mail) last used, kept after a logout.
 	/// </summary>
-	public string Login { get; private set; } = PlayerPrefsController.GetString(PREFS_LOGIN);
+	public string Login { get; private set; } = MutualPlayerPrefs.GetLogin(string.Empty);
 
 	/// <summary>
 	/// The token the server gave at login; it logs the account in again.
@@ -136,7 +136,8 @@ public class Account
 	}
 
 	/// <summary>
-	/// Takes the account from a successful login reply and saves its login and token for the next start; loads the
+	/// Takes the account from a successful login reply and saves its login and token for the next start, takes the
+	/// saved multiview setting; loads the
 	/// account's events history and hands the tournaments to the TournamentManager.
 	/// </summary>
 	public void OnLogin(Network.Packets.Login.ResponseArgs _Response)
@@ -146,8 +147,9 @@ public class Account
 		Login = _Response.Login;
 		AuthToken = _Response.AuthToken;
 		ABTest = _Response.ABTest;
-		PlayerPrefsController.SetString(PREFS_LOGIN, Login);
-		PlayerPrefsController.SetString(PREFS_TOKEN, AuthToken);
+		MutualPlayerPrefs.SetLogin(Login);
+		MutualPlayerPrefs.SetAuthToken(AuthToken);
+		EnableMultiview = MutualPlayerPrefs.GetEnableMultiview(0) == 1;
 		DailyBonusInfo = _Response.DailyBonus;
 		MarathonDailyBonus.Init();
 		EventManager.instance.Load(ID);

@@ -57,6 +57,10 @@ public class ComplaintSender : MonoBehaviour {
 		if (!string.IsNullOrEmpty(_ChatLogs))
 			_Form.AddField("disturber_chat_log", _ChatLogs);
 
+		// The account's complaint: the player complained about is shown (or muted) accordingly from now on.
+		if (!string.IsNullOrEmpty(_DisturberId))
+			ComplaintManager.instance.AddComplaint(ulong.Parse(_DisturberId), (ComplaintManager.ComplaintType)Enum.Parse(typeof(ComplaintManager.ComplaintType), _Topic));
+
 		// The callback ignores _WWW, so _Done runs the same way whatever came back.
 		HttpManager.POST("complaint sender", _Path, _Form, (_WWW) =>
 		{

@@ -42,7 +42,8 @@ public class LoginManager
 	}
 
 	/// <summary>
-	/// Logs in with a session of the sign-in service (Facebook), opened first; fails when the sign-in fails.
+	/// Logs in with a session of the sign-in service (Facebook), opened first through FacebookWrapper (the remote
+	/// config's permissions, a still valid session reused); fails when the sign-in fails.
 	/// </summary>
 	public Promise<LoginPacket.ResponseArgs> SocialLogin()
 	{
@@ -53,23 +54,23 @@ public class LoginManager
 		failed = _Error => { unsubscribe(); promise.Fail(_Error); };
 		FacebookManager.sessionOpenedEvent += opened;
 		FacebookManager.loginFailedEvent += failed;
-		FacebookAndroid.loginWithReadPermissions(new string[] { "email", "user_friends" });
+		FacebookWrapper.login();
 		return promise;
 	}
 
 	/// <summary>
-	/// Logs in with the saved login and token; cancelled when auto login is off or nothing is saved.
+	/// Logs in with the saved login and token (on Android taken once from the casino's other app); cancelled when auto login is off or nothing is saved.
 	/// </summary>
 	public Promise<LoginPacket.ResponseArgs> AutoLogin()
 	{
-		string token = PlayerPrefsController.GetString(Account.PREFS_TOKEN);
+		string token = MutualPlayerPrefs.GetAuthToken(string.Empty);
 		if (!Account.AutoLogin || string.IsNullOrEmpty(token))
 		{
 			Deferred<LoginPacket.ResponseArgs> cancelled = new Deferred<LoginPacket.ResponseArgs>();
 			cancelled.Cancel("No saved login");
 			return cancelled;
 		}
-		return Send("TOKEN", "LOGIN", PlayerPrefsController.GetString(Account.PREFS_LOGIN), "TOKEN", token);
+		return Send("TOKEN", "LOGIN", MutualPlayerPrefs.GetLogin(string.Empty), "TOKEN", token);
 	}
 
 	private Promise<LoginPacket.ResponseArgs> Send(string _Type, params string[] _Params)

@@ -61,10 +61,7 @@ public class RandomHintsManager : Prime31.AbstractManager
         m_UserHints.Clear();
         try 
         {
-            // An empty key splits to one empty string; int.Parse throws on it and the error is
-            // logged, leaving the set empty. A saved string ends with "," and hits the same error
-            // after its numbers load.
-            foreach(string str in PlayerPrefsController.GetString( AVALIABLE_HINTS_KEY, string.Empty ).Split(new [] {','}))
+            foreach(string str in PlayerPrefsController.GetString( AVALIABLE_HINTS_KEY, string.Empty ).Split(new [] {','}, StringSplitOptions.RemoveEmptyEntries))
             {
                 m_UserHints.Add(int.Parse( str ));
             }

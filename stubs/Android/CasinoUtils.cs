@@ -1,6 +1,7 @@
 // Stand-in for the device's native helper classes that the program calls through the Java bridge
 // (com.casino.utils.HWUtils, com.casino.utils.UDID, org.OpenUDID.OpenUDID_manager). The values come from this
-// machine (culture, machine name) or from the settable fields below; notifications and dialogs are kept, not shown.
+// machine (culture, machine name, free memory) or from the settable fields below; notifications and dialogs are kept,
+// not shown.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +24,12 @@ namespace Device
 		public static object[] Dialog;
 		/// <summary>The battery's charge, 0 to 1: this machine's battery, full when it runs on mains.</summary>
 		public static float ChargeLevel = ReadBattery();
+		/// <summary>The last login token each of the casino's apps on the device saved, by package.</summary>
+		public static readonly Dictionary<string, string> LastLoginTokens = new Dictionary<string, string>();
+		/// <summary>The URL schemes the device's apps open (a browser and the store).</summary>
+		public static readonly HashSet<string> UrlSchemes = new HashSet<string> { "http", "https", "market" };
+		/// <summary>The URL the app was opened with; none unless set.</summary>
+		public static string AppLaunchUrl;
 		private static int s_NextId = 1;
 
 		private static float ReadBattery()
@@ -38,6 +45,26 @@ namespace Device
 		public static string getLanguage() { return Language; }
 		public static string getInstallUrl() { return InstallUrl; }
 		public static SharedPreferences getSharedPreferences(string _Name) { return SharedPreferences.Open(_Name); }
+		public static string getAppLaunchUrl() { return AppLaunchUrl; }
+		public static void clearAppLaunchUrl() { AppLaunchUrl = null; }
+		public static bool canOpenUrl(string _Url) { return _Url.Contains(':') && UrlSchemes.Contains(_Url.Substring(0, _Url.IndexOf(':'))); }
+
+		/// <summary>The token of the first of the apps that saved one; null when none did.</summary>
+		public static string getLastLoginToken(string[] _Apps)
+		{
+			foreach (string _App in _Apps) if (LastLoginTokens.TryGetValue(_App, out string _Token)) return _Token;
+			return null;
+		}
+
+		/// <summary>The memory free for apps: this machine's available memory.</summary>
+		public static long getAvailableMemory()
+		{
+			foreach (string _Line in System.IO.File.Exists("/proc/meminfo") ? System.IO.File.ReadAllLines("/proc/meminfo") : new string[0])
+			{
+				if (_Line.StartsWith("MemAvailable:")) return long.Parse(_Line.Split(' ', StringSplitOptions.RemoveEmptyEntries)[1]) * 1024;
+			}
+			return GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
+		}
 
 		public static int scheduleNotification(long _Seconds, string _Title, string _Text) { return scheduleNotification(_Seconds, _Title, _Text, "notification_icon"); }
 		public static int scheduleNotification(long _Seconds, string _Title, string _Text, string _Icon)
@@ -64,15 +91,26 @@ namespace Device
 	[JavaClass("com.casino.utils.UDID")]
 	public static class UDID
 	{
+		/// <summary>The device's one android id (Settings$Secure's android_id too).</summary>
 		public static string AndroidId = Hex(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).Substring(0, 16);
 		public static string Serial = Environment.MachineName;
 		/// <summary>Null: since Android 6 apps are not given the MAC address.</summary>
 		public static string MacAddress;
+		/// <summary>The id the helper made at its first run and keeps, and the advertising id of the device's account.</summary>
+		public static string UUID = Guid.NewGuid().ToString(), GoogleAID = Guid.NewGuid().ToString();
+		/// <summary>The phone's id: none on a device without a SIM, unless set.</summary>
+		public static string TelephonyId;
+		/// <summary>The device's id as the engine gives it.</summary>
+		public static string DeviceId = SystemInfo.deviceUniqueIdentifier;
 
 		public static void initialize(AndroidJavaObject _Context) { }
 		public static string getAndroidId() { return AndroidId; }
 		public static string getSerial() { return Serial; }
 		public static string getMacAddr() { return MacAddress; }
+		public static string getUUID() { return UUID; }
+		public static string getGoogleAID() { return GoogleAID; }
+		public static string getTelephonyId() { return TelephonyId; }
+		public static string getDeviceId() { return DeviceId; }
 
 		internal static string Hex(byte[] _Bytes) { return Convert.ToHexString(_Bytes).ToLowerInvariant(); }
 	}

@@ -45,4 +45,17 @@ public class ComplaintTests
 		Assert.Equal("Trading", _ByPath["/client/report/trade"]["topic"]);
 		Assert.False(_ByPath["/client/report/trade"].ContainsKey("disturber_chat_log"));
 	}
+
+	[Fact]
+	public void ASentAvatarComplaintShowsThatPlayerWithTheDefaultAvatar()
+	{
+		TableTests.StartAndLogin();
+		PlayerInfo _Rude = new PlayerInfo() { ID = 999, Nick = "Rude", Avatar = "avatar_1" };
+		System.Func<string> _Avatar = () => NotificationTests.Child<UIImage>(new FriendOnlineEventArgs(_Rude, AppConfig.GAME_ID).CreateView(null, UICamera.viewPort, UIContentStyle.Modal), "image").Style.Name;
+		Assert.NotEqual("default_avatar", _Avatar());
+		bool _Done = false;
+		new GameObject("complaints").AddComponent<ComplaintSender>().SendAvatarComplaint(_Rude.ID.ToString(), _Rude.Avatar, () => _Done = true);
+		Assert.True(EngineDriver.RunUntil(() => _Done, 1000));
+		Assert.Equal("default_avatar", _Avatar());
+	}
 }

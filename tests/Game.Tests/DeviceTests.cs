@@ -75,4 +75,14 @@ public class DeviceTests
 		typeof(HWUtils).GetMethod("InvokeStoreProductViewOnShow", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null });
 		Assert.Equal("memory;store False;crop /tmp/a.png;cropfail;background;store True;", _Log);
 	}
+
+	[Fact]
+	public void UdidListNamesTheDevicesOneAndroidId()
+	{
+		TestSetup.StartGame();
+		string _AndroidId = new AndroidJavaClass("android.provider.Settings$Secure").CallStatic<string>("getString", null, "android_id");
+		string _List = HWUtils.getUDIDList("m");
+		Assert.StartsWith("AndroidId:" + _AndroidId + "SerialId:" + HWUtils.getSerial() + "UUID:", _List);
+		Assert.Contains("magic:m", _List);
+	}
 }

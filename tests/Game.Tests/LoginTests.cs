@@ -206,4 +206,56 @@ public class LoginTests
 		Assert.True(EngineDriver.RunUntil(() => server.SeatMoney(second, me) == null, 1000));
 		Assert.NotNull(server.SeatMoney(first, me));
 	}
+
+	[Fact]
+	public void SocialLoginAsksThePermissionsOfTheRemoteConfig()
+	{
+		StandInServers.StartAll();
+		Dictionary<string, Dictionary<string, object>> config = StandInServers.RemoteConfig.Settings;
+		Dictionary<string, object> served = config.GetValueOrDefault(AppConfig.CLIENT_TYPE);
+		lock (config) config[AppConfig.CLIENT_TYPE] = new Dictionary<string, object> { { "rc_fb_read_permission_list", "public_profile,user_birthday" } };
+		Prime31.FacebookAndroid.logout();
+		Prime31.FacebookAndroid.SignedInUser = "fb-" + NewEmail();
+		try
+		{
+			Start();
+			Assert.True(EngineDriver.RunUntil(() => RemoteConfig.FBReadPermissionList[0] == "public_profile", 500));
+			Tap("button_social");
+			Assert.True(WaitLogged());
+			Assert.Equal(new object[] { "public_profile", "user_birthday" }, Prime31.FacebookAndroid.getSessionPermissions());
+		}
+		finally
+		{
+			lock (config) config[AppConfig.CLIENT_TYPE] = served ?? new Dictionary<string, object>();
+			Prime31.FacebookAndroid.logout();
+			Prime31.FacebookAndroid.SignedInUser = null;
+		}
+	}
+
+	[Fact]
+	public void ATokenLeftInTheDeviceFileByTheOtherAppLogsInAtTheStartWithItsMultiviewSetting()
+	{
+		Start();
+		LogIn(NewEmail(), "secret");
+		Assert.True(WaitLogged());
+		ulong id = Account.instance.ID;
+		Device.SharedPreferences login = Device.SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.LOGIN), settings = Device.SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.POKERIST);
+		login.Values["AuthToken"] = Account.instance.AuthToken;
+		settings.Values["ProfessionalMode" + id] = true;
+		PlayerPrefs.DeleteAll();		// the app's own saved settings are gone, as on a new install
+		try
+		{
+			TestSetup.StartGame();
+			Assert.True(WaitLogged());
+			Assert.Equal(id, Account.instance.ID);
+			Assert.True(Account.instance.EnableMultiview);
+		}
+		finally
+		{
+			login.Values.Remove("AuthToken");
+			settings.Values.Remove("ProfessionalMode" + id);
+			PlayerPrefs.DeleteKey(MutualPlayerPrefs.ENABLE_MULTIVIEW);
+			Account.instance.EnableMultiview = false;
+		}
+	}
 }
