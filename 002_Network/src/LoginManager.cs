@@ -73,6 +73,27 @@ public class LoginManager
 		return Send("TOKEN", "LOGIN", MutualPlayerPrefs.GetLogin(string.Empty), "TOKEN", token);
 	}
 
+	/// <summary>
+	/// Registers a new account with e-mail and password; fails with the server's message (an e-mail already taken).
+	/// </summary>
+	public Promise<object> Register(string _Login, string _Password)
+	{
+		Deferred promise = new Deferred();
+		GameClient.instance.Send(new Network.Packets.Register(_Login, _Password, () => promise.Success(null), promise.Fail));
+		return promise;
+	}
+
+	/// <summary>
+	/// Asks for the password of the e-mail's account to be reset by mail; fails with the server's message (an
+	/// unknown e-mail).
+	/// </summary>
+	public Promise<object> ResetPassword(string _Login)
+	{
+		Deferred promise = new Deferred();
+		GameClient.instance.Send(new Network.Packets.ResetPassword(_Login, () => promise.Success(null), promise.Fail));
+		return promise;
+	}
+
 	private Promise<LoginPacket.ResponseArgs> Send(string _Type, params string[] _Params)
 	{
 		return Send(new Deferred<LoginPacket.ResponseArgs>(), _Type, _Params);

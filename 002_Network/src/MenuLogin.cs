@@ -106,6 +106,18 @@ public class MenuLogin : MultiviewNode
         Relogin("ERROR_CANT_CONNECT_TO_SERVER");
     }
 
+    /// <summary>
+    /// Opens the login screen to end a login begun elsewhere (after registering) as its own logins end: the main
+    /// view on success, the form with the error otherwise.
+    /// </summary>
+    public static void Login(Promises.Promise<Network.Packets.Login.ResponseArgs> _LoginPromise) {
+        // Set while the view attaches, so OnAttachView starts no login of its own.
+        m_StopDefaultLoginType = true;
+        MenuLogin view = MenuUtils.DetachAllAndAttachNew<MenuLogin>(MultiviewSlot.TopLeft);
+        m_StopDefaultLoginType = false;
+        view.CommonLogin(_LoginPromise);
+    }
+
     #endregion
 
     #region UI callbacks

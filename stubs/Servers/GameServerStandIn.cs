@@ -67,6 +67,8 @@ namespace Servers
 		/// <summary>Where a newer client is; sent with every login when set.</summary>
 		public string UpdatePath;
 		public bool EssentialUpdate;
+		/// <summary>The e-mails a password reset was mailed to, oldest first.</summary>
+		public readonly List<string> ResetMails = new List<string>();
 
 		public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
 
@@ -252,6 +254,8 @@ namespace Servers
 				Table table = m_Tables.FirstOrDefault(t => t.ID.ToString() == (string)p.Attribute("DESKID"));
 				string cmd = (string)head.Attribute("CMD");
 				if (cmd == "LOGIN") error = Login(p, reply, _Client);
+				else if (cmd == "REGISTER") error = Register(p);
+				else if (cmd == "RESETPASSWORD") error = ResetPassword(p);
 				else if (cmd == "GETPLAYERSTATS") error = PlayerStats(p, reply);
 				else if (cmd == "TRANSFER" && me != null) error = Transfer(p, reply, me);
 				else if (me == null) error = "Not logged in";
@@ -306,6 +310,25 @@ namespace Servers
 				new XElement("WEEKLY_TOURNAMENTS", m_Tournaments.Select(t => new XElement("TOURNAMENT", new XAttribute("ID", t.ID), new XAttribute("TITLE", t.Title), new XAttribute("CUP", t.Cup),
 					new XAttribute("MILLIS_TILL_START", (long)(t.Start - DateTime.UtcNow).TotalMilliseconds), new XAttribute("MILLIS_TILL_FINISH", (long)(t.Finish - DateTime.UtcNow).TotalMilliseconds)))),
 				DailyBonus(account)));
+			return null;
+		}
+
+		/// <summary>Makes the account of a new e-mail; refuses an e-mail already taken.</summary>
+		private string Register(XElement _P)
+		{
+			string login = (string)_P.Attribute("LOGIN"), password = (string)_P.Attribute("PASSWORD");
+			if (string.IsNullOrEmpty(login) || string.IsNullOrEmpty(password)) return "Enter your e-mail and password";
+			if (m_Accounts.Any(a => a.Login == login)) return "The e-mail " + login + " is already taken";
+			NewAccount(a => { a.Login = login; a.Password = password; a.Nick = login.Split('@')[0]; });
+			return null;
+		}
+
+		/// <summary>Mails a password reset to an account's e-mail (kept in ResetMails); refuses an unknown e-mail.</summary>
+		private string ResetPassword(XElement _P)
+		{
+			string login = (string)_P.Attribute("LOGIN");
+			if (!m_Accounts.Any(a => a.Login == login)) return "No account has the e-mail " + login;
+			ResetMails.Add(login);
 			return null;
 		}
 

@@ -15,7 +15,7 @@ public class ComplaintTests
 		int _Done = 0;
 
 		// Nothing is posted before the client is connected; the processing overlay shows meanwhile
-		_Sender.SendAvatarComplaint("42", "avatar.png", () => _Done++);
+		_Sender.SendAvatarComplaint("4242", "avatar.png", () => _Done++);		// a player no other test shows: complaints stay for the run
 		EngineDriver.RunUntil(() => false, 20);
 		Assert.Empty(_Reports);
 		Assert.NotNull(GameObject.Find("processing"));
@@ -37,7 +37,7 @@ public class ComplaintTests
 		Assert.Equal(Account.instance.AuthToken, _ByPath["/client/report/status"]["token"]);
 		Assert.Equal(Account.instance.ID.ToString(), _ByPath["/client/report/status"]["account_id"]);
 		Assert.Equal(HWUtils.getBundleDisplayName(), _Avatar["project"]);
-		Assert.Equal(new[] { "Avatar", "42", "avatar.png" }, new[] { _Avatar["topic"], _Avatar["disturber_id"], _Avatar["disturber_avatar"] });
+		Assert.Equal(new[] { "Avatar", "4242", "avatar.png" }, new[] { _Avatar["topic"], _Avatar["disturber_id"], _Avatar["disturber_avatar"] });
 		Assert.Equal(6, _Avatar.Count);
 		Assert.Equal(new[] { "Status", "rude status" }, new[] { _ByPath["/client/report/status"]["topic"], _ByPath["/client/report/status"]["disturber_status"] });
 		Assert.False(_ByPath["/client/report/status"].ContainsKey("disturber_id"));

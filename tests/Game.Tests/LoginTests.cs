@@ -72,6 +72,18 @@ public class LoginTests
 	}
 
 	private static string NewEmail() { return Guid.NewGuid().ToString("N") + "@mail.test"; }
+
+	/// <summary>Starts the program, logs a new account in through the form and logs out to the form; gives its e-mail.</summary>
+	private static string StartWithAnAccount()
+	{
+		Start();
+		string email = NewEmail();
+		LogIn(email, "secret");
+		Assert.True(WaitLogged());
+		MenuLogin.Instantiate(false, false);
+		EngineDriver.Step();
+		return email;
+	}
 	#endregion
 
 	[Fact]
@@ -111,12 +123,7 @@ public class LoginTests
 	[Fact]
 	public void ErrorsOfTheServerAndTheSignInShowUnderTheForm()
 	{
-		Start();
-		string email = NewEmail();
-		LogIn(email, "secret");
-		Assert.True(WaitLogged());
-		MenuLogin.Instantiate(false, false);
-		EngineDriver.Step();
+		string email = StartWithAnAccount();
 		Tap("fields_password");
 		Type("wrong");
 		Key(KeyCode.Return);
@@ -257,5 +264,42 @@ public class LoginTests
 			PlayerPrefs.DeleteKey(MutualPlayerPrefs.ENABLE_MULTIVIEW);
 			Account.instance.EnableMultiview = false;
 		}
+	}
+
+	[Fact]
+	public void ANewUserRegistersFromTheLoginScreenAndReachesTheMainViewATakenEmailIsRefused()
+	{
+		Start();
+		string email = NewEmail();
+		Tap("button_register");
+		Assert.False(Find<UIButton>("button_register").Condition);
+		LogIn(email, "secret");		// Return in the password field registers
+		Assert.True(WaitLogged());
+		Assert.IsType<MenuMain>(MultiviewManager.instance.GetViewInSlot(MultiviewSlot.TopLeft));
+		Assert.Equal(email, Account.instance.Login);
+
+		MenuLogin.Instantiate(false, false);
+		EngineDriver.Step();
+		Tap("button_register");
+		LogIn(email, "other");
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("error_label").Text == "The e-mail " + email + " is already taken", 1000));
+		Assert.NotEqual(AccountStatus.Logged, Account.instance.Status);
+		Tap("button_back");
+		Assert.NotNull(Find<MenuLogin>("MenuLogin"));
+		Assert.Null(Find<MenuRegister>("MenuRegister"));
+	}
+
+	[Fact]
+	public void ResetPasswordIsSentForAKnownEmailAndRefusedForAnUnknownOne()
+	{
+		string email = StartWithAnAccount();
+		Tap("button_forgot");
+		Assert.Equal(email, Find<UITextField>("fields_email").Text);		// the last login
+		Tap("button_send");
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("answer").Text == Language.Format("RESET_PASSWORD_SENT", email), 1000));
+		Tap("fields_email");
+		Type("x");
+		Tap("button_send");
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("answer").Text == "No account has the e-mail " + email + "x", 1000));
 	}
 }
