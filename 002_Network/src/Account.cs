@@ -137,8 +137,7 @@ public class Account
 
 	/// <summary>
 	/// Takes the account from a successful login reply and saves its login and token for the next start, takes the
-	/// saved multiview setting; loads the
-	/// account's events history and hands the tournaments to the TournamentManager.
+	/// saved multiview setting; loads the account's events history and hands the tournaments to the TournamentManager.
 	/// </summary>
 	public void OnLogin(Network.Packets.Login.ResponseArgs _Response)
 	{

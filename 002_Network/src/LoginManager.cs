@@ -59,7 +59,8 @@ public class LoginManager
 	}
 
 	/// <summary>
-	/// Logs in with the saved login and token (on Android taken once from the casino's other app); cancelled when auto login is off or nothing is saved.
+	/// Logs in with the saved login and token (on Android taken once from the casino's other app); cancelled when auto
+	/// login is off or nothing is saved.
 	/// </summary>
 	public Promise<LoginPacket.ResponseArgs> AutoLogin()
 	{
