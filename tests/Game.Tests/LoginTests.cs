@@ -72,6 +72,18 @@ public class LoginTests
 	}
 
 	private static string NewEmail() { return Guid.NewGuid().ToString("N") + "@mail.test"; }
+
+	/// <summary>Starts the program, logs a new account in through the form and logs out to the form; gives its e-mail.</summary>
+	private static string StartWithAnAccount()
+	{
+		Start();
+		string email = NewEmail();
+		LogIn(email, "secret");
+		Assert.True(WaitLogged());
+		MenuLogin.Instantiate(false, false);
+		EngineDriver.Step();
+		return email;
+	}
 	#endregion
 
 	[Fact]
@@ -111,12 +123,7 @@ public class LoginTests
 	[Fact]
 	public void ErrorsOfTheServerAndTheSignInShowUnderTheForm()
 	{
-		Start();
-		string email = NewEmail();
-		LogIn(email, "secret");
-		Assert.True(WaitLogged());
-		MenuLogin.Instantiate(false, false);
-		EngineDriver.Step();
+		string email = StartWithAnAccount();
 		Tap("fields_password");
 		Type("wrong");
 		Key(KeyCode.Return);
@@ -213,5 +220,94 @@ public class LoginTests
 		Assert.True(EngineDriver.RunUntil(() => TableManager.instance.GetTableView(t => t.Session.Table.ID == first) != null, 1000));
 		Assert.True(EngineDriver.RunUntil(() => server.SeatMoney(second, me) == null, 1000));
 		Assert.NotNull(server.SeatMoney(first, me));
+	}
+
+	[Fact]
+	public void SocialLoginAsksThePermissionsOfTheRemoteConfig()
+	{
+		StandInServers.StartAll();
+		Dictionary<string, Dictionary<string, object>> config = StandInServers.RemoteConfig.Settings;
+		Dictionary<string, object> served = config.GetValueOrDefault(AppConfig.CLIENT_TYPE);
+		lock (config) config[AppConfig.CLIENT_TYPE] = new Dictionary<string, object> { { "rc_fb_read_permission_list", "public_profile,user_birthday" } };
+		Prime31.FacebookAndroid.logout();
+		Prime31.FacebookAndroid.SignedInUser = "fb-" + NewEmail();
+		try
+		{
+			Start();
+			Assert.True(EngineDriver.RunUntil(() => RemoteConfig.FBReadPermissionList[0] == "public_profile", 500));
+			Tap("button_social");
+			Assert.True(WaitLogged());
+			Assert.Equal(new object[] { "public_profile", "user_birthday" }, Prime31.FacebookAndroid.getSessionPermissions());
+		}
+		finally
+		{
+			lock (config) config[AppConfig.CLIENT_TYPE] = served ?? new Dictionary<string, object>();
+			Prime31.FacebookAndroid.logout();
+			Prime31.FacebookAndroid.SignedInUser = null;
+		}
+	}
+
+	[Fact]
+	public void ATokenLeftInTheDeviceFileByTheOtherAppLogsInAtTheStartWithItsMultiviewSetting()
+	{
+		Start();
+		LogIn(NewEmail(), "secret");
+		Assert.True(WaitLogged());
+		ulong id = Account.instance.ID;
+		Device.SharedPreferences login = Device.SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.LOGIN), settings = Device.SharedPreferences.Open(AppConfig.SHARED_PREFERENCE_NAMES.POKERIST);
+		login.Values["AuthToken"] = Account.instance.AuthToken;
+		settings.Values["ProfessionalMode" + id] = true;
+		PlayerPrefs.DeleteAll();		// the app's own saved settings are gone, as on a new install
+		try
+		{
+			TestSetup.StartGame();
+			Assert.True(WaitLogged());
+			Assert.Equal(id, Account.instance.ID);
+			Assert.True(Account.instance.EnableMultiview);
+		}
+		finally
+		{
+			login.Values.Remove("AuthToken");
+			settings.Values.Remove("ProfessionalMode" + id);
+			PlayerPrefs.DeleteKey(MutualPlayerPrefs.ENABLE_MULTIVIEW);
+			Account.instance.EnableMultiview = false;
+		}
+	}
+
+	[Fact]
+	public void ANewUserRegistersFromTheLoginScreenAndReachesTheMainViewATakenEmailIsRefused()
+	{
+		Start();
+		string email = NewEmail();
+		Tap("button_register");
+		Assert.False(Find<UIButton>("button_register").Condition);
+		LogIn(email, "secret");		// Return in the password field registers
+		Assert.True(WaitLogged());
+		Assert.IsType<MenuMain>(MultiviewManager.instance.GetViewInSlot(MultiviewSlot.TopLeft));
+		Assert.Equal(email, Account.instance.Login);
+
+		MenuLogin.Instantiate(false, false);
+		EngineDriver.Step();
+		Tap("button_register");
+		LogIn(email, "other");
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("error_label").Text == "The e-mail " + email + " is already taken", 1000));
+		Assert.NotEqual(AccountStatus.Logged, Account.instance.Status);
+		Tap("button_back");
+		Assert.NotNull(Find<MenuLogin>("MenuLogin"));
+		Assert.Null(Find<MenuRegister>("MenuRegister"));
+	}
+
+	[Fact]
+	public void ResetPasswordIsSentForAKnownEmailAndRefusedForAnUnknownOne()
+	{
+		string email = StartWithAnAccount();
+		Tap("button_forgot");
+		Assert.Equal(email, Find<UITextField>("fields_email").Text);		// the last login
+		Tap("button_send");
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("answer").Text == Language.Format("RESET_PASSWORD_SENT", email), 1000));
+		Tap("fields_email");
+		Type("x");
+		Tap("button_send");
+		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("answer").Text == "No account has the e-mail " + email + "x", 1000));
 	}
 }
