@@ -4,13 +4,7 @@
 public class MultiviewNode : UINode
 {
 	/// <summary>The slot the view is attached to (INVALID while detached).</summary>
-	public MultiviewSlot Slot { get; private set; }
-
-	protected override void DoAwake()
-	{
-		base.DoAwake();
-		Slot = MultiviewSlot.INVALID;
-	}
+	public MultiviewSlot Slot { get; private set; } = MultiviewSlot.INVALID;
 
 	/// <summary>
 	/// Called when the manager attaches the view to the slot, under the slot's group node.

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 
@@ -195,6 +197,29 @@ public class ModelTests
 		Assert.Equal("NO_SUCH_KEY", Language.Get("NO_SUCH_KEY"));
 		Assert.Null(Language.Get("NO_SUCH_KEY", true, null));
 		DeviceLanguage(saved);
+	}
+
+	[Fact]
+	public void EveryStringsFileHoldsEveryKeyTheCodeAsks()
+	{
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "Game.slnx")))
+			root = Path.GetDirectoryName(root);
+		// The keys: literals among the arguments of Language.Get/Format and of the calls that hand their key on to them
+		HashSet<string> keys = new HashSet<string>();
+		foreach (string file in new[] { "001_Miravel", "002_Network" }.SelectMany(d => Directory.GetFiles(Path.Combine(root, d, "src"), "*.cs", SearchOption.AllDirectories)))
+			foreach (Match call in Regex.Matches(File.ReadAllText(file), @"(Language\.Get|Language\.Format|QuitToMenu|IsEnoughChips)\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)"))
+				foreach (Match key in Regex.Matches(call.Value, "\"([A-Z][A-Z0-9_]*[A-Z0-9])\""))
+					keys.Add(key.Groups[1].Value);
+		Assert.Contains("DIALOG_LEAVE_TABLE_TITLE", keys);
+		string[] files = Directory.GetFiles(Path.Combine(root, "002_Network", "Resources", "Strings"), "*.txt");
+		// Keys made of a prefix and a value (GAME_NAME_POKER, RANDOM_HINT_1, ...) are English's: every file holds those too
+		keys.UnionWith(File.ReadAllLines(files.Single(f => Path.GetFileName(f) == "en.txt")).Where(l => l.Contains('=')).Select(l => l.Split('=')[0]));
+		foreach (string file in files)
+		{
+			HashSet<string> held = new HashSet<string>(File.ReadAllLines(file).Where(l => l.Contains('=')).Select(l => l.Split('=')[0]));
+			Assert.Equal(Path.GetFileName(file) + ":", Path.GetFileName(file) + ":" + string.Join(" ", keys.Where(k => !held.Contains(k)).OrderBy(k => k)));
+		}
 	}
 
 	[Fact]

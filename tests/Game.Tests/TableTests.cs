@@ -259,4 +259,32 @@ public class TableTests
 		Assert.Equal(new[] { "play first", "end first", "play second", "end second" }, log);
 		Assert.Equal(0.5f, SoundManager.instance.VoiceVol);
 	}
+
+	[Fact]
+	public void MultiviewTwoTablesInTwoSlotsSwitchAndLeaveOne()
+	{
+		StartAndLogin();
+		Account.instance.EnableMultiview = true;
+		TableInfo left = Info(Server.AddTable(1, "Left", 100, 1000)), right = Info(Server.AddTable(1, "Right", 100, 1000));
+		TableManager.instance.Play(left, null);
+		Assert.True(Wait(() => TableManager.instance.HasTableView(left)));
+		TableManager.instance.Play(right, null);
+		Assert.True(Wait(() => TableManager.instance.HasTableView(right)));
+		Assert.Equal(new[] { MultiviewSlot.TopLeft, MultiviewSlot.TopRight }, new[] { View(left).Slot, View(right).Slot });
+
+		// Playing an open table switches to its view, which alone is shown
+		foreach (TableInfo shown in new[] { left, right })
+		{
+			TableManager.instance.Play(shown, null);
+			Assert.Equal(View(shown).Slot, MultiviewManager.instance.CurrentSlot);
+			Assert.Equal(new[] { shown == left, shown == right }, new[] { View(left).gameObject.activeInHierarchy, View(right).gameObject.activeInHierarchy });
+		}
+
+		bool done = false;
+		TableManager.instance.Leave(right, () => done = true);
+		Assert.False(TableManager.instance.HasTableView(right));
+		Assert.True(TableManager.instance.HasTableView(left));
+		Assert.True(Wait(() => done));
+		Account.instance.EnableMultiview = false;
+	}
 }
