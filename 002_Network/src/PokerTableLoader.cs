@@ -99,6 +99,7 @@ public class PokerTableLoader : TableLoader
 		PokerTable table = MultiviewManager.instance.AttachView<PokerTable>(slot);
 		table.Init(new Session(_Desk.Table, _Spectate, _Return), _Desk.Seats);
 		TableManager.LastTable = _Desk.Table;
+		Print.Log("Table " + _Desk.Table.ID + " opened in slot " + slot + (_ChipsDialog ? " with its buy-in dialog" : string.Empty));
 		MultiviewManager.instance.SwitchToView(slot);
 		if (_ChipsDialog)
 			table.ShowDialogChipsBuyInGame();

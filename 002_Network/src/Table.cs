@@ -484,6 +484,7 @@ public abstract class Table : MultiviewNode
                                 {
                                     Session.Spectate = false;
                                     DidBuyInThisRound = true;
+                                    MarathonDailyBonus.WasGame = true;
                                 }, 
                                 delegate(string _Error) 
                                 {

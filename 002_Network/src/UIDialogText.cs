@@ -24,6 +24,7 @@ public static class UIDialogText
 	/// </summary>
 	public static UIDialogModal Instantiate(string _ID, string _Title, string _Text, UIContentButton[] _Buttons, bool _FullScreenModal, UIPriority _Priority, UIDialog.BehaviourType _Behaviour, bool _CloseButton)
 	{
+		Print.Log("Dialog " + _ID + ": " + _Title + " / " + _Text);
 		UIDialogModal dialog = null;
 		System.Action close = () =>
 		{

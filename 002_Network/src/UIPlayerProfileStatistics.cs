@@ -85,8 +85,10 @@ public class UIPlayerProfileStatistics : UINode {
         GameClient.instance.Send(request);
         while (!request.IsOK && request.ErrorMSG == null)
             yield return null;
-        if (request.IsOK)
+        if (request.IsOK) {
             m_Player.SetStats(AppConfig.GAME_ID, request);
+            Print.Log("Statistics of player " + m_Player.ID + ": " + m_Player.GetStatsByGameID(AppConfig.GAME_ID).Games + " games, " + m_Player.GetStatsByGameID(AppConfig.GAME_ID).GamesWon + " won");
+        }
         else
             m_GamesNode.Text = request.ErrorMSG;
     }

@@ -73,6 +73,8 @@ namespace Servers
 		public GameServerStandIn()
 		{
 			m_Listener.Start();
+			// The lobby's own poker table, where Play Now seats a player when no test opened others.
+			AddTable(1, "Poker", 100, 1000);
 			new Thread(AcceptLoop) { IsBackground = true, Name = "Game server stand-in" }.Start();
 		}
 
@@ -256,6 +258,7 @@ namespace Servers
 				else if (cmd == "TRANSFER" && me != null) error = Transfer(p, reply, me);
 				else if (me == null) error = "Not logged in";
 				else if (cmd == "SEEWEEKLYTOURNAMENT") error = SeeWeeklyTournament(p, reply, me);
+				else if (cmd == "TAKEDAILYBONUS") error = TakeDailyBonus(reply, me);
 				else if (cmd == "PLAYNOW" || cmd == "CREATEDESK") error = TableCommand(cmd, p, reply, me, null);
 				else if (table == null) error = "Table not found";
 				else error = TableCommand(cmd, p, reply, me, table);
@@ -323,7 +326,22 @@ namespace Servers
 			return new XElement("DAILY_BONUS", new XAttribute("CURRENT_LEVEL", _Account.BonusLevel), new XAttribute("MAX_LEVEL", 5),
 				new XAttribute("MILLIS_TILL_AVAILABLE", till), new XAttribute("MILLIS_TILL_EXPIRED", till + 86400000),
 				Enumerable.Range(1, 5).Select(l => new XElement("PRIZES", new XAttribute("LEVEL", l),
-					new XElement("PRIZE", new XAttribute("ICON_ID", "chips"), new XAttribute("TYPE", "CHIPS"), new XAttribute("QUANTITY", l * 1000)))));
+					new XElement("PRIZE", new XAttribute("ICON_ID", "chips"), new XAttribute("TYPE", "CHIPS"), new XAttribute("QUANTITY", l * 1000),
+						new XAttribute("CAPTION_BIG", (l * 1000).ToString()), new XAttribute("CAPTION_SMALL", "chips")))));
+		}
+
+		/// <summary>
+		/// Credits today's marathon prize and moves the account to the next day (after the last, the first), which can
+		/// be taken after the client's CLAIM_BONUS_TIME_HOURS (23); refused before then.
+		/// </summary>
+		private static string TakeDailyBonus(XElement _Reply, Account _Me)
+		{
+			if (_Me.BonusAvailable > DateTime.UtcNow) return "The bonus is not available yet";
+			_Me.Balance += _Me.BonusLevel * 1000;
+			_Me.BonusLevel = _Me.BonusLevel % 5 + 1;
+			_Me.BonusAvailable = DateTime.UtcNow + TimeSpan.FromHours(23);
+			_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance)), DailyBonus(_Me)));
+			return null;
 		}
 
 		/// <summary>

@@ -12,7 +12,7 @@ public class LoginTests
 {
 	#region Helpers
 	/// <summary>Starts the program and waits for the login form.</summary>
-	private static void Start()
+	internal static void Start()
 	{
 		TestSetup.StartGame();
 		Assert.True(EngineDriver.RunUntil(() => Find<UINode>("fields_login") != null, 100));
@@ -42,7 +42,7 @@ public class LoginTests
 	}
 
 	/// <summary>Types the e-mail and the password into the form and confirms the password with Return.</summary>
-	private static void LogIn(string _Email, string _Password)
+	internal static void LogIn(string _Email, string _Password)
 	{
 		ClearLogin();
 		Type(_Email);
@@ -51,7 +51,7 @@ public class LoginTests
 		Key(KeyCode.Return);
 	}
 
-	private static bool WaitLogged() { return EngineDriver.RunUntil(() => Account.instance.Status == AccountStatus.Logged, 1000); }
+	internal static bool WaitLogged() { return EngineDriver.RunUntil(() => Account.instance.Status == AccountStatus.Logged, 1000); }
 
 	private static string ErrorShown()
 	{
