@@ -50,6 +50,14 @@ public class MainViewTests
 	}
 
 	[Fact]
+	public void TournamentButtonsShowTheDeskTypesOfTheLoginReply()
+	{
+		LogIn();
+		Tap(Child<UIButton>(Shown("MenuMain"), "tournaments_sit_button"));
+		Assert.Equal(Language.Get("TOURNAMENTS_SITNGO_DESCRIPTION") + "\nSit'n'Go", Child<UIText>(Shown(UIDialogSitnGo.ID), "text").Text);
+	}
+
+	[Fact]
 	public void LeavingShowsTheLeaveDialogThenTheMarathonWhosePrizeIsTakenOnce()
 	{
 		ulong me = LogIn();
