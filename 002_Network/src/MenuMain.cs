@@ -58,7 +58,7 @@ public class MenuMain : MultiviewNode
 		UIUtils.CreateBackground(this, UIUtils.EBackroundType.Main);
 		Print.Log("Main view: " + Account.instance.Info.Nick + " (ID " + Account.instance.Info.ID + "), balance " + Account.instance.Info.Amount);
 
-		PlayerInfo.PropertyFlag flags = PlayerInfo.PropertyFlag.Nick | PlayerInfo.PropertyFlag.Amount | PlayerInfo.PropertyFlag.Level | PlayerInfo.PropertyFlag.Id;
+		PlayerInfo.PropertyFlag flags = PlayerInfo.PropertyFlag.Nick | PlayerInfo.PropertyFlag.Amount | PlayerInfo.PropertyFlag.Level | PlayerInfo.PropertyFlag.Id | PlayerInfo.PropertyFlag.Status;
 		UIPlayerProfileLite.Create(this, "profile", new Rect(40f, 40f, 500f, 120f), Account.instance.Info, flags, 5f);
 		UIPlayerProfileStatistics.Create(this, "profile_statistics", new Rect(40f, 180f, 500f, 200f), Account.instance.Info, null, true, 60f, 200f, 30f, 5f, 0f);
 

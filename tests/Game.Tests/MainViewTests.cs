@@ -92,12 +92,13 @@ public class MainViewTests
 	}
 
 	[Fact]
-	public void OwnProfileCardShowsTheServersNumbers()
+	public void OwnProfileCardShowsTheServersNumbersAndOnline()
 	{
 		ulong me = LogIn();
 		UINode menu = Shown("MenuMain");
 		Assert.Equal("$10,000.00", Child<UIText>(Child<UINode>(menu, "profile"), "amount").Text);
 		Assert.Equal("ID:" + me, Child<UIText>(menu, "id").Text);
+		Assert.Equal("Online", Child<UIText>(menu, "state").Text);
 
 		// A new main view asks the server for the numbers
 		Server.RecordGame(me, true);

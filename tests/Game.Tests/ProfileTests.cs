@@ -65,12 +65,4 @@ public class ProfileTests
 		Assert.True(EngineDriver.RunUntil(() => data.gameObject.activeSelf, 100));
 		Assert.Equal(0f, avatar.localScale.x);
 	}
-
-	[Fact]
-	public void TheAccountsOwnProfileSaysOnlineAfterTheLogin()
-	{
-		TableTests.StartAndLogin();
-		UIPlayerProfileLite lite = UIPlayerProfileLite.Create(UINode.Create(null, "screen", UICamera.viewPort), "lite", new Rect(0, 0, 400, 100), Account.instance.Info, PlayerInfo.PropertyFlag.Status);
-		Assert.Equal("Online", Text(lite, "state"));
-	}
 }
