@@ -376,10 +376,11 @@ namespace Servers
 		/// Credits today's marathon prize and moves the account to the next day (after the last, the first), which can
 		/// be taken after the client's CLAIM_BONUS_TIME_HOURS (23); refused before then.
 		/// </summary>
-		private static string TakeDailyBonus(XElement _Reply, Account _Me)
+		private string TakeDailyBonus(XElement _Reply, Account _Me)
 		{
 			if (_Me.BonusAvailable > DateTime.UtcNow) return "The bonus is not available yet";
 			_Me.Balance += _Me.BonusLevel * 1000;
+			NotifyBalance(_Me, m_Asking);
 			_Me.BonusLevel = _Me.BonusLevel % 5 + 1;
 			_Me.BonusAvailable = DateTime.UtcNow + TimeSpan.FromHours(23);
 			_Reply.Add(new XElement("P", new XElement("BALANCE", new XAttribute("AMOUNT", _Me.Balance)), DailyBonus(_Me)));
