@@ -4,12 +4,6 @@
 public class Account
 {
 	#region Variables
-	/// <summary>
-	/// The saved preferences holding the last login and its token.
-	/// </summary>
-	public const string PREFS_LOGIN = "Login";
-	public const string PREFS_TOKEN = "AuthToken";
-
 	public static Account instance { get; private set; } = new Account();
 
 	/// <summary>

@@ -15,7 +15,7 @@ public static class TestSetup
 		Servers.StandInServers.StartAll();
 		EngineDriver.Reset();
 		// No saved session: the login screen shows its form instead of logging in again.
-		PlayerPrefs.DeleteKey(Account.PREFS_TOKEN);
+		PlayerPrefs.DeleteKey(MutualPlayerPrefs.AUTH_TOKEN_KEY);
 		Account.AutoLogin = true;
 		// As in a new process: no cross-login dialog (pushed by an earlier test) holds back the login flow.
 		typeof(MenuLogin).GetField("m_StopDefaultLoginType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
