@@ -50,11 +50,17 @@ public class ComplaintTests
 	public void ASentAvatarComplaintShowsThatPlayerWithTheDefaultAvatar()
 	{
 		TableTests.StartAndLogin();
-		PlayerInfo _Rude = new PlayerInfo() { ID = 999, Nick = "Rude", Avatar = "avatar_1" };
-		System.Func<string> _Avatar = () => NotificationTests.Child<UIImage>(new FriendOnlineEventArgs(_Rude, AppConfig.GAME_ID).CreateView(null, UICamera.viewPort, UIContentStyle.Modal), "image").Style.Name;
+		// the player as the server's notification of his coming online shows him
+		UINotificationModal _Note = null;
+		System.Func<string> _Avatar = () =>
+		{
+			Servers.StandInServers.GameServer.Notify("buddystartedplaying", "<PLAYER ID='999' NICK='Rude' AVATAR='avatar_1'/>");
+			_Note = InvitationTests.Online(_Note);
+			return NotificationTests.Child<UIImage>(_Note, "image").Style.Name;
+		};
 		Assert.NotEqual("default_avatar", _Avatar());
 		bool _Done = false;
-		new GameObject("complaints").AddComponent<ComplaintSender>().SendAvatarComplaint(_Rude.ID.ToString(), _Rude.Avatar, () => _Done = true);
+		new GameObject("complaints").AddComponent<ComplaintSender>().SendAvatarComplaint("999", "avatar_1", () => _Done = true);
 		Assert.True(EngineDriver.RunUntil(() => _Done, 1000));
 		Assert.Equal("default_avatar", _Avatar());
 	}

@@ -26,7 +26,7 @@ public class InvitationTests
 	}
 
 	/// <summary>Removes the notification shown before, then waits for the next one to slide in.</summary>
-	private static UINotificationModal Online(UINotificationModal _Before)
+	internal static UINotificationModal Online(UINotificationModal _Before)
 	{
 		if (_Before != null)
 			_Before.Remove();
