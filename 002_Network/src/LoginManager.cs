@@ -43,7 +43,8 @@ public class LoginManager
 
 	/// <summary>
 	/// Logs in with a session of the sign-in service (Facebook), opened first through FacebookWrapper (the remote
-	/// config's permissions, a still valid session reused); fails when the sign-in fails.
+	/// config's permissions, a still valid session reused); fails when the sign-in fails, with
+	/// MenuLogin.USER_CANCELLED_LOGIN when the user closed its dialog.
 	/// </summary>
 	public Promise<LoginPacket.ResponseArgs> SocialLogin()
 	{
@@ -51,7 +52,7 @@ public class LoginManager
 		Action<string> opened = null, failed = null;
 		Action unsubscribe = () => { FacebookManager.sessionOpenedEvent -= opened; FacebookManager.loginFailedEvent -= failed; };
 		opened = _Token => { unsubscribe(); Send(promise, "SOCIAL", "TOKEN", _Token); };
-		failed = _Error => { unsubscribe(); promise.Fail(_Error); };
+		failed = _Error => { unsubscribe(); promise.Fail(string.IsNullOrEmpty(_Error) ? MenuLogin.USER_CANCELLED_LOGIN : _Error); };
 		FacebookManager.sessionOpenedEvent += opened;
 		FacebookManager.loginFailedEvent += failed;
 		FacebookWrapper.login();

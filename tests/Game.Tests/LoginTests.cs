@@ -55,8 +55,8 @@ public class LoginTests
 
 	private static string ErrorShown()
 	{
-		Assert.True(EngineDriver.RunUntil(() => Find<UIText>("error_label") != null && GameObject.Find("splash") == null, 1000));
-		return GameObject.Find("error_group").activeSelf ? Find<UIText>("error_label").Text : null;
+		Assert.True(EngineDriver.RunUntil(() => Find<UINode>("fields_login") != null && GameObject.Find("splash") == null, 1000));
+		return GameObject.Find("error_group") != null ? Find<UIText>("error_label").Text : null;
 	}
 
 	/// <summary>Whether the statistics server got the event with the value within a few seconds.</summary>
@@ -136,7 +136,7 @@ public class LoginTests
 		try
 		{
 			Tap("button_social");
-			Assert.Equal("Cannot connect to the server.", ErrorShown());
+			Assert.Null(ErrorShown());
 		}
 		finally
 		{
