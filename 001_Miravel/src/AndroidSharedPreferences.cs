@@ -37,6 +37,8 @@ public class AndroidSharedPreferences
 
     public void RemoveKey(string _Key) {
         // commit writes synchronously on the calling thread; its success result is discarded.
-        m_Prefs.Call<AndroidJavaObject>("edit").Call<AndroidJavaObject>("remove", _Key).Call<bool>("commit");
+        using (AndroidJavaObject editor = m_Prefs.Call<AndroidJavaObject>("edit"))
+        using (AndroidJavaObject removed = editor.Call<AndroidJavaObject>("remove", _Key))
+            removed.Call<bool>("commit");
     }
 }

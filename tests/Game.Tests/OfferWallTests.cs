@@ -42,6 +42,7 @@ public class OfferWallTests
 		Assert.Equal("Find all the words", _Items[0].Description);
 		Assert.True(_Items[0].IsFree && _Items[1].IsStimulated);
 		Assert.Equal(3, _Items[1].Payout);
+		Assert.Equal(1.5, _Items[0].Payout);
 		Assert.EndsWith("app_id=app7&uid=42", _Items[1].ClickUrl);
 
 		Assert.True(EngineDriver.RunUntil(() => _Server.Requests.Count(r => r.Key == "/session") > 0));

@@ -2,8 +2,8 @@ namespace Miravel
 {
 	public class Constants
 	{
-		public static readonly string HOST = "http://workers.offers.example";
-		public static readonly string PORT = ":80";
+		public static readonly string HOST = "https://workers.offers.example";
+		public static readonly string PORT = ":443";
 		public static readonly string SESSION = "/session?";
 		public static readonly string FETCH = "/fetch?";
 		public static readonly string PREF_SESSIONS = "Sessions";

@@ -32,7 +32,7 @@ namespace Miravel
 				Currency = GetOptional(_obj, "currency", string.Empty);
 				IsFree = (bool)_obj["isFree"];
 				IsStimulated = (bool)_obj["isStimulated"];
-				Payout = GetOptional(_obj, "payout", 0L) / 100000L;
+				Payout = GetOptional(_obj, "payout", 0L) / 100000d;
 				Bid = GetOptional(_obj, "bid", 0d);
 				var offerDescription = GetOptional(_obj, "offerDescription", string.Empty);
 				var desc = GetOptional(_obj, "desc", string.Empty);
