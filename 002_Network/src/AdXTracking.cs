@@ -193,7 +193,7 @@ public class AdXTracking : Prime31.AbstractManager
     {
         // The referral comes from the stored value or an earlier AdX response and is empty if none
         // was received.
-        instance.StartCoroutine(SendCoroutine(string.Format("https://ads.{0}/ad/?c=applyreferral?ads_referral={1}&{2}", _Domain, instance.Referral, _AdditionalAttributes), null));
+        instance.StartCoroutine(SendCoroutine(string.Format("https://ads.{0}/ad/?c=applyreferral&ads_referral={1}&{2}", _Domain, instance.Referral, _AdditionalAttributes), null));
     }
 
 	private void AllowSwish()

@@ -1,7 +1,7 @@
 // Stand-in for the AdX ad-tracking server (ad service, plain stand-in) on 127.0.0.1: records every request it gets.
 // An app open (/atrk/andrdapp) needs clientid and udid; it answers the device's attributed referral (set by a test's
 // Attribute call) and, on the first open of a device that has none, asks for a swish. An event
-// (/API/androidevent.php) needs oursecret, udid and event. A referral (/ad/) applies c=applyreferral?ads_referral=R,
+// (/API/androidevent.php) needs oursecret, udid and event. A referral (/ad/) applies c=applyreferral&ads_referral=R,
 // R a referral it attributed. Anything else, or a missing field, is refused with 400.
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace Servers
 {
 	public class AdXServer : HttpStandIn
 	{
-		private const string APPLY_REFERRAL = "applyreferral?ads_referral=";
 		private readonly object m_Lock = new object();
 		private readonly Dictionary<string, string> m_Referrals = new Dictionary<string, string>();
 		private readonly HashSet<string> m_Opened = new HashSet<string>();
@@ -36,8 +35,8 @@ namespace Servers
 				{
 					return "<adx><Success>true</Success></adx>";
 				}
-				string _Apply;
-				if (_Path == "/ad/" && _Query.TryGetValue("c", out _Apply) && _Apply.StartsWith(APPLY_REFERRAL) && m_Referrals.ContainsValue(_Apply.Substring(APPLY_REFERRAL.Length)))
+				string _Applied;
+				if (_Path == "/ad/" && _Query.GetValueOrDefault("c") == "applyreferral" && _Query.TryGetValue("ads_referral", out _Applied) && m_Referrals.ContainsValue(_Applied))
 				{
 					return "<adx><Success>true</Success></adx>";
 				}

@@ -111,7 +111,7 @@ public class SdkTests
 		StandInServers.MapHost("ads.game.test", _AdX.Address);
 		AdXTracking.ReportReferral("game.test", "src=test");
 		Assert.True(EngineDriver.RunUntil(() => _AdX.Requests.Last().Key == "/ad/"));
-		Assert.Equal("applyreferral?ads_referral=ref42", _AdX.Requests.Last().Value["c"]);
+		Assert.Equal(new[] { "applyreferral", "ref42" }, new[] { _AdX.Requests.Last().Value["c"], _AdX.Requests.Last().Value.GetValueOrDefault("ads_referral") });
 	}
 
 	[Fact]
