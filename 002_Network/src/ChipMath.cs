@@ -160,15 +160,16 @@ public abstract class ChipMath
         foreach (long possibleNominal in possibleNominals)
         {
             long newAmount = _Amount - possibleNominal;
-            List<long> nominalsList = GetNominalsForAmount(_Nominals, newAmount, _KnownResult);
+            List<long> nominalsList = GetNominalsForAmount(_Nominals, newAmount, _KnownResult, _MaxChipsCount);
             if (nominalsList == null || nominalsList.Count == 0)
             {
                 continue;
             }
             // Candidate count is the remainder's chips plus this one (a remainder without a split is
-            // skipped above); the first best starts one above the amount, so all ones still fit.
+            // skipped above); the first best starts one above the amount, so all ones still fit, and
+            // a split over the chip limit is not taken.
             int newBestAmount = 1 + nominalsList.Count;
-            if (newBestAmount < bestAmount)
+            if (newBestAmount < bestAmount && newBestAmount <= _MaxChipsCount)
             {
                 bestAmount = newBestAmount;
 
