@@ -74,10 +74,18 @@ public class Emoji : SingleAtlas
 				FlushImmidiate(new UIRuntimeAtlas.TexturePackOrder(hunk.Hunk, new ResourceManager.TexturePtr(emojiTexture, emojiTexture.format, DestroyEmoji), rect, EMOJI_SIZE));
 				
                 // If the flush left this style unloaded, reload every known emoji and end this
-                // pass.
+                // pass; when they no longer fit either, only the emoji of this request are kept.
                 if (!StyleIsLoaded(hunk.Hunk))
 				{
-					GenerateStyles(m_Styles, false);
+					if (_Root)
+					{
+						GenerateStyles(m_Styles, false);
+						if (!StyleIsLoaded(hunk.Hunk))
+						{
+							m_Styles.IntersectWith(_Hunks);
+							GenerateStyles(m_Styles, false);
+						}
+					}
 					break;
 				}
 			}

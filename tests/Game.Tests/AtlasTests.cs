@@ -42,5 +42,12 @@ public class AtlasTests
 		UIRuntimeAtlas.DefragmentateAtlases(true);
 		Assert.False(emoji.StyleIsLoaded("\U0001F600"));
 		Assert.Null(emoji.Texture);
+
+		// at its largest the atlas holds 9 of the 10 known: the 10th keeps only itself, not reloading all for ever
+		emoji.MaxSize = 256;
+		emoji.RequestSymbolsIntexture(new UIString("\U0001F600\U0001F601\U0001F602\U0001F603\U0001F604\U0001F605\U0001F606\U0001F607\U0001F608"));
+		emoji.RequestSymbolsIntexture(new UIString("\U0001F609"));
+		Assert.True(emoji.StyleIsLoaded("\U0001F609"));
+		Assert.False(emoji.StyleIsLoaded("\U0001F600"));
 	}
 }
