@@ -151,7 +151,10 @@ public class CacheManager {
         _Request.Ready = false;
         _Request.Data  = null;
         
-        m_LoadCacheFileFromFSQueue.Enqueue(_Request);
+        lock(m_CacheQueue)
+        {
+            m_LoadCacheFileFromFSQueue.Enqueue(_Request);
+        }
     }
     
     // Access only in mainthread
@@ -200,9 +203,8 @@ public class CacheManager {
             
             try 
             {
-                FileStream fileStream = new FileStream(localPath, FileMode.Create); 
-                fileStream.Write(_Source, 0, _Source.Length);			
-                fileStream.Close();		
+                using (FileStream fileStream = new FileStream(localPath, FileMode.Create))
+                    fileStream.Write(_Source, 0, _Source.Length);
                 
                 var info = new CachedFileInfo(_RemoteUrlHash, _DataHash);
                 AddCacheData(_RemoteUrlHash, info);
@@ -220,10 +222,14 @@ public class CacheManager {
         
     }
     
+    // W - locked
     public static void RemoveFromLocalCache(string _RemoteUrlHash)
     {
-        m_LocalCache.Remove(_RemoteUrlHash);
-        SaveCacheData();
+        lock (m_CacheLock)
+        {
+            m_LocalCache.Remove(_RemoteUrlHash);
+            SaveCacheData();
+        }
     }
     
     public static bool CompareHash(string _RemoteUrlHash, string _OriginalHash)
@@ -293,8 +299,8 @@ public class CacheManager {
             if (File.Exists(GetLocalCacheDataPath()) == false)
                 return;
             
-            FileStream file             = new FileStream(GetLocalCacheDataPath(), FileMode.Open);
-            StreamReader reader         = new StreamReader(file);
+            using FileStream file       = new FileStream(GetLocalCacheDataPath(), FileMode.Open);
+            using StreamReader reader   = new StreamReader(file);
             
             string hash                 = string.Empty;
             
@@ -315,7 +321,7 @@ public class CacheManager {
             reader.Close();
             file.Close();
         }
-        catch (ArgumentException e)
+        catch (System.Exception e)
         {
             Print.Log("Init cache error! (" + e.Message + ")");
             EraseCache();

@@ -18,6 +18,7 @@ public class DefaultImageDecoder
 		// When not readable, LoadImage frees the CPU copy of the pixels after upload.
 		if (!image.LoadImage(_Bytes, !_Readable))
 		{
+			Object.Destroy(image);
 			return false;
 		}
 		_Result = new TexturePtr(image, _Bytes.GetFormat(), TexturePtr.DestroyCallback);

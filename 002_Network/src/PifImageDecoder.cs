@@ -70,6 +70,9 @@ public class PifImageDecoder
 			return false;
 		}
 
+		Texture2D _TextureRGB = null;
+		Texture2D _TextureMask = null;
+		RenderTexture _TemporaryRT = null;
 		try
 		{
 			var _PifImageList = GetPifImageList(_Bytes);
@@ -87,12 +90,13 @@ public class PifImageDecoder
 			// that into false.
 			System.Buffer.BlockCopy(_Bytes, _PifImageList.Image.ImageOffs, _RgbBytes, 0, _PifImageList.Image.ImageSize);
 		
-			Texture2D _TextureRGB = new Texture2D(2, 2, TextureFormat.RGB24, false);
+			_TextureRGB = new Texture2D(2, 2, TextureFormat.RGB24, false);
 			// LoadImage resizes the 2x2 placeholder. The texture is made non-readable when it is
 			// only a blit source or the caller wants non-readable output.
 			if (!_TextureRGB.LoadImage(_RgbBytes, _PifImageList.Image.MaskSize!=0 || !_Readable))
 			{
 				Print.LogError("Cant parse pif image RGB data");
+				UnityEngine.Object.Destroy( _TextureRGB );
 				return false;	
 			}
 
@@ -107,9 +111,11 @@ public class PifImageDecoder
 			var _MaskBytes = new byte[_PifImageList.Image.MaskSize];
 			System.Buffer.BlockCopy(_Bytes, _PifImageList.Image.MaskOffs, _MaskBytes, 0, _PifImageList.Image.MaskSize);
 		
-			Texture2D _TextureMask = new Texture2D(2, 2, TextureFormat.ARGB32, false);
+			_TextureMask = new Texture2D(2, 2, TextureFormat.ARGB32, false);
 			if (!_TextureMask.LoadImage(_MaskBytes, true))
 			{
+				UnityEngine.Object.Destroy( _TextureRGB );
+				UnityEngine.Object.Destroy( _TextureMask );
 				return false;
 			}
 
@@ -118,7 +124,7 @@ public class PifImageDecoder
 			m_BlitMaterial.SetTexture("_TextureMask", _TextureMask);
 
 			// The output size comes from the descriptor, not from the decoded RGB texture.
-			var _TemporaryRT = RenderTexture.GetTemporary(_PifImageList.Image.width, _PifImageList.Image.Height, 0, RenderTextureFormat.ARGB32);
+			_TemporaryRT = RenderTexture.GetTemporary(_PifImageList.Image.width, _PifImageList.Image.Height, 0, RenderTextureFormat.ARGB32);
 
 			// finally blit it to temporary render texture
 			Graphics.Blit(null, _TemporaryRT, m_BlitMaterial);
@@ -138,6 +144,10 @@ public class PifImageDecoder
 		{
 			Print.LogError("Pif parsing exception: " + e.Message);
 			Print.LogError(e.StackTrace);
+			if (_TemporaryRT != null)
+				RenderTexture.ReleaseTemporary(_TemporaryRT);
+			UnityEngine.Object.Destroy( _TextureRGB );
+			UnityEngine.Object.Destroy( _TextureMask );
 			return false;
 		}
 	}
