@@ -18,6 +18,7 @@ public class RandomHintsManager : Prime31.AbstractManager
 
     private HashSet< int >                       m_UserHints             = new HashSet< int >();
     private Dictionary< int, Availability >      m_HintsAvailability     = new Dictionary< int, Availability >();
+    private Dictionary< int, int >               m_RandomKeys            = new Dictionary< int, int >();
 
 	static RandomHintsManager()
 	{
@@ -121,11 +122,11 @@ public class RandomHintsManager : Prime31.AbstractManager
 
 	public string GetRandomHint ()
 	{
-        // Each hint gets one random key for this search, so the sort gives some random order.
+        // Each hint gets one random key for this search, so the sort gives a random order.
         var avalibleHints = m_HintsAvailability.ToList();
-        var randomKeys = new Dictionary<int, int>();
-        foreach ( var item in avalibleHints ) randomKeys[item.Key] = UnityEngine.Random.Range(0, 100);
-        avalibleHints.Sort((_A, _B) => randomKeys[_A.Key].CompareTo(randomKeys[_B.Key]));
+        m_RandomKeys.Clear();
+        foreach ( var item in avalibleHints ) m_RandomKeys[item.Key] = UnityEngine.Random.Range(0, int.MaxValue);
+        avalibleHints.Sort(CompareAvailability);
 
 		foreach ( var item in avalibleHints )
 		{
@@ -145,6 +146,12 @@ public class RandomHintsManager : Prime31.AbstractManager
 		// restarts; this always finds one because General hints are always available.
 		Clear();
 		return GetRandomHint();
+	}
+
+	int CompareAvailability(KeyValuePair<int, Availability> _A, KeyValuePair<int, Availability> _B)
+	{
+        // Compares the keys the hints got for this search.
+        return m_RandomKeys[_A.Key].CompareTo(m_RandomKeys[_B.Key]);
 	}
 
     public void ExcludeHint(int _hintId)
