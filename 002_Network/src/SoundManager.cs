@@ -142,8 +142,8 @@ public class SoundManager : MonoBehaviour
 	{
 		if (_StopAll)
 		{
-			// Stopping only ends the current line; entries already queued still play.
-			this.StopVoice();
+			// The current line ends and the lines already queued are dropped.
+			this.StopAllVoicesAndCleanQueue();
 		}
 		// A null request is ignored, so the queue never holds an entry without a Request.
 		if (_Request != null)
@@ -206,9 +206,8 @@ public class SoundManager : MonoBehaviour
 		}
 		else
 		{
-			// The delay is in samples: a 44100 Hz clip with 0.5 s delay starts after 22050
-			// samples.
-			audioSource.Play((ulong)((float)_Clip.frequency * _Delay));
+			// The delay is in seconds, whatever the clip's sample rate.
+			audioSource.PlayDelayed(_Delay);
 		}
 		if (_DestroyObject)
 		{

@@ -252,6 +252,14 @@ public class TableTests
 		Assert.Equal(new[] { "play first" }, log);
 		Assert.True(EngineDriver.RunUntil(() => log.Count == 4, 100));
 		Assert.Equal(new[] { "play first", "end first", "play second", "end second" }, log);
+
+		// stop-all ends the line playing and drops the queued one
+		SoundManager.instance.PlayVoice(() => { log.Add("play first"); return first; }, c => log.Add("end " + c.name));
+		SoundManager.instance.PlayVoice(() => { log.Add("play second"); return second; }, false);
+		EngineDriver.Step();
+		SoundManager.instance.PlayVoice(() => { log.Add("play third"); return second; }, null, true);
+		EngineDriver.Step();
+		Assert.Equal(new[] { "play first", "end first", "play third" }, log.GetRange(4, log.Count - 4));
 		Assert.Equal(0.5f, SoundManager.instance.VoiceVol);
 	}
 
