@@ -35,10 +35,10 @@ public class SpeechManager : MonoBehaviour
 		SpeechManager.instance = null;
 	}
 
-	private void Start()
+	private void OnEnable()
 	{
 		// These are static events, so the handlers must be removed when this component is
-		// disabled, otherwise the event keeps a reference to it.
+		// disabled, otherwise the event keeps a reference to it; enabling adds them again.
 		SpeechKit.BeginRecording += new Action(this.SpeechKit_BeginRecording);
 		SpeechKit.FinishRecording += new Action(this.SpeechKit_FinishRecording);
 		SpeechKit.SuccessRecognize += new Action<string>(this.SpeechKit_SuccessRecognize);

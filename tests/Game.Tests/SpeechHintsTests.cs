@@ -23,6 +23,14 @@ public class SpeechHintsTests
 		EngineDriver.Step();
 		Assert.True(_Rec == null);
 
+		// disabled and enabled again, the manager still hears the session end
+		_Speech.enabled = false;
+		_Speech.enabled = true;
+		SpeechKit.Heard = "fold";
+		_Speech.Begin(s => _Said = s, null);
+		Assert.True(EngineDriver.RunUntil(() => _Said == "fold", 300, 0));
+		EngineDriver.Step();
+
 		SpeechKit.Heard = null;
 		_Rec = _Speech.Begin(s => _Said = s, e => _Error = e);
 		_Rec.Stop();
