@@ -743,12 +743,12 @@ public class RemoteConfig {
     }
 
     /// <summary>
-    /// All typed getters read through this string lookup; a missing key or a null value returns the
-    /// default.
+    /// All typed getters read through this string lookup, numbers written in the invariant culture; a
+    /// missing key or a null value returns the default.
     /// </summary>
     public static string Get(string _Key, string _Default) {
         if (m_Dict == null || !m_Dict.ContainsKey(_Key) || m_Dict[_Key] == null) return _Default;
-        return m_Dict[_Key].ToString();
+        return Convert.ToString(m_Dict[_Key], CultureInfo.InvariantCulture);
     }
 
     public static float Get(string _Key, float _Default) {

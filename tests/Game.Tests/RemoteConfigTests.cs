@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Servers;
 using UnityEngine;
@@ -47,7 +48,7 @@ public class RemoteConfigTests : IDisposable
 		Serve(new Dictionary<string, object> {
 			{ "rc_upload_avatar_size", 64 }, { "rc_irate_koeff", "0.5" }, { "rc_send_chips_mode", "SendOnly" },
 			{ "rc_store_error_handler_gp", "ignore" }, { "rc_store_error_handler_ios", "bogus" }, { "rc_avaible_login_types", "0,100" },
-			{ "rc_roulette_bets_log_enabled", 1 }, { "rc_log_http_scheme", true }, { "rc_download_voice_bundles", 2 },
+			{ "rc_roulette_bets_log_enabled", 1 }, { "rc_log_http_scheme", true }, { "rc_download_voice_bundles", 2 }, { "rc_tournament_rating_overall_skip_screens", 1.25 },
 			{ "rc_minibutton_base_weights", new Dictionary<string, object> { { "store", 5 }, { "nobutton", 1 } } },
 		});
 		TestSetup.StartGame();
@@ -69,6 +70,13 @@ public class RemoteConfigTests : IDisposable
 		Assert.True(RemoteConfig.RouletteBetsLogEnabled);
 		Assert.False(RemoteConfig.LogHttpScheme);
 		Assert.False(RemoteConfig.DownloadVoiceBundles);
+
+		// A fractional number reads the same under a decimal-comma locale
+		CultureInfo _Culture = CultureInfo.CurrentCulture, _Comma = (CultureInfo)_Culture.Clone();
+		_Comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = _Comma;
+		try { Assert.Equal(1.25f, RemoteConfig.TournamentRatingOverallSkipScreens); }
+		finally { CultureInfo.CurrentCulture = _Culture; }
 
 		// Missing keys give the defaults
 		Assert.Equal(3.0f, RemoteConfig.MinibuttonsMoveTimeout);
