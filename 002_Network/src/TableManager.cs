@@ -138,13 +138,13 @@ public class TableManager : MonoBehaviour
 		{
 			if (_RequestTableInfo)
 			{
-				// The failure callback is empty, so if the info request fails nothing is observed
-				// and _Return is never called.
+				// If the info request fails, the table is observed with the info given, and a failed
+				// observe shows its error and calls _Return.
 				Loader.RequestInfo(_Table, delegate(TableInfo _NewTableInfo)
 				{
 					Loader.Observe(_NewTableInfo, _Return);
 				}, delegate(string obj)
-				{ });
+				{ Loader.Observe(_Table, _Return); });
 			}
 			else
 			{
@@ -247,9 +247,8 @@ public class TableManager : MonoBehaviour
 
     public IEnumerable<Table> GetPlayingTables()
     {
-        // Excludes only tutorials that have a session; a tutorial with no session is still
-        // returned.
-        return TableManager.instance.GetTableViews(Table => !(Table.IsTutorial && Table.Session != null));
+        // Table views with a session, tutorials excluded.
+        return TableManager.instance.GetTableViews(Table => !Table.IsTutorial && Table.Session != null);
     }
 
 	public Boolean HasTableView(TableInfo _Table = null)
