@@ -58,9 +58,8 @@ public class TextManager : MonoBehaviour
 
             string d = item.text;
             // Expected layout: line 0 is ignored, line 1 lists characters barred at line start,
-            // line 2 those barred at line end. With CRLF files a trailing '\r' stays in each line
-            // and is added as a character.
-            string[] lines = d.Split(new char[] { '\n' });
+            // line 2 those barred at line end. Carriage returns of CRLF files are dropped.
+            string[] lines = d.Replace("\r", string.Empty).Split(new char[] { '\n' });
 
             // A file with fewer than three lines, or with either rule line empty, is skipped with
             // a warning; the others still load.
