@@ -25,7 +25,7 @@ public class UIChipsSlider : UINode
 	private UINode m_SliderFullClip;
 	private UISlider m_Slider;
 	private Func<double> m_Max;
-	private double m_PreviousMax;
+	private double m_PreviousMax = double.NaN;
 	private UIText m_MaxTextValue;
 
 	public static UIChipsSlider Create(UINode _Group, string _ID, Rect _Rect, double _Min, Func<double> _Max, double _DefaultVal, bool _OverMaxAllowed = false)
@@ -63,12 +63,12 @@ public class UIChipsSlider : UINode
 	{
 		// Clip rects split the track at the thumb: the filled part on the left, the empty part on
 		// the right.
-		get { return new Rect(m_SliderRect.x, m_SliderRect.y + (m_SliderRect.height - 27)/2, m_SliderRect.width * (float)PercentValueGUI, SLIDER_OFFSET_X); }
+		get { return new Rect(m_SliderRect.x, m_SliderRect.y + (m_SliderRect.height - 27)/2, m_SliderRect.width * (float)PercentValueGUI, 27); }
 	}
 
 	private Rect SliderEmptyClipRect
 	{
-		get { return new Rect(m_SliderRect.x + m_SliderRect.width * (float)PercentValueGUI, m_SliderRect.y + (m_SliderRect.height - 27)/2, m_SliderRect.width * (float)(1d - PercentValueGUI), SLIDER_OFFSET_X); }
+		get { return new Rect(m_SliderRect.x + m_SliderRect.width * (float)PercentValueGUI, m_SliderRect.y + (m_SliderRect.height - 27)/2, m_SliderRect.width * (float)(1d - PercentValueGUI), 27); }
 	}
 
 	private Rect SliderFullRect
@@ -149,7 +149,7 @@ public class UIChipsSlider : UINode
 
 	private void Update()
 	{
-		// m_PreviousMax starts at 0, so the first call from Create always syncs the slider and max
+		// m_PreviousMax starts at NaN, so the first call from Create always syncs the slider and max
 		// label; after that, work runs only when Max changes.
 		if (m_PreviousMax != Max)
 		{

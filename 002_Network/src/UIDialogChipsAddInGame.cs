@@ -48,7 +48,7 @@ public class UIDialogChipsAddInGame {
 						Language.Get ("DIALOG_CHIPS_ADDINGAME_TITLE"), 
 						Min, MaxValueResolver, DefaultValue,
 						Language.Get ("DIALOG_CHIPS_ADDINGAME_BUTTON"), 
-						Language.Get ("DIALOG_CHIPS_BUY_CHIPS"), false, 
+						Language.Get ("DIALOG_CHIPS_BUY_CHIPS"), Max < _Table.Session.Table.Buyin.MaxBuyin, 
 						MaxOverResolver, MaxOverResolver
 					);
 					Content.ChipsAction = (_Amount) => {

@@ -189,7 +189,8 @@ public class UIPlayerProfileLiteBase : UINode
     }
 
     /// <summary>
-    /// Hides the labels while the avatar's x scale tweens to 0.
+    /// Hides the labels while the avatar's x scale tweens to 0, and again at its end in case they
+    /// were rebuilt meanwhile.
     /// </summary>
     private IEnumerator CloseAnimationCoroutine(float _Time)
     {
@@ -202,7 +203,7 @@ public class UIPlayerProfileLiteBase : UINode
         iTween.ScaleTo(obj, t);
 
         yield return new WaitForSeconds(_Time);
-        m_Property.gameObject.SetActive(true);
+        m_Property.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -211,7 +212,7 @@ public class UIPlayerProfileLiteBase : UINode
     /// </summary>
     private void CreatePropertyLabel(UINode _Node, string _ID, ref float _Offset, float _Width, string _Text, UIStyle _Style)
     {
-        Vector2 size = _Style.CalcScreenSize(_Style.CalcSize(_Text, _Width));
+        Vector2 size = _Style.CalcScreenSize(_Style.CalcSize(_Text, _Width - m_Padding));
 
         UIText.Create(_Node, _ID, new Rect(m_Padding, _Offset, _Width - m_Padding, size.y), _Text, _Style);
         _Offset += size.y;

@@ -145,11 +145,11 @@ public class UIPlayerProfileStatistics : UINode {
         Rect textRect = new Rect(RectInLCS.x, RectInLCS.yMax - totalHeight, RectInLCS.width, _TextHeight);
         // Missing stats for this game show as 0 games and 0 best win.
         m_GamesNode = CreateStatValue(textRect, _HeaderWidth, Language.Get("GAMES_PLAYED"), GetGamesText(m_Games = _PlayerStats == null ? 0 : _PlayerStats.Games));
-        textRect.y += textRect.height;
+        textRect.y += textRect.height + _TextOffset;
         m_BestWinNode = CreateStatValue(textRect, _HeaderWidth, Language.Get("BEST_AMOUNT"), GetBestWinText(m_BestWin = _PlayerStats == null ? 0 : _PlayerStats.BestWin));
-        textRect.y += textRect.height;
+        textRect.y += textRect.height + _TextOffset;
         CreateStatValue(textRect, _HeaderWidth, Language.Get("STARTED_PLAY"), GetRegistrationText(m_Player.Registration));
-        textRect.y += textRect.height;
+        textRect.y += textRect.height + _TextOffset;
 
         if (m_Player.IsAccount && _ShowLocation) {
             UIText.Create(this, "games_header", new Rect(textRect.x, textRect.y, _HeaderWidth, textRect.height), Language.Get("PROFILE_LOCATION").ToUpperInvariant(), UIRender.GetStyle("profile_statistics"));

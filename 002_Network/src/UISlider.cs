@@ -21,6 +21,7 @@ public class UISlider : UINode
     protected UISize            m_RelativeSlidersize;
 
 	private UINode				m_ThumbHoverImage;
+	private UINode				m_SliderImage;
 
 	#endregion
 
@@ -231,6 +232,8 @@ public class UISlider : UINode
 
         m_ContentRect = _newRectClear;
         Rect = contentRect;
+        m_SliderImage.Rect = m_ContentRect;
+        Control.Offset = GetThumbRect( m_Value ).position;
     }
 	#endregion
 
@@ -259,7 +262,7 @@ public class UISlider : UINode
         // Track rect in local space, shifted back inside the widened node by the padding.
         m_ContentRect               = new Rect( -padding.left , -padding.top , _Rect.width , _Rect.height );
 
-        UIImage.Create( this , "slider_image" , m_ContentRect , _SliderStyle );
+        m_SliderImage               = UIImage.Create( this , "slider_image" , m_ContentRect , _SliderStyle );
 		Control						= UIImage.Create( this , "slider_control" , GetThumbRect( m_Value ) , _ThumbSlider );
 		CreateHoverImage( _ThumbSlider );
 	}

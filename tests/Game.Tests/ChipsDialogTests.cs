@@ -162,6 +162,16 @@ public class ChipsDialogTests
 		TableTests.Tap("button_ok");
 		Assert.Null(GameObject.Find(UIDialogChipsAddInGame.ID));
 		Assert.NotNull(GameObject.Find(UIDialogModal.DEFAULT_ID));
+		GameObject.Find(UIDialogModal.DEFAULT_ID).GetComponent<UIDialogModal>().Remove(false);
+
+		// Below the table's max, past the balance the button buys chips
+		Account.instance.Info.RealAmount = 500;
+		UIDialogChipsAddInGame.Instantiate(table);
+		Drag("slider_control", 2000);
+		Assert.Equal(">500", Text("value"));
+		TableTests.Tap("button_buy");
+		Assert.Null(GameObject.Find(UIDialogChipsAddInGame.ID));
+		Assert.Equal(UIStore.PageType.Chips, GameObject.Find("MenuStore").GetComponent<MenuStore>().Page);
 
 		Account.instance.Info.RealAmount = 50;
 		UIDialogChipsAddInGame.Instantiate(table);

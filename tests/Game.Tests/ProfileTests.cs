@@ -50,7 +50,7 @@ public class ProfileTests
 		Assert.Equal(new[] { "name" }, lite2.GetComponentsInChildren<UIText>().Select(t => t.name));
 		Assert.NotNull(lite2.GetComponentInChildren<UIPlayerAvatar2>().GetChilds().FirstOrDefault(c => c.name == "online"));
 
-		// open: the avatar grows from 1% width, the labels come back at the end; close: it shrinks to nothing
+		// open: the avatar grows from 1% width, the labels come back at the end; close: it shrinks to nothing, the labels staying hidden
 		Transform avatar = lite.GetChilds().First(c => c.name == "avatar_node").transform;
 		data = lite.GetChilds().First(c => c.name == "data" && c.gameObject.activeSelf);
 		lite.ShowOpenAnimation(0.5f);
@@ -62,7 +62,8 @@ public class ProfileTests
 		lite.ShowCloseAnimation(0.5f);
 		EngineDriver.Step();
 		Assert.False(data.gameObject.activeSelf);
-		Assert.True(EngineDriver.RunUntil(() => data.gameObject.activeSelf, 100));
+		EngineDriver.Run(30);
+		Assert.False(data.gameObject.activeSelf);
 		Assert.Equal(0f, avatar.localScale.x);
 	}
 }

@@ -46,6 +46,10 @@ public class UITests
 
 		Tap(new Vector2(600, 110));				// outside: nothing changes
 		Assert.Equal(2.5, slider.Value);
+
+		slider.ResizeControl(new Rect(100, 100, 400, 20));	// the thumb and track follow a wider track
+		Assert.Equal(105f, slider.Control.Offset.x);
+		Assert.Equal(400f, Find<UINode>("slider_image").Rect.width);
 	}
 
 	[Fact]
