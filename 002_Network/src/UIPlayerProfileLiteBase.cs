@@ -189,8 +189,7 @@ public class UIPlayerProfileLiteBase : UINode
     }
 
     /// <summary>
-    /// Hides the labels while the avatar's x scale tweens to 0, and again at its end in case they
-    /// were rebuilt meanwhile.
+    /// Hides the labels while the avatar's x scale tweens to 0; they stay hidden at its end.
     /// </summary>
     private IEnumerator CloseAnimationCoroutine(float _Time)
     {
