@@ -317,9 +317,6 @@ public class CacheManager {
 
                 m_LocalCache.Add(hash, info);
             }
-
-            reader.Close();
-            file.Close();
         }
         catch (System.Exception e)
         {
