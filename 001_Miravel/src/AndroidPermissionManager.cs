@@ -16,7 +16,7 @@ public class AndroidPermissionManager
         }
 
         void onResult(AndroidJavaObject _UngrantedArr) {
-            using (AndroidJavaClass myAOS = new AndroidJavaClass("com.casino.utils.PermissionManager")) {
+            using (AndroidJavaClass jClass = new AndroidJavaClass("com.casino.utils.PermissionManager")) {
                 string[] ungrantedArr = null;
                 if (_UngrantedArr != null) {
                     int size = _UngrantedArr.Call<int>("size");

@@ -1,20 +1,17 @@
 public class TapjoyPluginWP8
 {
-	private static TapjoyConnectWindowsPhone.ConnectAPI.TapjoyConnected dh;
-	
-	
 	public static void RequestTapjoyConnect(string _appKey, string _appSecret)
 	{
 		// The handler is attached before Connect so that a result raised during the call is not
 		// missed.
-		TapjoyConnectWindowsPhone.ConnectAPI.TapJoyConnected += delegate( bool _Suceeded, string _ErrorMessage) 
+		TapjoyConnectWindowsPhone.ConnectAPI.TapJoyConnected += delegate( bool _Succeeded, string _ErrorMessage) 
 		{
-			Print.Log ("TapJoy connected with the result : "+ _Suceeded + 
+			Print.Log ("TapJoy connected with the result : "+ _Succeeded + 
 				(string.IsNullOrEmpty (_ErrorMessage) ? 
 				 		string.Empty : 
 				 		" and Error message : " + _ErrorMessage));
 			
-			if (_Suceeded) {
+			if (_Succeeded) {
 				// Success has no message to pass on, so an empty string is sent.
 				TapjoyPlugin.instance.TapjoyConnectSuccess (string.Empty);
 			} else {
