@@ -195,8 +195,7 @@ public class HWUtils : Prime31.AbstractManager
     public static string getCurrentLanguage() {
         // Cached after the first lookup; a language change while running is not picked up.
         if (m_CurrentLanguage == null) {
-            string lang = "en";
-            lang = getLanguage();
+            string lang = getLanguage();
             string code;
             // Any native language missing from the table falls back to "en".
             if (LanguageCodes.GetNativeToCode(Application.platform).TryGetValue(lang.ToLowerInvariant(), out code)) {
@@ -250,8 +249,7 @@ public class HWUtils : Prime31.AbstractManager
     }
 
     public static DateTime getTime() {
-        var result = DateTime.Now;
-        return result;
+        return DateTime.Now;
     }
 
     public static bool isTablet() {
@@ -265,10 +263,9 @@ public class HWUtils : Prime31.AbstractManager
     public static string getBuildHash() {
         if (m_BuildHash == null) {
             try {
-                string filePath = PLAYER_SETTINGS_FILE;
                 // A missing resource makes this throw, which the catch turns into "Unknown"; a
                 // missing key gives the same value.
-                string text = (Resources.Load(filePath) as TextAsset).text;
+                string text = (Resources.Load(PLAYER_SETTINGS_FILE) as TextAsset).text;
                 Dictionary<string, object> values = MiniJSON.Deserialize(text) as Dictionary<string, object>;
                 if (values.ContainsKey("hash")) {
                     m_BuildHash = values["hash"] as string;
@@ -333,8 +330,7 @@ public class HWUtils : Prime31.AbstractManager
             m_BundleDate = string.Empty;
 
             try {
-                string className = PLAYER_SETTINGS_FILE;
-                TextAsset settings = Resources.Load<TextAsset>(className);
+                TextAsset settings = Resources.Load<TextAsset>(PLAYER_SETTINGS_FILE);
                 if (settings != null) {
                     string text = settings.text;
                     IDictionary values = MiniJSON.Deserialize(text) as IDictionary;
@@ -342,7 +338,7 @@ public class HWUtils : Prime31.AbstractManager
                     // call try loading again.
                     m_BundleDate = values["date"] as string;
                 } else {
-                    Print.LogError("Couldn't load settings at path: " + className);
+                    Print.LogError("Couldn't load settings at path: " + PLAYER_SETTINGS_FILE);
                 }
             } catch (Exception e) {
                 Print.LogError("Obtain settings date exception: " + e.Message);
