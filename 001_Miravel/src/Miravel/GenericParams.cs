@@ -47,16 +47,16 @@ namespace Miravel
 		
 		public static string GetMacAddress()
 		{
-			string macAdrress = HWUtils.getMacAddr();
-			if (string.IsNullOrEmpty(macAdrress) || macAdrress.Length < 2)
+			string macAddress = HWUtils.getMacAddr();
+			if (string.IsNullOrEmpty(macAddress) || macAddress.Length < 2)
 				return null;
 			
-			string valueWithPlusSpace = string.Empty;
-			for (int i = 0; i < macAdrress.Length; i++,i++)
-				valueWithPlusSpace += macAdrress.Substring(i, 2) + ":";
+			string valueWithColons = string.Empty;
+			for (int i = 0; i < macAddress.Length; i++,i++)
+				valueWithColons += macAddress.Substring(i, 2) + ":";
 			
-			valueWithPlusSpace = valueWithPlusSpace.Substring(0, valueWithPlusSpace.Length - 1);
-			return valueWithPlusSpace;
+			valueWithColons = valueWithColons.Substring(0, valueWithColons.Length - 1);
+			return valueWithColons;
 		}
 		
 		public static string GetOpenUdid()
@@ -87,7 +87,7 @@ namespace Miravel
 			}
 		}
 		
-		public static string GetAPIVersion()
+		public static string GetAppVersion()
 		{
 			return HWUtils.getBundleVersion();
 		}
@@ -117,7 +117,7 @@ namespace Miravel
 			return HWUtils.getSerial();
 		}
 		
-		public static long CurrentTimeMills()
+		public static long CurrentTimeSeconds()
 		{
 			return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 		}
@@ -127,9 +127,9 @@ namespace Miravel
 			var openUDID = GetOpenUdid();
 			var macAddress = GetMacAddress();
 			var internet = GetInternetValue();
-			var timeStamp = Convert.ToString(CurrentTimeMills());
+			var timeStamp = Convert.ToString(CurrentTimeSeconds());
 			var locale = GetLocale();
-			var apiVersion = GetAPIVersion();
+			var appVersion = GetAppVersion();
 			var osVersion = GetOSVersion();
 			var imei = GetIMEI();
 			var androidId = GetAndroidID();
@@ -166,8 +166,8 @@ namespace Miravel
 			if (!string.IsNullOrEmpty(locale))
 				_map.Add(PARAM_LOCALE, locale);
 			
-			if (!string.IsNullOrEmpty(apiVersion))
-				_map.Add(PARAM_APP_VERSION, apiVersion);
+			if (!string.IsNullOrEmpty(appVersion))
+				_map.Add(PARAM_APP_VERSION, appVersion);
 			
 			_map.Add(PARAM_DEVICE_TYPE, SystemInfo.deviceModel.Split(new char[]{','})[0]);
 			
@@ -194,15 +194,15 @@ namespace Miravel
 		/// </summary>
 		public static string UrlEncodeUTF8(Dictionary<string, string> _map)
 		{
-			var _sb = string.Empty;
+			var _query = string.Empty;
 			foreach (var _entry in _map)
 			{
-				if (_sb.Length > 0)
-					_sb += "&";
+				if (_query.Length > 0)
+					_query += "&";
 				
-				_sb += string.Format("{0}={1}", UrlEncodeUTF8(_entry.Key), UrlEncodeUTF8(_entry.Value));
+				_query += string.Format("{0}={1}", UrlEncodeUTF8(_entry.Key), UrlEncodeUTF8(_entry.Value));
 			}
-			return _sb;
+			return _query;
 		}
 		
 		/// <summary>
