@@ -140,7 +140,7 @@ public class AdXTracking : Prime31.AbstractManager
 
 	#endregion
 
-	#region Isotope methods
+	#region MonoBehaviour methods
 
 	private void Awake()
 	{

@@ -221,8 +221,8 @@ public class SoundManager : MonoBehaviour
 	{
 		if (_Clip != null)
 		{
-			GameObject gameObject = new GameObject("One shot audio");
-			AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+			GameObject oneShotObject = new GameObject("One shot audio");
+			AudioSource audioSource = oneShotObject.AddComponent<AudioSource>();
 			audioSource.outputAudioMixerGroup = this.m_AudioMixerGroup;
 			audioSource.spatialBlend = 0f;
 			// Negative volume means the default 1; pitch below -3 means the default 1, so -4
@@ -238,7 +238,7 @@ public class SoundManager : MonoBehaviour
 			{
 				audioSource.PlayDelayed(_Delay);
 			}
-			UnityEngine.Object.Destroy(gameObject, Mathf.Max(_Delay, 0f) + _Clip.length + 1f);
+			UnityEngine.Object.Destroy(oneShotObject, Mathf.Max(_Delay, 0f) + _Clip.length + 1f);
 		}
 	}
 

@@ -27,10 +27,10 @@ namespace Network
 					return null;
 
 				// Обработка инфы о сервере.
-				var node1 = _Node.SelectSingleElement("/R/P/SERVER");
-				if (node1 != null)
+				var nodeServer = _Node.SelectSingleElement("/R/P/SERVER");
+				if (nodeServer != null)
 				{
-					string serverId = node1.GetStrAttr("SERVERID");
+					string serverId = nodeServer.GetStrAttr("SERVERID");
 					// The server id is captured now, but the client's connected server is only
 					// updated when the returned action runs.
 					return () => { GameClient.instance.ConnectedServerID = serverId; };
