@@ -364,8 +364,7 @@ public class RemoteConfig {
         get {
             string data = Get("rc_unsupported_languages", string.Empty);
             if (data == null) return new string[0];
-            string[] texts = data.Split(',');
-            return texts;
+            return data.Split(',');
         }
     }
 
@@ -374,11 +373,9 @@ public class RemoteConfig {
     /// </summary>
     public static System.Collections.Generic.List<AccountType> AvaibleLoginTypes {get{
 
-                string defaultAvaibleLoginTypes = AppConfig.AVAIBLE_LOGIN_TYPES;
-
                 // Each entry must be an integer; int.Parse throws on anything else, including the
                 // empty entries that "1,,2" would produce.
-                string avaibleLoginTypes = Get("rc_avaible_login_types", defaultAvaibleLoginTypes);
+                string avaibleLoginTypes = Get("rc_avaible_login_types", AppConfig.AVAIBLE_LOGIN_TYPES);
                 string[] intString = avaibleLoginTypes.Split(',');
                 AccountType[] list = new AccountType[intString.Length];        
                 for(int i=0; i<intString.Length; i++){
@@ -648,8 +645,7 @@ public class RemoteConfig {
         get {
             string value = RemoteConfig.Get("rc_log_press_button_disabled", string.Empty);
             // An empty value gives a list with one empty string.
-            var result = value.Split(',').ToList();
-            return result;
+            return value.Split(',').ToList();
         }
     }
 
