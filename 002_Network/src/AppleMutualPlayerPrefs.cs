@@ -137,7 +137,7 @@ public class AppleMutualPlayerPrefs : IMutualPlayerPrefs
             // A stored "disabled" flag is inverted into "enabled": 1 becomes 0, and any other
             // value becomes 1.
             var result = AppleMutualPlayerPrefs_HasValue("giftsDisabled") ? (int?)AppleMutualPlayerPrefs_GetBool("giftsDisabled") : null;
-            if (result.HasValue && result.HasValue)
+            if (result.HasValue)
             {
                 if (result.Value == 1)
                     result = 0;
@@ -155,7 +155,7 @@ public class AppleMutualPlayerPrefs : IMutualPlayerPrefs
             // Here the stored notificationsDisabled flag is inverted to give the friends-status
             // setting: 1 becomes 0, and anything else becomes 1.
             var result = AppleMutualPlayerPrefs_HasValue("notificationsDisabled") ? (int?)AppleMutualPlayerPrefs_GetBool("notificationsDisabled") : null;
-            if (result.HasValue && result.HasValue)
+            if (result.HasValue)
             {
                 if (result.Value == 1)
                     result = 0;
@@ -190,7 +190,7 @@ public class AppleMutualPlayerPrefs : IMutualPlayerPrefs
         {
             // The stored disable flag is inverted: 1 becomes 0, and any other value becomes 1.
             var result = AppleMutualPlayerPrefs_HasValue("disableVibration") ? (int?)AppleMutualPlayerPrefs_GetBool("disableVibration") : null;
-            if (result.HasValue && result.HasValue)
+            if (result.HasValue)
             {
                 if (result.Value == 1)
                     result = 0;
