@@ -308,12 +308,12 @@ public class CacheManager {
             // line or end of file stops the read.
             while ((hash = reader.ReadLine()) != string.Empty && hash != null)
             {
-                string count                = reader.ReadLine();
+                string dataHash             = reader.ReadLine();
                 // Only checks that the time parses; loaded entries get the current time as their
                 // last access.
                 DateTime.Parse(reader.ReadLine());
 
-                CachedFileInfo info         = new CachedFileInfo(hash, count);
+                CachedFileInfo info         = new CachedFileInfo(hash, dataHash);
 
                 m_LocalCache.Add(hash, info);
             }

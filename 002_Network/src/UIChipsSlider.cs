@@ -138,10 +138,10 @@ public class UIChipsSlider : UINode
 		m_SliderEmptyClip = UINode.Create(this, "slider_empty_clip", SliderEmptyClipRect);
 		m_SliderEmptyClip.EnableAttribute(UIAttributeClipping.ID, true);
 
-		m_Slider = UISlider.Create(this, "slider", m_SliderRect, ValueGUI, Min, MaxGUI, UIRender.GetStyle("dialog_transfer_slider"), UIRender.GetStyle("dialog_transfer_slider_thumb"), delegate(double obj)
+		m_Slider = UISlider.Create(this, "slider", m_SliderRect, ValueGUI, Min, MaxGUI, UIRender.GetStyle("dialog_transfer_slider"), UIRender.GetStyle("dialog_transfer_slider_thumb"), delegate(double _Value)
 		{
 			// Dragged values are rounded to whole chips.
-			UpdateVal(Math.Round(obj));
+			UpdateVal(Math.Round(_Value));
 		}, SliderLayout.Horizontal);
 
 		Update();
