@@ -139,8 +139,7 @@ public class MenuLogin : MultiviewNode
     /// <value>The essential rect.</value>
     Rect EssentialRect {
         get {
-            Rect result = new Rect(0f, 397f, RectInLCS.width, 230f);
-            return result;
+            return new Rect(0f, 397f, RectInLCS.width, 230f);
         }
     }
 

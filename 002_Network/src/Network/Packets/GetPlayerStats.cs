@@ -36,8 +36,7 @@ namespace Network.Packets
                         else
                         if (code.Value == "OK")
                         {
-                            PlayerStatsInfo pinfo = new PlayerStatsInfo (_Packet.SelectSingleElement ("/R/P/PLSTATS"));
-                            m_PlayerStats = pinfo;
+                            m_PlayerStats = new PlayerStatsInfo (_Packet.SelectSingleElement ("/R/P/PLSTATS"));
                             IsOK = true;
                         }
                     }
