@@ -18,7 +18,7 @@ public class UIBatteryWarning : UINode {
 		// The critical icon is a centred rect half the viewport's width and height. The low icon
 		// fills the viewport.
 		UIImage.Create(
-			(UINode)this, 
+			this, 
 			"battery_icon", 
 			_Critical ? new Rect(UICamera.viewPort.center.x - UICamera.viewPort.width / 4F, UICamera.viewPort.center.y - UICamera.viewPort.height / 4F, UICamera.viewPort.width / 2F, UICamera.viewPort.height / 2F) : UICamera.viewPort,
 			UIRender.GetStyle(_Critical ? "battery_critical" : "battery_low")

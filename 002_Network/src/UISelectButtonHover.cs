@@ -185,7 +185,7 @@ public class UISelectButtonHover : UISelectButton
 
         // прячем кнопки обратно
         StateButtonsNode.Color = new Color(1f, 1f, 1f, 0f);
-        ((Component)StateButtonsNode).gameObject.SetActive(false);
+        StateButtonsNode.gameObject.SetActive(false);
     }
 
     protected override void UsedEvent()
@@ -221,38 +221,38 @@ public class UISelectButtonHover : UISelectButton
         // Rebuilds the entries every time so the highlighted style follows the current state.
         ShowSelectButtons();
 
-        ((Component)StateButtonsNode).gameObject.SetActive(true);
+        StateButtonsNode.gameObject.SetActive(true);
 
         // Stops any running fade-out by its tween name so the two fades never fight over alpha.
-        iTween.StopByName(((Component)StateButtonsNode).gameObject, "TouchUp", true);
+        iTween.StopByName(StateButtonsNode.gameObject, "TouchUp", true);
 
         Hashtable args = new Hashtable();
         args.Add("easetype", iTween.EaseType.easeOutQuint);
         args.Add("from", 0f);
         args.Add("to", 1f);
         args.Add("onupdate", "OpacityValueChanged");
-        args.Add("onupdatetarget", ((Component)this).gameObject);
+        args.Add("onupdatetarget", gameObject);
         args.Add("time", 0.7f);
         args.Add("name", "TouchDown");
-        iTween.ValueTo(((Component)StateButtonsNode).gameObject, args);
+        iTween.ValueTo(StateButtonsNode.gameObject, args);
     }
 
     private void HideDropDownMenu(UIEvent _Event)
     {
-        iTween.StopByName(((Component)StateButtonsNode).gameObject, "TouchDown", true);
+        iTween.StopByName(StateButtonsNode.gameObject, "TouchDown", true);
 
         Hashtable args = new Hashtable();
         args.Add("easetype", iTween.EaseType.easeOutQuint);
         args.Add("from", 1f);
         args.Add("to", 0f);
         args.Add("onupdate", "OpacityValueChanged");
-        args.Add("onupdatetarget", ((Component)this).gameObject);
+        args.Add("onupdatetarget", gameObject);
         // Only the fade-out deactivates the node at the end; the fade-in leaves it active.
         args.Add("oncomplete", "OpacityValueChangeEnded");
-        args.Add("oncompletetarget", ((Component)this).gameObject);
+        args.Add("oncompletetarget", gameObject);
         args.Add("time", 0.7f);
         args.Add("name", "TouchUp");
-        iTween.ValueTo(((Component)StateButtonsNode).gameObject, args);
+        iTween.ValueTo(StateButtonsNode.gameObject, args);
 
         // StatesButtons is null until the list was built once, i.e. before the first long press.
         if (StatesButtons != null)
@@ -301,7 +301,7 @@ public class UISelectButtonHover : UISelectButton
 
     private void OpacityValueChangeEnded()
     {
-        ((Component)StateButtonsNode).gameObject.SetActive(false);
+        StateButtonsNode.gameObject.SetActive(false);
         StateButtonsNode.Color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
     }
 
