@@ -33,10 +33,10 @@ public class UINotificationUtility
 
 	public static void CreateBlankIcon(UINotification _Notification)
 	{
-		UIStyle uIStyle = new UIStyle(UIRender.GetStyle("white_pattern"));
-		uIStyle.Border = new RectOffset(0, 0, 0, 0);
-		uIStyle.StateNormal.ColorMask = new Color(1f, 1f, 1f, 1f);
-		UINotificationImage.Create(_Notification.IconContainer, "icon", _Notification.IconRect, uIStyle, _Notification.IconRect, new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), DefaultNotificationBgStartColor, DefaultNotificationBgEndColor, new Color32(0, 0, 0, byte.MaxValue), new Vector2(0f, 0f), 0f, animateColor: false, animateLocation: false);
+		UIStyle style = new UIStyle(UIRender.GetStyle("white_pattern"));
+		style.Border = new RectOffset(0, 0, 0, 0);
+		style.StateNormal.ColorMask = new Color(1f, 1f, 1f, 1f);
+		UINotificationImage.Create(_Notification.IconContainer, "icon", _Notification.IconRect, style, _Notification.IconRect, new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), DefaultNotificationBgStartColor, DefaultNotificationBgEndColor, new Color32(0, 0, 0, byte.MaxValue), new Vector2(0f, 0f), 0f, animateColor: false, animateLocation: false);
 	}
 
 	public static void CreateAchievementIcon(UINotification _Notification, Achievement Achievement)
@@ -54,8 +54,8 @@ public class UINotificationUtility
 				style.StateNormal.ScaleMode = UIScaleMode.StretchToFill;
 			}
 			// Badge occupies the top-right quarter of the icon.
-			UINotificationImage obj = UINotificationImage.Create(_Notification.IconContainer, "rank", new Rect(_Notification.IconRect.x + _Notification.IconRect.width / 2f, _Notification.IconRect.y, _Notification.IconRect.width / 2f, _Notification.IconRect.height / 2f), style, _Notification.IconRect, new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Vector2(-0.15f, -0.15f), 0.15f, animateColor: false, animateLocation: false);
-			obj.IgnoreEvents = true;
+			UINotificationImage rankIcon = UINotificationImage.Create(_Notification.IconContainer, "rank", new Rect(_Notification.IconRect.x + _Notification.IconRect.width / 2f, _Notification.IconRect.y, _Notification.IconRect.width / 2f, _Notification.IconRect.height / 2f), style, _Notification.IconRect, new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0), new Vector2(-0.15f, -0.15f), 0.15f, animateColor: false, animateLocation: false);
+			rankIcon.IgnoreEvents = true;
 		}
 	}
 
@@ -63,8 +63,8 @@ public class UINotificationUtility
 	{
 		// Both sprites turn at 360 degrees per 1.2 s and pulse opacity with a clamped sine, so
 		// they are invisible half of each cycle.
-		UIAnimatedGlow obj = UIAnimatedGlow.Create(_Notification.IconContainer, new RectOffset(5, 5, 5, 5).Remove(_Notification.IconRect), new UIAnimatedGlow.SpriteConfig(UIRender.GetStyle("dialog_quest_notification_glow_1"), (float _Time, float _DeltaTime) => _DeltaTime * 360f / 1.2f, (float _Time, float _DeltaTime) => Mathf.Clamp01(Mathf.Sin(_Time * 2f))), new UIAnimatedGlow.SpriteConfig(UIRender.GetStyle("dialog_quest_notification_glow_2"), (float _Time, float _DeltaTime) => _DeltaTime * 360f / 1.2f, (float _Time, float _DeltaTime) => Mathf.Clamp01(Mathf.Sin(_Time * 2f))));
-		obj.Color = _Color;
+		UIAnimatedGlow glow = UIAnimatedGlow.Create(_Notification.IconContainer, new RectOffset(5, 5, 5, 5).Remove(_Notification.IconRect), new UIAnimatedGlow.SpriteConfig(UIRender.GetStyle("dialog_quest_notification_glow_1"), (float _Time, float _DeltaTime) => _DeltaTime * 360f / 1.2f, (float _Time, float _DeltaTime) => Mathf.Clamp01(Mathf.Sin(_Time * 2f))), new UIAnimatedGlow.SpriteConfig(UIRender.GetStyle("dialog_quest_notification_glow_2"), (float _Time, float _DeltaTime) => _DeltaTime * 360f / 1.2f, (float _Time, float _DeltaTime) => Mathf.Clamp01(Mathf.Sin(_Time * 2f))));
+		glow.Color = _Color;
 	}
 
 	public static void CreateAvatar(UINotification _Notification, PlayerInfo _Player)
@@ -99,7 +99,7 @@ public class UINotificationUtility
 				style.StateNormal.ScaleMode = UIScaleMode.StretchToFill;
 			}
 		}
-		UINotificationImage notificationImage = UINotificationImage.Create(_Notification.IconContainer, "avatar", _Notification.IconRect, style, _Notification.IconRect, new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), DefaultNotificationBgStartColor, DefaultNotificationBgEndColor, new Color32(0, 0, 0, byte.MaxValue), new Vector2(0f, 0.05f), 0.15f);
+		UINotificationImage.Create(_Notification.IconContainer, "avatar", _Notification.IconRect, style, _Notification.IconRect, new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue), DefaultNotificationBgStartColor, DefaultNotificationBgEndColor, new Color32(0, 0, 0, byte.MaxValue), new Vector2(0f, 0.05f), 0.15f);
 	}
 
 	public static void CreateMessage(UINotification _Notification, string _Title, params string[] _Text)
@@ -112,9 +112,9 @@ public class UINotificationUtility
 	{
 		UIStyle titleStyle = _Notification.TitleStyle;
 		// Title is as wide as its text but never wider or taller than the content area.
-		float num = Mathf.Min(_Notification.ContentRect.width, titleStyle.CalcScreenWidth(_Title));
-		float height = Mathf.Min(_Notification.ContentRect.height, titleStyle.CalcScreenHeight(_Title, num));
-		UIText.Create(_Notification.ContentContainer, "title", new Rect(0f, 0f, num, height), _Title, titleStyle);
+		float width = Mathf.Min(_Notification.ContentRect.width, titleStyle.CalcScreenWidth(_Title));
+		float height = Mathf.Min(_Notification.ContentRect.height, titleStyle.CalcScreenHeight(_Title, width));
+		UIText.Create(_Notification.ContentContainer, "title", new Rect(0f, 0f, width, height), _Title, titleStyle);
 	}
 
 	public static void CreateText(UINotification _Notification, params string[] _Text)
@@ -122,16 +122,15 @@ public class UINotificationUtility
 		UIStyle textStyle = _Notification.TextStyle;
 		// Height already used by earlier content (such as a title) limits how tall each text block
 		// may be, with 10 kept spare.
-		float num = GetTotalHeight(_Notification.ContentContainer);
-		string[] array = _Text;
-		foreach (string text in array)
+		float usedHeight = GetTotalHeight(_Notification.ContentContainer);
+		foreach (string text in _Text)
 		{
 			// Null or empty strings are skipped, so no blank text nodes take up stacking space.
 			if (!string.IsNullOrEmpty(text))
 			{
-				float num2 = Mathf.Min(_Notification.ContentRect.width, textStyle.CalcScreenWidth(text));
-				float height = Mathf.Min(_Notification.ContentRect.height - num - 10f, textStyle.CalcScreenHeight(text, num2));
-				UIText.Create(_Notification.ContentContainer, "text", new Rect(0f, 0f, num2, height), text, textStyle);
+				float width = Mathf.Min(_Notification.ContentRect.width, textStyle.CalcScreenWidth(text));
+				float height = Mathf.Min(_Notification.ContentRect.height - usedHeight - 10f, textStyle.CalcScreenHeight(text, width));
+				UIText.Create(_Notification.ContentContainer, "text", new Rect(0f, 0f, width, height), text, textStyle);
 			}
 		}
 	}
@@ -140,31 +139,31 @@ public class UINotificationUtility
 	{
 		// The reward row starts zero wide and grows as each label and icon is appended to its
 		// right.
-		UINode uINode = UINode.Create(_Notification.ContentContainer, "reward", new Rect(_Notification.ContentRect.x, _Notification.ContentRect.y, 0f, 30f), Append: false);
+		UINode rewardRow = UINode.Create(_Notification.ContentContainer, "reward", new Rect(_Notification.ContentRect.x, _Notification.ContentRect.y, 0f, 30f), Append: false);
 		// The label shows only when rewards are wanted and their sum is positive; each amount
 		// below shows on its own when above zero.
 		if (_Reward && 0 < _ChipsReward + _WeeklyPointsReward + _GoldReward + _TicketsReward)
 		{
 			UIStyle style = UIRender.GetStyle("dialog_quests_reward_text");
 			string content = Language.Get("DAILY_QUESTS_DIALOG_REWARD");
-			UINode uINode2 = UIText.Create(uINode, "label", new Rect(uINode.RectInLCS.xMax, uINode.RectInLCS.y, style.CalcScreenWidth(content), uINode.RectInLCS.height), content, style);
-			uINode.RectInLCS = new Rect(uINode.RectInLCS.x, uINode.RectInLCS.y, uINode.RectInLCS.width + uINode2.RectInLCS.width, uINode.RectInLCS.height);
+			UINode label = UIText.Create(rewardRow, "label", new Rect(rewardRow.RectInLCS.xMax, rewardRow.RectInLCS.y, style.CalcScreenWidth(content), rewardRow.RectInLCS.height), content, style);
+			rewardRow.RectInLCS = new Rect(rewardRow.RectInLCS.x, rewardRow.RectInLCS.y, rewardRow.RectInLCS.width + label.RectInLCS.width, rewardRow.RectInLCS.height);
 		}
 		if (0 < _ChipsReward)
 		{
-			CreateReward(uINode, UIRender.GetStyle("dialog_quests_reward_chips"), _ChipsReward);
+			CreateReward(rewardRow, UIRender.GetStyle("dialog_quests_reward_chips"), _ChipsReward);
 		}
 		if (0 < _WeeklyPointsReward)
 		{
-			CreateReward(uINode, UIRender.GetStyle("dialog_quests_reward_weekly_points"), _WeeklyPointsReward);
+			CreateReward(rewardRow, UIRender.GetStyle("dialog_quests_reward_weekly_points"), _WeeklyPointsReward);
 		}
 		if (0 < _GoldReward)
 		{
-			CreateReward(uINode, UIRender.GetStyle("dialog_quests_reward_gold"), _GoldReward);
+			CreateReward(rewardRow, UIRender.GetStyle("dialog_quests_reward_gold"), _GoldReward);
 		}
 		if (0 < _TicketsReward)
 		{
-			CreateReward(uINode, UIRender.GetStyle("dialog_quests_reward_tickets"), _TicketsReward);
+			CreateReward(rewardRow, UIRender.GetStyle("dialog_quests_reward_tickets"), _TicketsReward);
 		}
 	}
 
@@ -172,12 +171,12 @@ public class UINotificationUtility
 	{
 		string text = _Value.ToString();
 		float height = _Parent.RectInLCS.height;
-		float num = _Style.CalcScreenWidth(text);
+		float textWidth = _Style.CalcScreenWidth(text);
 		// The icon is square, as wide as the row is tall, placed at the row's current right edge;
 		// the number follows it.
 		UIImage.Create(_Parent, "icon", new Rect(_Parent.RectInLCS.xMax, _Parent.RectInLCS.y, height, _Parent.RectInLCS.height), _Style);
-		UIText.Create(_Parent, "label", new Rect(_Parent.RectInLCS.xMax + height, _Parent.RectInLCS.y, num, _Parent.RectInLCS.height), text, _Style);
-		_Parent.RectInLCS = new Rect(_Parent.RectInLCS.x, _Parent.RectInLCS.y, _Parent.RectInLCS.width + height + num, _Parent.RectInLCS.height);
+		UIText.Create(_Parent, "label", new Rect(_Parent.RectInLCS.xMax + height, _Parent.RectInLCS.y, textWidth, _Parent.RectInLCS.height), text, _Style);
+		_Parent.RectInLCS = new Rect(_Parent.RectInLCS.x, _Parent.RectInLCS.y, _Parent.RectInLCS.width + height + textWidth, _Parent.RectInLCS.height);
 	}
 
 	public static void CreateButton(UINotification _Notification, string _Text, System.Action _Action, ButtonBehaviour _ButtonBehaviour)
@@ -210,11 +209,11 @@ public class UINotificationUtility
 		Rect controlRect = _Notification.ControlRect;
 		// Two equal halves split by the spacing, e.g. width 155 and spacing 5 gives two 75-wide
 		// buttons, the second starting at x + 80.
-		Rect rect = new Rect(controlRect.x, controlRect.y, (controlRect.width - _Spacing) / 2f, controlRect.height);
-		Rect rect2 = new Rect(controlRect.x + (controlRect.width - _Spacing) / 2f + _Spacing, controlRect.y, (controlRect.width - _Spacing) / 2f, controlRect.height);
+		Rect acceptRect = new Rect(controlRect.x, controlRect.y, (controlRect.width - _Spacing) / 2f, controlRect.height);
+		Rect declineRect = new Rect(controlRect.x + (controlRect.width - _Spacing) / 2f + _Spacing, controlRect.y, (controlRect.width - _Spacing) / 2f, controlRect.height);
 		UIButton accept = null;
 		UIButton decline = null;
-		accept = UIButton.Create(_Notification.ControlContainer, "accept_button", rect, string.Empty, (_ButtonBehaviour == ButtonBehaviour.Disabled) ? _Notification.ButtonDisabledStyle : _Notification.ButtonAcceptStyle, delegate
+		accept = UIButton.Create(_Notification.ControlContainer, "accept_button", acceptRect, string.Empty, (_ButtonBehaviour == ButtonBehaviour.Disabled) ? _Notification.ButtonDisabledStyle : _Notification.ButtonAcceptStyle, delegate
 		{
 			if (_AcceptAction != null)
 			{
@@ -236,7 +235,7 @@ public class UINotificationUtility
 			}
 		}, UIButtonHoverModificator.BelowTextAppearingEffect);
 		accept.Condition = _ButtonBehaviour != ButtonBehaviour.Disabled;
-		decline = UIButton.Create(_Notification.ControlContainer, "decline_button", rect2, string.Empty, (_ButtonBehaviour == ButtonBehaviour.Disabled) ? _Notification.ButtonDisabledStyle : _Notification.ButtonDeclineStyle, delegate
+		decline = UIButton.Create(_Notification.ControlContainer, "decline_button", declineRect, string.Empty, (_ButtonBehaviour == ButtonBehaviour.Disabled) ? _Notification.ButtonDisabledStyle : _Notification.ButtonDeclineStyle, delegate
 		{
 			if (_DeclineAction != null)
 			{
@@ -257,10 +256,10 @@ public class UINotificationUtility
 		}, UIButtonHoverModificator.BelowTextAppearingEffect);
 		decline.Condition = _ButtonBehaviour != ButtonBehaviour.Disabled;
 		// Glyph overlays ignore events so clicks pass through to the buttons beneath.
-		UIImage uIImage = UIImage.Create(_Notification.ControlContainer, "icon", new RectOffset(0, 0, 0, 2).Remove(rect), UIRender.GetStyle("dialog_game_notification_accept"));
-		uIImage.IgnoreEvents = true;
-		UIImage uIImage2 = UIImage.Create(_Notification.ControlContainer, "icon", new RectOffset(0, 0, 0, 2).Remove(rect2), UIRender.GetStyle("dialog_game_notification_decline"));
-		uIImage2.IgnoreEvents = true;
+		UIImage acceptIcon = UIImage.Create(_Notification.ControlContainer, "icon", new RectOffset(0, 0, 0, 2).Remove(acceptRect), UIRender.GetStyle("dialog_game_notification_accept"));
+		acceptIcon.IgnoreEvents = true;
+		UIImage declineIcon = UIImage.Create(_Notification.ControlContainer, "icon", new RectOffset(0, 0, 0, 2).Remove(declineRect), UIRender.GetStyle("dialog_game_notification_decline"));
+		declineIcon.IgnoreEvents = true;
 	}
 
 	public static void AlignContent(UINotification _Notification)
@@ -275,25 +274,25 @@ public class UINotificationUtility
 
 	public static float GetTotalHeight(UINode _Parent, float spacing = 0f)
 	{
-		float num = 0f;
+		float total = 0f;
 		var collection = _Parent.GetChilds();
 		foreach (UINode item in collection)
 		{
-			num += item.RectInLCS.height;
+			total += item.RectInLCS.height;
 		}
 		// Spacing is counted between children only, so one child or none adds no spacing.
-		return num + spacing * (float)Mathf.Max(0, collection.Count - 1);
+		return total + spacing * (float)Mathf.Max(0, collection.Count - 1);
 	}
 
 	public static float GetTotalWidth(UINode _Parent, float spacing = 0f)
 	{
-		float num = 0f;
+		float total = 0f;
 		var collection = _Parent.GetChilds();
 		foreach (UINode item in collection)
 		{
-			num += item.RectInLCS.width;
+			total += item.RectInLCS.width;
 		}
-		return num + spacing * (float)Mathf.Max(0, collection.Count - 1);
+		return total + spacing * (float)Mathf.Max(0, collection.Count - 1);
 	}
 
 	public static void Align(UINode _Parent, Rect _Rect, VerticalAlignment _VerticalAlignment, HorizontalAlignment _HorizontalAlignment)
@@ -301,8 +300,8 @@ public class UINotificationUtility
 		var list = _Parent.GetChilds();
 		for (int i = 0; i < list.Count; i++)
 		{
-			UINode uINode = list[i];
-			Rect rectInLCS = uINode.RectInLCS;
+			UINode child = list[i];
+			Rect rectInLCS = child.RectInLCS;
 			switch (_VerticalAlignment)
 			{
 			case VerticalAlignment.Up:
@@ -328,13 +327,13 @@ public class UINotificationUtility
 				break;
 			}
 			// Each child is re-created with its new rect rather than only moved.
-			uINode.Create(rectInLCS);
+			child.Create(rectInLCS);
 		}
 	}
 
 	public static void StackVertical(UINode _Parent, Rect _Rect, VerticalAlignment _VerticalAlignment, HorizontalAlignment _HorizontalAlignment, float _Spacing = 0f)
 	{
-		float num = GetTotalHeight(_Parent, _Spacing);
+		float totalHeight = GetTotalHeight(_Parent, _Spacing);
 		float y;
 		switch (_VerticalAlignment)
 		{
@@ -344,10 +343,10 @@ public class UINotificationUtility
 		case VerticalAlignment.Center:
 			// The whole column is centred as a block, e.g. area 100 tall and content 60 starts at
 			// y + 20.
-			y = _Rect.y + (_Rect.height - num) / 2f;
+			y = _Rect.y + (_Rect.height - totalHeight) / 2f;
 			break;
 		case VerticalAlignment.Down:
-			y = _Rect.y + _Rect.height - num;
+			y = _Rect.y + _Rect.height - totalHeight;
 			break;
 		// Unknown alignments fall back to the top edge.
 		default:
@@ -378,7 +377,7 @@ public class UINotificationUtility
 
 	public static void StackHorizontal(UINode _Parent, Rect _Rect, VerticalAlignment _VerticalAlignment, HorizontalAlignment _HorizontalAlignment, float _Spacing = 0f)
 	{
-		float num = GetTotalWidth(_Parent, _Spacing);
+		float totalWidth = GetTotalWidth(_Parent, _Spacing);
 		float x;
 		switch (_HorizontalAlignment)
 		{
@@ -388,10 +387,10 @@ public class UINotificationUtility
 		case HorizontalAlignment.Center:
 			// The row is centred as a block; each child is then placed one after another with the
 			// given spacing.
-			x = _Rect.x + (_Rect.width - num) / 2f;
+			x = _Rect.x + (_Rect.width - totalWidth) / 2f;
 			break;
 		case HorizontalAlignment.Right:
-			x = _Rect.x + _Rect.width - num;
+			x = _Rect.x + _Rect.width - totalWidth;
 			break;
 		default:
 			x = _Rect.x;
