@@ -52,8 +52,8 @@ public class UINotificationModal : UINotification
 	{
 		get
 		{
-			UIStyle uIStyle = UIRender.GetStyle("dialog_game_notification_center_title");
-			return new UIStyle(uIStyle)
+			UIStyle baseStyle = UIRender.GetStyle("dialog_game_notification_center_title");
+			return new UIStyle(baseStyle)
 			{
 				Alignment = TextAnchor.MiddleLeft
 			};
@@ -64,8 +64,8 @@ public class UINotificationModal : UINotification
 	{
 		get
 		{
-			UIStyle uIStyle = UIRender.GetStyle("dialog_game_notification_center_text");
-			return new UIStyle(uIStyle)
+			UIStyle baseStyle = UIRender.GetStyle("dialog_game_notification_center_text");
+			return new UIStyle(baseStyle)
 			{
 				Alignment = TextAnchor.MiddleLeft
 			};
@@ -97,8 +97,7 @@ public class UINotificationModal : UINotification
 	{
 		get
 		{
-			RectOffs contentContainerOffset = ContentContainerOffset;
-			return contentContainerOffset.Add(new Rect(RectInLCS.x + IconWidth + 15f, RectInLCS.y, RectInLCS.width - IconWidth - ControlWidth, RectInLCS.height));
+			return ContentContainerOffset.Add(new Rect(RectInLCS.x + IconWidth + 15f, RectInLCS.y, RectInLCS.width - IconWidth - ControlWidth, RectInLCS.height));
 		}
 	}
 
@@ -209,9 +208,9 @@ public class UINotificationModal : UINotification
 
 	public static UINotificationModal Create(UINode _Parent, UISize _MinSize, UISize _MaxSize, NotificationStyle _Style, float _LifeTime, params System.Action<UINotification>[] _Modificators)
 	{
-		UINotificationModal uINotificationModal = UITools.CreateObject<UINotificationModal>(_Parent, "notification_modal");
-		uINotificationModal.Create(_MinSize, _MaxSize, _Style, _LifeTime, _Modificators);
-		return uINotificationModal;
+		UINotificationModal notification = UITools.CreateObject<UINotificationModal>(_Parent, "notification_modal");
+		notification.Create(_MinSize, _MaxSize, _Style, _LifeTime, _Modificators);
+		return notification;
 	}
 
 	private void Create(UISize _MinSize, UISize _MaxSize, NotificationStyle _Style, float _LifeTime, System.Action<UINotification>[] _Modificators)
@@ -222,7 +221,7 @@ public class UINotificationModal : UINotification
 		ApplyStyle(_Style);
 		// Initial rect assumes maximum size, centred horizontally; Resize later shrinks it to the
 		// content.
-		base.Create(new Rect(((float)UICamera.width - m_MaxSize.width - IconWidth - ControlWidth) / 2f, 0f, m_MaxSize.width + IconWidth + ControlWidth, m_MaxSize.height));
+		base.Create(new Rect((UICamera.width - m_MaxSize.width - IconWidth - ControlWidth) / 2f, 0f, m_MaxSize.width + IconWidth + ControlWidth, m_MaxSize.height));
 		EnableAttribute(m_Color = new UIAttributeColor(this));
 		CreateArrow();
 		CreateBackground();
@@ -242,28 +241,28 @@ public class UINotificationModal : UINotification
 	{
 		// First pass stacks children so their rects are final before measuring their bounds.
 		UINotificationUtility.StackContent(this);
-		bool flag = false;
-		Vector2 lhs = new Vector2(float.MaxValue, float.MaxValue);
-		Vector2 rhs = new Vector2(float.MinValue, float.MinValue);
+		bool hasActiveContent = false;
+		Vector2 contentMin = new Vector2(float.MaxValue, float.MaxValue);
+		Vector2 contentMax = new Vector2(float.MinValue, float.MinValue);
 		foreach (UINode child in base.ContentContainer.GetChilds())
 		{
 			if (child.IsActiveSelf)
 			{
-				flag = true;
-				lhs = Vector2.Min(lhs, child.Rect.min);
-				rhs = Vector2.Max(rhs, child.Rect.max);
+				hasActiveContent = true;
+				contentMin = Vector2.Min(contentMin, child.Rect.min);
+				contentMax = Vector2.Max(contentMax, child.Rect.max);
 			}
 		}
 		// With no active content the banner keeps its initial maximum size.
-		if (!flag)
+		if (!hasActiveContent)
 		{
 			return;
 		}
 		// Content width and height are clamped to the min and max sizes, e.g. content 80 wide with
 		// min 200 gives 200.
-		float num = Mathf.Clamp(rhs.x - lhs.x, m_MinSize.width, m_MaxSize.width);
-		float height = Mathf.Clamp(rhs.y - lhs.y, m_MinSize.height, m_MaxSize.height);
-		Rect = ContentContainerOffset.Remove(new Rect(((float)UICamera.width - num - IconWidth - ControlWidth) / 2f, 0f, num + IconWidth + ControlWidth, height));
+		float width = Mathf.Clamp(contentMax.x - contentMin.x, m_MinSize.width, m_MaxSize.width);
+		float height = Mathf.Clamp(contentMax.y - contentMin.y, m_MinSize.height, m_MaxSize.height);
+		Rect = ContentContainerOffset.Remove(new Rect((UICamera.width - width - IconWidth - ControlWidth) / 2f, 0f, width + IconWidth + ControlWidth, height));
 		if (m_Arrow.IsNotNULL())
 		{
 			m_Arrow.Rect = ArrowRect;
