@@ -45,7 +45,7 @@ public abstract class ChipMath
         int firstIterationChips = Mathf.Min(_StackLimit, _RelativeChips.Count);
         for (int i = 0; i < firstIterationChips; ++i)
         {
-            Chip chip = (_RelativeChips[i] as Chip);
+            Chip chip = _RelativeChips[i];
             result.Add(chip.Type);
         }
         // Extra chips repeat the reference types in order until the scaled count is reached; none

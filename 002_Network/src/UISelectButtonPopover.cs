@@ -65,10 +65,10 @@ public class UISelectButtonPopover : UISelectButton
 
         var labelStyle = UIRender.GetStyle("lobby_menu_select_button_child_hd");
         var width = 200.0f; // кастыль! захардкодить размер попапа
-        foreach (string state1 in States)
+        foreach (string state in States)
         {
             // Popover is at least 200 wide and grows to the widest state label.
-            width = Mathf.Max(labelStyle.CalcWidth(state1), width);
+            width = Mathf.Max(labelStyle.CalcWidth(state), width);
         }
 
         var buttonHeight = 40.0f; // кастыль! захардкодить высоту кнопки

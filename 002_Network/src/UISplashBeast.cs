@@ -69,7 +69,7 @@ public class UISplashBeast : UISplash
 
 		// The black diamonds sit behind the clipped coloured bar and show through where it has not
 		// grown yet.
-		Rect blackDiamondsRect = new Rect(progressBarRect.x + (leftDiamondStyle.SpriteSize.width - blackDiamondStyle.SpriteSize.width), progressBarRect.y + 0.5f * (leftDiamondStyle.SpriteSize.height - blackDiamondStyle.SpriteSize.height), 14f * blackDiamondStyle.SpriteSize.width, blackDiamondStyle.SpriteSize.height);
+		Rect blackDiamondsRect = new Rect(progressBarRect.x + (leftDiamondStyle.SpriteSize.width - blackDiamondStyle.SpriteSize.width), progressBarRect.y + 0.5f * (leftDiamondStyle.SpriteSize.height - blackDiamondStyle.SpriteSize.height), DIAMONDS_NUM * blackDiamondStyle.SpriteSize.width, blackDiamondStyle.SpriteSize.height);
 
 		UIImage.Create(this, "black_dimaonds", blackDiamondsRect, blackDiamondStyle);
 
@@ -99,11 +99,11 @@ public class UISplashBeast : UISplash
 		if (ExtensionUINode.IsNotNULL(m_ClippingProgress))
 		{
 			const float step = 1f / (float)DIAMONDS_NUM;
-			// Despite its name this is the remainder of progress within one cell; adding step
+			// The remainder of progress within one cell; adding step
 			// minus it rounds up to the next cell boundary. With 14 cells, 0.10 becomes 1/7, and
 			// an exact boundary still moves up one full cell.
-			float integerPart = Mathf.Repeat(m_Progress, step);
-			float progress = m_Progress + (step - integerPart);
+			float cellRemainder = Mathf.Repeat(m_Progress, step);
+			float progress = m_Progress + (step - cellRemainder);
 
 			float progressBarOffset = m_LeftDiamondWidth - m_MiddleDiamondWidth;
 			float rightOffset = m_RightDiamondWidth - m_MiddleDiamondWidth;
