@@ -143,21 +143,21 @@ namespace Network
 
 					case "weeklytninvitation":
                         var playerNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/PLAYER");
-						var args1 = new WeeklyTournamentInviteEventArgs(PlayerInfo.Parse(playerNode, AppConfig.GAME_ID));
+						var inviteArgs = new WeeklyTournamentInviteEventArgs(PlayerInfo.Parse(playerNode, AppConfig.GAME_ID));
 						return () =>
 						{
-							EventSink.InvokeWeeklyTournamentInvite(args1);
+							EventSink.InvokeWeeklyTournamentInvite(inviteArgs);
 						};
 
 					case "weeklytnlostrank":
 						{
                             var rankNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/RANK");
-							var wl = new WeeklyTournamentRank(rankNode);
-							var args2 = new WeeklyTournamentLostRankEventArgs(wl);
+							var rank = new WeeklyTournamentRank(rankNode);
+							var lostRankArgs = new WeeklyTournamentLostRankEventArgs(rank);
 
 							return () =>
 							{
-								EventSink.InvokeWeeklyTournamentLostRank(args2);
+								EventSink.InvokeWeeklyTournamentLostRank(lostRankArgs);
 							};
 						}
 
@@ -166,8 +166,8 @@ namespace Network
                             XElement node = TryGetContentNode(_Node, lowerNotifyType, "/R/P/ONLINE");
                             // When GID is absent the friend is assumed to be in this client's own
                             // game.
-                            var args3 = new FriendStatusChangedEventArgs(node.GetULongAttr("PLAYER"), node.GetBoolAttr("VALUE"), (GameID)node.GetULongAttr("GID", (ulong)AppConfig.GAME_ID));
-							return () => { EventSink.InvokeFriendStatusChanged(args3); };
+                            var friendStatusArgs = new FriendStatusChangedEventArgs(node.GetULongAttr("PLAYER"), node.GetBoolAttr("VALUE"), (GameID)node.GetULongAttr("GID", (ulong)AppConfig.GAME_ID));
+							return () => { EventSink.InvokeFriendStatusChanged(friendStatusArgs); };
 						}
 					case "crosslogin":
 						// This notification has no payload, so nothing is parsed.
@@ -181,11 +181,11 @@ namespace Network
                         {
                             tableNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/DESK", true);
 						}
-						var playerNode2 = TryGetContentNode(_Node, lowerNotifyType, "/R/P/PLAYER");
+						var inviterNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/PLAYER");
 
-						var args4 = new GameInviteEventArgs(false, TableInfo.Parse(tableNode, true), PlayerInfo.Parse(playerNode2, AppConfig.GAME_ID));
+						var gameInviteArgs = new GameInviteEventArgs(false, TableInfo.Parse(tableNode, true), PlayerInfo.Parse(inviterNode, AppConfig.GAME_ID));
 
-						return () => { EventSink.InvokeGameInvite(args4); };
+						return () => { EventSink.InvokeGameInvite(gameInviteArgs); };
 					case "broadcast":
 						var messageNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/MESSAGE");
                         var broadcastNodeArgs = new BroadcastEventArgs(false, messageNode.GetStrAttr("VALUE", string.Empty));
@@ -217,15 +217,15 @@ namespace Network
 						return () => { EventSink.InvokeQuestUpdated(questArgs); };
 
 					case "buddystartedplaying":
-						var playerNode3 = TryGetContentNode(_Node, lowerNotifyType, "/R/P/PLAYER");
+						var buddyNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/PLAYER");
 
-						var args6 = new BuddyStartedPlayingEventArgs(
-							playerNode3.GetULongAttr("ID", ulong.MaxValue),
-							playerNode3.GetStrAttr("NICK", string.Empty),
-							playerNode3.GetStrAttr("AVATAR", string.Empty),
-							(GameID)playerNode3.GetULongAttr("GID", (ulong)AppConfig.GAME_ID));
+						var startedPlayingArgs = new BuddyStartedPlayingEventArgs(
+							buddyNode.GetULongAttr("ID", ulong.MaxValue),
+							buddyNode.GetStrAttr("NICK", string.Empty),
+							buddyNode.GetStrAttr("AVATAR", string.Empty),
+							(GameID)buddyNode.GetULongAttr("GID", (ulong)AppConfig.GAME_ID));
 
-						return () => { EventSink.InvokeBuddyStartedPlaying(args6); };
+						return () => { EventSink.InvokeBuddyStartedPlaying(startedPlayingArgs); };
 
 					case "buddiesplayinggame":
 						var playersNode = TryGetContentNode(_Node, lowerNotifyType, "/R/P/PLAYERS");
@@ -239,12 +239,12 @@ namespace Network
 							foreach (var n in playersNodes)
 								players.Add(n.GetULongAttr("ID", ulong.MaxValue));
 
-						var args7 = new BuddiesPlayingGameEventArgs(
+						var playingGameArgs = new BuddiesPlayingGameEventArgs(
 							players,
 							playersNode.GetIntAttr("COUNT", 0),
 							(GameID)playersNode.GetULongAttr("GID", (ulong)AppConfig.GAME_ID));
 
-						return () => { EventSink.InvokeBuddiesPlayingGame(args7); };
+						return () => { EventSink.InvokeBuddiesPlayingGame(playingGameArgs); };
 				}
 			}
 			catch (Exception ex)
