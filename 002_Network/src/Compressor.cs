@@ -21,10 +21,10 @@ public class Compressor
                 byte[] Buffer = new byte[4096];
                 while (true)
                 {
-                    int num = Stream.Read(Buffer, 0, Buffer.Length);
-                    if (num > 0)
+                    int bytesRead = Stream.Read(Buffer, 0, Buffer.Length);
+                    if (bytesRead > 0)
                     {
-                        memoryStream.Write(Buffer, 0, num);
+                        memoryStream.Write(Buffer, 0, bytesRead);
                     }
                     else
                     {

@@ -180,8 +180,7 @@ public class UIChipsSend : UIChipsTransferBase
 		// opens.
 		Success();
 		StatisticManager.LogUIButtonClick("send_chips_overmax_store_button", null);
-		PlayerInfo info = m_Player;
-		MenuStore.Instantiate(UIStore.PageType.Chips, null, info, false);
+		MenuStore.Instantiate(UIStore.PageType.Chips, null, m_Player, false);
 	}
 
 	private void Success()
