@@ -2,13 +2,13 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Chip transfer dialog: amounts between DAILY_LIMIT and the smaller of the limit and balance are
+/// Chip transfer dialog: amounts between MIN_TRANSFER and the smaller of the limit and balance are
 /// sent directly, and when buying is allowed the slider can go past max to open the store for a
 /// gift purchase.
 /// </summary>
 public class UIChipsSend : UIChipsTransferBase
 {
-	private const double DAILY_LIMIT = 1000;
+	private const double MIN_TRANSFER = 1000;
 
 	private Action m_Success;
 	private Action m_Fail;
@@ -51,12 +51,12 @@ public class UIChipsSend : UIChipsTransferBase
 
 	protected override double GetMin()
 	{
-		return DAILY_LIMIT;
+		return MIN_TRANSFER;
 	}
 
 	protected override double GetMax()
 	{
-		// If the limit or balance is below DAILY_LIMIT, max falls below min and the slider clamps
+		// If the limit or balance is below MIN_TRANSFER, max falls below min and the slider clamps
 		// to min.
 		return Math.Min(m_Limit, GetBalance());
 	}
